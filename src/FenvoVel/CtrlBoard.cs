@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 
 namespace FenvoVel
@@ -166,7 +167,7 @@ namespace FenvoVel
                         owi_frame_state = OWI_GET_BOARD_ADDR;
                         // The CRC covers j - i bytes, that is, everything before the CRC byte
                         // counted from where the address was matched.
-                        crc = OWI_CalcCRC(data, j - i);
+                        crc = OWI_CalcCRC(data.Skip(i).ToArray(), j - i);
                         if (crc == byte_count)
                             return true;
                         break;

@@ -8,6 +8,9 @@ namespace FenvoVel
         //最大设备数
         public static int DEVICE_MAX_NUM = 240;
 
+        //任务名称数
+        public const int MAX_TASK_NUM = 7;
+
         /// <summary>
         /// Number of pressure configurations; it sizes the per-configuration arrays in Param, Calib
         /// and Test.
@@ -433,6 +436,24 @@ namespace FenvoVel
             public static int ctrlBoard;
             public static int cpc6050ch;
 
+        }
+
+        //温箱类型
+        public static class TempBoxType
+        {
+            public const int NONE = 0;      //无温箱, 手动
+            public const int DENKI = 1;
+        }
+
+        //器件寄存器地址
+        public static class DevRegAddr
+        {
+            public const byte RegA5 = 0xA5;
+            public const byte RegA9 = 0xA9;
+            public const byte RegB1 = 0xB1;
+            public const byte RegB9 = 0xB9;
+            public const byte RegC0 = 0xC0;
+            public const byte RegC9 = 0xC9;
         }
 
         public static class DevUart

@@ -435,7 +435,7 @@ namespace QuanoDex
             {
                 // DENKI chambers are treated as timed waits rather than readback checks, so only
                 // their log line shows the remaining minutes.
-                if (PubData.DevType.tempBox != PubData.TempType.DENKI)
+                if (PubData.DevType.tempBox != PubData.TempBoxType.DENKI)
                     Log_AppendLog("[测试]->[温箱温度]->" + mRunningData.tempBoxTemp.ToString("F1") + ", [电流]->" + mRunningData.ammeterAo.ToString("F4"), true);
                 else
                     Log_AppendLog("[测试]->[温箱温度]->" + mRunningData.tempBoxTemp.ToString("F1") + ", [电流]->" + mRunningData.ammeterAo.ToString("F4") + "-----剩余等待时间:" + (PubData.Check.tempBoxDelay - dt /60), true);
@@ -447,7 +447,7 @@ namespace QuanoDex
                 mRunningData.bSkipWait = false;
                 mRunningData.tempBoxSteady = true;
             }
-            else if (PubData.DevType.tempBox != PubData.TempType.DENKI)
+            else if (PubData.DevType.tempBox != PubData.TempBoxType.DENKI)
             {
                 if (Math.Abs(curTimestamp - mRunningData.lastTimestamp) >= PubData.Check.tempBoxInterval)
                 {
