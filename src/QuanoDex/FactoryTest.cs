@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Spire.Xls;
-using Spire.Xls.Core;
-using Spire.Xls.Charts;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using FenvoVel;

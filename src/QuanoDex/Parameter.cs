@@ -8,7 +8,6 @@ using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using DevExpress.XtraEditors;
-using CommonModule;
 using FenvoVel;
 
 namespace QuanoDex

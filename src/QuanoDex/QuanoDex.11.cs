@@ -1,10 +1,6 @@
-using DevExpress.LookAndFeel;
-using DevExpress.Skins;
-using DevExpress.UserSkins;
 using DevExpress.XtraEditors;
 using FluentFTP;
 using MathNet.Numerics.LinearAlgebra;
-using Modbus.Device;
 using System;
 using System.Data;
 using System.Drawing;
@@ -15,7 +11,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using FenvoVel;
-using FenvoVel.Report;
 using Control = System.Windows.Forms.Control;
 
 namespace QuanoDex

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using ProtocolLight;
-using EpmCom;
 using FenvoVel;
 using static FenvoVel.PubData;
 using DevExpress.XtraEditors;

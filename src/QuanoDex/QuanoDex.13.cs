@@ -6,21 +6,9 @@ using System.Threading;
 using Microsoft.Win32;
 using System.Drawing;
 using DevExpress.XtraEditors;
-using DevExpress.XtraSplashScreen;
 
-using CommunicationInterface;
-using CalibrationInterface;
 
-using Calibration;
 
-using static QuanoDex.ZentaNia2Msg;
-using static QuanoDex.GenericFunc;
-using static QuanoDex.ZentaNia2Const;
-using static QuanoDex.ZentaNia2Types;
-using static QuanoDex.ZentaNia2TaskDef;
-using static QuanoDex.ZentaNia2TaskFactory;
-using static QuanoDex.FormOption;
-using static QuanoDex.FormReport;
 
 namespace QuanoDex
 {

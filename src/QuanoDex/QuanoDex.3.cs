@@ -1,6 +1,3 @@
-using DevExpress.Skins;
-using DevExpress.LookAndFeel;
-using DevExpress.UserSkins;
 using System;
 using System.Data;
 using System.Drawing;
@@ -19,8 +16,6 @@ using static FenvoVel.CtrlBoard;
 using static FenvoVel.PressureGen;
 using static FenvoVel.TempBox;
 using static FenvoVel.Ammeter;
-using static FenvoVel.Report;
-using static FenvoVel.Tools;
 
 namespace QuanoDex
 {

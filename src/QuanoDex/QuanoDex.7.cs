@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 
 using FenvoVel;
-using NationalInstruments.UI.WindowsForms;
 
 namespace QuanoDex
 {

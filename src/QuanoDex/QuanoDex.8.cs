@@ -1,20 +1,11 @@
-using DevExpress.Data;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using NationalInstruments.UI;
-using NationalInstruments.UI.WindowsForms;
-using NationalInstruments.UI.WindowsForms.TrendNavigation;
-using ModbusRTU;
 using FluentFTP;
 using System.Linq;
 using DevExpress.XtraBars;
-using Model;
 using System.Net.NetworkInformation;
-using FenvoVel.ZentaNia.Device;
-using FenvoVel.OWI;
-using FenvoVel.ZentaNia;
 using FenvoVel;
 
 namespace QuanoDex

@@ -3,9 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
-using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Docking;
 using System.IO;
 using FenvoVel;
 using System.Data;
@@ -17,7 +15,6 @@ using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 
 using System.Runtime.InteropServices;
-using WXWUI.Controls;
 using DevExpress.XtraEditors;
 
 namespace QuanoDex
