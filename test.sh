@@ -16,6 +16,7 @@ fi
 dotnet build QuanoDex.sln -c Release -nologo -v q || exit 1
 mkdir -p stubs/Devices/bin
 gcc -shared -fPIC -O2 -o stubs/Devices/bin/libptyserial.so stubs/Devices/ptyserial.c -ldl || exit 1
+gcc -shared -fPIC -O2 -o tests/QuanoDex.Tests/bin/Release/net48/libkernel32.so stubs/kernel32/kernel32.c || exit 1
 
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"

@@ -12,20 +12,7 @@ namespace QuanoDex
 {
     public partial class QuanoDex : DevExpress.XtraEditors.XtraForm, System.Windows.Forms.IMessageFilter
     {
-        private int mUsedSeconds;
-        private Progress mObjProgress = null;
-        private bool mbSimulation = false;
-        private PubData.RunningData mRunningData = new PubData.RunningData();
-        private PubData.CalibData[] mCalibData = null;
-        private IWorkbook mCalibDataBase = null;
-        private System.Windows.Forms.DataGridViewCheckBoxColumn select;
-        private System.Windows.Forms.DataGridViewTextBoxColumn devNo;
-        private System.Windows.Forms.DataGridViewComboBoxColumn pressCfgID;
-        private System.Windows.Forms.DataGridViewTextBoxColumn calibCurrent;
-        private System.Windows.Forms.DataGridViewTextBoxColumn calibPres;
-        private System.Windows.Forms.DataGridViewTextBoxColumn writeCalib;
         private static string[] mTaskName = new string[PubData.MAX_TASK_NUM] { "电源自启", "电流校准", "压力校准", "保存校准", "回常温", "电流测试", "压力测试" };
-        private static byte[] mParamDataBuf = new byte[PubData.CALIB_SENSOR_TEMP_NUM * PubData.CALIB_PRESSURE_NUM * 4];
 
         public static string[] mDevParam = new string[]
         {
@@ -221,9 +208,6 @@ namespace QuanoDex
             "压力误差百分比(%)"
         };
 
-        public static float[] calibTemp = new float[PubData.CALIB_SENSOR_TEMP_NUM];
-        public static int[,] senTempAdc = new int[PubData.CALIB_SENSOR_TEMP_NUM, PubData.CALIB_PRESSURE_NUM];
-        public static int[,] pressureAdc = new int[PubData.CALIB_SENSOR_TEMP_NUM, PubData.CALIB_PRESSURE_NUM];
 
         /*************************************************************************
         * 函数名: Report_WriteCalibRegisters()

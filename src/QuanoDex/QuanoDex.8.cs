@@ -12,20 +12,6 @@ namespace QuanoDex
 {
     public partial class QuanoDex : DevExpress.XtraEditors.XtraForm, IMessageFilter
     {
-        FenvoVel.PubData.RunningData mRunningData;
-
-        public NOVOSNS_NSA2860_Cal.NSA2860_Cal mNSA2860P;
-        public SydeVan.Device.NSX2860Calibrate mNSA2860T;
-        System.Windows.Forms.DataGridViewCheckBoxColumn select;
-        private System.Windows.Forms.DataGridViewTextBoxColumn status;
-        private System.Windows.Forms.DataGridViewTextBoxColumn distID;
-        private System.Windows.Forms.DataGridViewComboBoxColumn pressCfgID;
-        private System.Windows.Forms.DataGridViewTextBoxColumn TmV;
-        private System.Windows.Forms.DataGridViewTextBoxColumn PmV;
-        private System.Windows.Forms.DataGridViewTextBoxColumn alarmCurrent;
-        private System.Windows.Forms.DataGridViewTextBoxColumn iexc1;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gain;
-        private System.Windows.Forms.DataGridViewTextBoxColumn odr;
 
         /// <summary>
         /// Row n-1 gives the slot order for n calibration points. Sample k (temperature-major, then
