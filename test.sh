@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
 # Builds the solution and runs the xunit tests under Mono; ends with "N passed, N failed".
+# "bash test.sh build" installs and builds only.
 set -u
 cd "$(dirname "$0")"
 
@@ -16,12 +17,18 @@ fi
 dotnet build QuanoDex.sln -c Release -nologo -v q || exit 1
 mkdir -p stubs/Devices/bin
 gcc -shared -fPIC -O2 -o stubs/Devices/bin/libptyserial.so stubs/Devices/ptyserial.c -ldl || exit 1
-gcc -shared -fPIC -O2 -o tests/QuanoDex.Tests/bin/Release/net48/libkernel32.so stubs/kernel32/kernel32.c || exit 1
+for out in src/QuanoDex/bin/Release/net48 tests/QuanoDex.Tests/bin/Release/net48; do
+    gcc -shared -fPIC -O2 -o $out/libkernel32.so stubs/kernel32/kernel32.c || exit 1
+done
+[ "${1:-}" = build ] && exit 0
 
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
-runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# The runner runs from the tests' folder, which is then the program's start folder and working
+# directory (projects, logs and default files go there, as beside the program).
+tests=tests/QuanoDex.Tests/bin/Release/net48
+cp "$packages"/xunit.runner.console/2.9.3/tools/net48/* $tests/
 results=$(mktemp)
-LD_PRELOAD="$PWD/stubs/Devices/bin/libptyserial.so" xvfb-run -a mono "$runner" tests/QuanoDex.Tests/bin/Release/net48/QuanoDex.Tests.dll -xml "$results" -noappdomain
+(cd $tests && MONO_IOMAP=all LD_PRELOAD="$OLDPWD/stubs/Devices/bin/libptyserial.so" xvfb-run -a mono xunit.console.exe QuanoDex.Tests.dll -xml "$results" -noappdomain)
 status=$?
 
 python3 - "$results" <<'PY'

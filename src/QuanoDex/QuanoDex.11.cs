@@ -392,7 +392,7 @@ namespace QuanoDex
 				return result;
 			}
 			result = false;
-			this.TaskError(this.mTaskName[(int)this.mRunningData.curTask], "切换通道失败");
+			this.TaskError(mTaskName[(int)this.mRunningData.curTask], "切换通道失败");
 			return result;
 		}
 
@@ -475,7 +475,7 @@ namespace QuanoDex
 					if (this.mTaskError && this.mRunningData.curState == 2)
 					{
 						Thread.Sleep(500);
-						this.Beep(2047, 1000);
+						Beep(2047, 1000);
 					}
 					Thread.Sleep(2000);
 				}
@@ -610,19 +610,19 @@ namespace QuanoDex
 			this.Log_AppendLog("[主量调零]->通道[" + (devIdx + 1).ToString() + "]->Scale_S=" + PubData.DeviceData.Scale_S[(int)devIdx].ToString("F6") + ", N-Scale_Off=" + num3.ToString("F6"), true);
 			// Register 48 is written with 0 before the offset registers are written; the later
 			// values 51 and 3 use the same register for the following steps.
-			this.mParamDataBuf[0] = 0;
-			if (!this.WriteDevRegisters(devIdx, 48, 1, this.mParamDataBuf, true))
+			mParamDataBuf[0] = 0;
+			if (!this.WriteDevRegisters(devIdx, 48, 1, mParamDataBuf, true))
 			{
 				return false;
 			}
 			// This is the reverse of the decode above. Only the low 24 bits are sent, so an offset
 			// outside -1..1 wraps and does not saturate.
 			int num4 = (int)(num3 * 8388608.0);
-			this.mParamDataBuf[0] = (byte)(num4 >> 16 & 255);
-			this.mParamDataBuf[1] = (byte)(num4 >> 8 & 255);
-			this.mParamDataBuf[2] = (byte)(num4 & 255);
-			this.Log_AppendLog("iVal=" + num4.ToString() + ", " + Common.COM_Bytes2String(this.mParamDataBuf, 3), true);
-			if (!this.WriteDevRegisters(devIdx, 185, 3, this.mParamDataBuf, true))
+			mParamDataBuf[0] = (byte)(num4 >> 16 & 255);
+			mParamDataBuf[1] = (byte)(num4 >> 8 & 255);
+			mParamDataBuf[2] = (byte)(num4 & 255);
+			this.Log_AppendLog("iVal=" + num4.ToString() + ", " + Common.COM_Bytes2String(mParamDataBuf, 3), true);
+			if (!this.WriteDevRegisters(devIdx, 185, 3, mParamDataBuf, true))
 			{
 				this.Log_AppendLog("[主量调零]->通道[" + (devIdx + 1).ToString() + "]->写入系数失败", true);
 				return false;
@@ -630,14 +630,14 @@ namespace QuanoDex
 			// The order below is fixed: register 48 is set to 51, register 106 to 30, then a wait,
 			// then register 48 to 3, then OWI is exited. A failure at any point returns false and
 			// leaves the device in the step it reached.
-			this.mParamDataBuf[0] = 51;
-			if (!this.WriteDevRegisters(devIdx, 48, 1, this.mParamDataBuf, true))
+			mParamDataBuf[0] = 51;
+			if (!this.WriteDevRegisters(devIdx, 48, 1, mParamDataBuf, true))
 			{
 				this.Log_AppendLog("[主量调零]->通道[" + (devIdx + 1).ToString() + "]->进入EE烧写失败", true);
 				return false;
 			}
-			this.mParamDataBuf[0] = 30;
-			if (!this.WriteDevRegisters(devIdx, 106, 1, this.mParamDataBuf, false))
+			mParamDataBuf[0] = 30;
+			if (!this.WriteDevRegisters(devIdx, 106, 1, mParamDataBuf, false))
 			{
 				this.Log_AppendLog("[主量调零]->通道[" + (devIdx + 1).ToString() + "]->写入EE失败", true);
 				return false;
@@ -647,8 +647,8 @@ namespace QuanoDex
 			{
 				Common.COM_Sleep(2000);
 			}
-			this.mParamDataBuf[0] = 3;
-			if (!this.WriteDevRegisters(devIdx, 48, 1, this.mParamDataBuf, true))
+			mParamDataBuf[0] = 3;
+			if (!this.WriteDevRegisters(devIdx, 48, 1, mParamDataBuf, true))
 			{
 				this.Log_AppendLog("[主量调零]->通道[" + (devIdx + 1).ToString() + "]->进入连续测量模式失败", true);
 				return false;

@@ -37,7 +37,7 @@ namespace QuanoDex
             mRunningData = new RunningData();
             mRunningData.bScanned = false;
             mRunningData.bLoadFromFile = false;
-            mRunningData.curState = TaskState.TASK_STOP;
+            mRunningData.curState = WORK_STATUS_STOP;
             mRunningData.rawPDATA = new int[DEVICE_MAX_NUM];
             mRunningData.rawTDATA = new int[DEVICE_MAX_NUM];
             mRunningData.reportPath = new string[DEVICE_MAX_NUM];
@@ -108,7 +108,7 @@ namespace QuanoDex
             uint timestamp;
             WaitDlg dlg;
 
-            if (mRunningData.curState == TaskState.TASK_STOP)
+            if (mRunningData.curState == WORK_STATUS_STOP)
             {
                 dlg = new WaitDlg("正在启动...");
                 dlg.Wait_Start(dlg);
@@ -193,8 +193,8 @@ namespace QuanoDex
                 Calib.completeTempNum = 0;
                 // A fresh start begins with the pressure check at the first step, with every index
                 // cleared.
-                mRunningData.curTask = TaskType.TASK_CHECK_PRESS;
-                mRunningData.curStep = TaskStepType.CALIB_CE;
+                mRunningData.curTask = TASK_CHECK_PRESS;
+                mRunningData.curStep = CHECK_PRESS_INIT;
                 mRunningData.tempIdx = 0;
                 mRunningData.bSwNextChannel = false;
                 mRunningData.devIdx = 0;
@@ -252,14 +252,14 @@ namespace QuanoDex
             mTaskError = false;
             logTitle.Text = "运行日志";
             logTitle.BackColor = SystemColors.ActiveCaption;
-            mRunningData.curState = TaskState.TASK_RUN;
+            mRunningData.curState = WORK_STATUS_START;
             return true;
         }
 
         void TaskPause()
         {
             mTaskError = false;
-            mRunningData.curState = TaskState.TASK_PAUSE;
+            mRunningData.curState = WORK_STATUS_PAUSE;
             mRunningData.pauseTimestamp = GetTimeStampSeconds();
             Log_AppendLog("----------- 已暂停 -----------", true);
         }
@@ -268,7 +268,7 @@ namespace QuanoDex
             mTaskError = false;
             logTitle.Text = "运行日志";
             logTitle.BackColor = SystemColors.ActiveCaption;
-            mRunningData.curState = TaskState.TASK_STOP;
+            mRunningData.curState = WORK_STATUS_STOP;
             Log_AppendLog("----------- 已停止 -----------", true);
         }
 
@@ -283,7 +283,7 @@ namespace QuanoDex
             mTaskError = true;
             // Errors are only counted while running; an error reported while paused or stopped is
             // logged and flagged but does not advance errCount.
-            if (mRunningData.curState == TaskState.TASK_RUN)
+            if (mRunningData.curState == WORK_STATUS_START)
             {
                 mRunningData.errCount++;
                 mRunningData.lastErrorTime = GetTimeStampSeconds();
@@ -293,7 +293,7 @@ namespace QuanoDex
                 if (mRunningData.errCount >= 3)
                 {
                     mRunningData.errCount = 0;
-                    mRunningData.curState = TaskState.TASK_PAUSE;
+                    mRunningData.curState = WORK_STATUS_PAUSE;
                     UpdateErrTip(errTip);
                     mRunningData.pauseTimestamp = GetTimeStampSeconds();
                     workTimer.Stop();
@@ -461,7 +461,7 @@ namespace QuanoDex
         {
             workTimer.Stop();
             mRunningData.bScanned = false;
-            mRunningData.curState = TaskState.TASK_STOP;
+            mRunningData.curState = WORK_STATUS_STOP;
             Log_AppendLog("-------------------完成, 用时: " + mUsedSeconds / 3600 + " 时 " + mUsedSeconds % 3600 / 60 + " 分-------------------", true);
 
             UpdateErrTip("完成");
@@ -484,7 +484,7 @@ namespace QuanoDex
             {
                 Log_AppendLog(mTaskName[(int)mRunningData.curTask] + "-----------------未选择或已完成-----------------", true);
                 mRunningData.curTask++;
-                mRunningData.curStep = TaskStepType.CALIB_CE;
+                mRunningData.curStep = CALIB_CURRENT_WAIT_TEMPBOX;
                 mRunningData.tempIdx = 0;
                 mRunningData.currentIdx = 0;
                 mRunningData.presIdx = 0;
@@ -530,7 +530,7 @@ namespace QuanoDex
             if (j == deviceNum)
             {
                 mRunningData.errCount = 0;
-                mRunningData.curState = TaskState.TASK_PAUSE;
+                mRunningData.curState = WORK_STATUS_PAUSE;
                 UpdateErrTip("！！！！没有可用通道，暂停！！！！");
                 mRunningData.pauseTimestamp = GetTimeStampSeconds();
                 workTimer.Stop();
@@ -551,25 +551,25 @@ namespace QuanoDex
                     // task.
                     switch (mRunningData.curTask)
                     {
-                        case TaskType.TASK_CHECK_PRESS:
+                        case TASK_CHECK_PRESS:
                             break;
-                        case TaskType.TASK_WR_PARAM:
-                        case TaskType.TASK_WRITE_CALIB:
+                        case TASK_WRITE_PARAM:
+                        case TASK_CALIB_SAVE:
                             UpdateTaskStep(overFlag);
                             break;
-                        case TaskType.TASK_CE:
+                        case TASK_CALIB_CURRENT:
                             TaskCalibCurrentSwChannelCB(overFlag);
                             break;
-                        case TaskType.TASK_CP:
+                        case TASK_CALIB_PRESS:
                             TaskCalibPressSwChannelCB(overFlag);
                             break;
-                        case TaskType.TASK_SENSOR_TRIM:
+                        case TASK_SENSOR_TRIM:
                             TaskSensorTrimSwChannelCB(overFlag);
                             break;
-                        case TaskType.TASK_TEST:
+                        case TASK_DEVICE_TEST:
                             TaskTestSwChannelCB(overFlag);
                             break;
-                        case TaskType.TASK_COMPLETE:
+                        case TASK_COMPLETE:
                             break;
                     }
                     UpdateDataTable(mRunningData.devIdx, null, null, false);
@@ -605,7 +605,7 @@ namespace QuanoDex
                     Thread.Sleep(2000);
                     continue;
                 }
-                if (mRunningData.curState == TaskState.TASK_RUN)
+                if (mRunningData.curState == WORK_STATUS_START)
                 {
                     //与步骤相关，默认切换到第一个通道进行操作
                     if (!TaskSwitchChannel())
@@ -615,7 +615,7 @@ namespace QuanoDex
                     }
                     switch (mRunningData.curTask)
                     {
-                        case TaskType.TASK_CHECK_PRESS: //压力是否平衡
+                        case TASK_CHECK_PRESS: //压力是否平衡
                             if (Option.bCheckPress)
                             {
                                 TaskCheckPress();
@@ -625,7 +625,7 @@ namespace QuanoDex
                                 UpdateTaskStep(true);
                             }
                             break;
-                        case TaskType.TASK_WR_PARAM: //写参数
+                        case TASK_WRITE_PARAM: //写参数
                             if (Option.wrParams && (CalibProgress.writeParam != CALIB_PROGRESS_DONE))
                             {
                                 TaskWriteParamsFun();
@@ -635,7 +635,7 @@ namespace QuanoDex
                                 UpdateTaskStep(true);
                             }
                             break;
-                        case TaskType.TASK_CE://校准当前电流
+                        case TASK_CALIB_CURRENT://校准当前电流
                             if (Option.calibCurrent && (CalibProgress.calibCurrent != CALIB_PROGRESS_DONE))
                             {
                                 TaskCalibCurrent();
@@ -645,7 +645,7 @@ namespace QuanoDex
                                 UpdateTaskStep(true);
                             }
                             break;
-                        case TaskType.TASK_CP: //校准压力
+                        case TASK_CALIB_PRESS: //校准压力
                             if (Option.calibPres && (CalibProgress.calibTempIdx < Calib.tempNum))
                             {
                                 TaskCalibPress();
@@ -655,7 +655,7 @@ namespace QuanoDex
                                 UpdateTaskStep(true);
                             }
                             break;
-                        case TaskType.TASK_WRITE_CALIB://写入校准参数
+                        case TASK_CALIB_SAVE://写入校准参数
                             // This case, and TASK_SENSOR_TRIM below, advance curTask directly
                             // instead of calling UpdateTaskStep, so the step and index counters
                             // are not reset on that skip path.
@@ -668,7 +668,7 @@ namespace QuanoDex
                                 mRunningData.curTask++;
                             }
                             break;
-                        case TaskType.TASK_SENSOR_TRIM: //传感器微调
+                        case TASK_SENSOR_TRIM: //传感器微调
                             if (Option.calibPres)
                             {
                                 TaskSensorTrim();
@@ -678,7 +678,7 @@ namespace QuanoDex
                                 mRunningData.curTask++;
                             }
                             break;
-                        case TaskType.TASK_TEST://性能测试
+                        case TASK_DEVICE_TEST://性能测试
                             if (TaskTestIncomplete())
                             {
                                 TaskDeviceTest();
@@ -688,10 +688,10 @@ namespace QuanoDex
                                 UpdateTaskStep(true);
                             }
                             break;
-                        case TaskType.TASK_REPORT://生成报告
+                        case TASK_SAVE_REPORT://生成报告
                             TaskSaveReport();
                             break;
-                        case TaskType.TASK_BACK_TO_ROOM:
+                        case TASK_BACK_TO_ROOM:
                             // The return to room temperature runs only when the chamber is under
                             // program control, was started, the option is on, and some calibration
                             // or test was run.
@@ -715,7 +715,7 @@ namespace QuanoDex
                                 }
                             }
                             break;
-                        case TaskType.TASK_COMPLETE://完成校准
+                        case TASK_COMPLETE://完成校准
                             TaskComplete();
                             break;
                         default:
@@ -738,7 +738,7 @@ namespace QuanoDex
                 {
                     // The beep sounds only for a pause caused by errors; a manual pause or stop
                     // clears mTaskError and stays silent.
-                    if ((mTaskError) && (mRunningData.curState == TaskState.TASK_PAUSE))
+                    if ((mTaskError) && (mRunningData.curState == WORK_STATUS_PAUSE))
                     {
                         Beep(2047, 1000);
                     }
@@ -761,7 +761,7 @@ namespace QuanoDex
 
             while (!mTaskEnd)
             {
-                if ((mRunningData.curState == TaskState.TASK_RUN) && (!mRunningData.bAmmeterManualCtrl))
+                if ((mRunningData.curState == WORK_STATUS_START) && (!mRunningData.bAmmeterManualCtrl))
                 {
                     if (Ammeter.ReadCurrent(DevUart.ammeter, DevType.ammeter, out current))
                     {
@@ -781,8 +781,8 @@ namespace QuanoDex
                             // A failed ammeter read while waiting for current to settle resets the
                             // settle count and timer, so a reading cannot be judged steady across
                             // a gap in data.
-                            if (((mRunningData.curTask == TaskType.TASK_CE) || (mRunningData.curTask == TaskType.TASK_TEST)) &&
-                                ((mRunningData.curStep == TaskStepType.CALIB_CE_WAIT_STEADY) || (mRunningData.curStep == TaskStepType.TEST_WAIT_STEADY)))
+                            if (((mRunningData.curTask == TASK_CALIB_CURRENT) || (mRunningData.curTask == TASK_DEVICE_TEST)) &&
+                                ((mRunningData.curStep == CALIB_CURRENT_SET_CURRENT) || (mRunningData.curStep == STEP_SET_CURRENT)))
                             {
                                 mRunningData.totalCnt = 0;
                                 mRunningData.lastTimestamp = GetTimeStampSeconds();
@@ -818,7 +818,7 @@ namespace QuanoDex
             while (!mTaskEnd)
             {
 
-                if ((mRunningData.curState == TaskState.TASK_RUN) && (!mRunningData.bPresManualCtrl))
+                if ((mRunningData.curState == WORK_STATUS_START) && (!mRunningData.bPresManualCtrl))
                 {
 
                     if (PressureGen.GetPressure(DevUart.presGen, DevType.presGen, out pres))
@@ -861,12 +861,12 @@ namespace QuanoDex
 
             while (!mTaskEnd)
             {
-                if ((mRunningData.curState == TaskState.TASK_RUN) && 
+                if ((mRunningData.curState == WORK_STATUS_START) && 
                     (!mRunningData.bTempManualCtrl) && Option.bStartTempbox && (mWorkType == 0))
                 {
                     // Once the task is complete, the chamber is no longer polled and its status
                     // field is blanked.
-                    if (mRunningData.curTask == TaskType.TASK_COMPLETE)
+                    if (mRunningData.curTask == TASK_COMPLETE)
                     {
                         UpdateStatusBar(2, "温箱: ");
                     }

@@ -552,7 +552,7 @@ namespace QuanoDex
                     / PubData.DeviceData.gainT[mRunningData.devIdx] 
                     / (double)0x800000 * 3600;
                 P = (double)mRunningData.rawPDATA[mRunningData.devIdx] 
-                    / PubData.GetGainVal((PubData.PGAP_TYPE)PubData.DeviceData.gainP[mRunningData.devIdx]) 
+                    / PubData.GetGainVal(PubData.DeviceData.gainP[mRunningData.devIdx]) 
                     / (double)0x800000 * 3600;
                 strMsg = "CH: " + (mRunningData.devIdx + 1);
                 strMsg += ", P: " + mRunningData.rawPDATA[mRunningData.devIdx] + "(" + P.ToString("F3") + ")";

@@ -111,6 +111,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public MarkerStyle MarkerStyle { get; set; }
         public int MarkerSize { get; set; } = 5;
         public bool IsValueShownAsLabel { get; set; }
+        public string LabelFormat { get; set; } = "";
     }
 
     public class Chart : Control, ISupportInitialize
@@ -205,7 +206,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                         if (s.MarkerStyle != MarkerStyle.None)
                             g.FillEllipse(brush, points[k].X - s.MarkerSize / 2f, points[k].Y - s.MarkerSize / 2f, s.MarkerSize, s.MarkerSize);
                         if (s.IsValueShownAsLabel)
-                            g.DrawString(s.Points[k].YValues[0].ToString(area.AxisY.LabelStyle.Format), Font, brush, points[k].X + 3, points[k].Y - 14);
+                            g.DrawString(s.Points[k].YValues[0].ToString(s.LabelFormat), Font, brush, points[k].X + 3, points[k].Y - 14);
                     }
                 }
             }

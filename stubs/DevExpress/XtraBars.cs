@@ -92,6 +92,7 @@ namespace DevExpress.XtraBars
                 ToolStrip strip = bar == MainMenu ? new MenuStrip() : bar == StatusBar ? new StatusStrip() : new ToolStrip();
                 strip.Dock = bar.DockStyle == BarDockStyle.Bottom ? DockStyle.Bottom : DockStyle.Top;
                 strip.GripStyle = ToolStripGripStyle.Hidden;
+                strip.LayoutStyle = ToolStripLayoutStyle.HorizontalStackWithOverflow;
                 strip.ShowItemToolTips = false;
                 if (bar.BarAppearance.Normal.Options.UseBackColor)
                     strip.BackColor = bar.BarAppearance.Normal.BackColor;
@@ -110,7 +111,7 @@ namespace DevExpress.XtraBars
         {
             int height = 0;
             foreach (Control c in dock.Controls)
-                height += c.PreferredSize.Height;
+                height += c.Height;
             return height;
         }
     }

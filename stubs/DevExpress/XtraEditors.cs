@@ -60,6 +60,25 @@ namespace DevExpress.XtraEditors
 {
     public class XtraForm : Form
     {
+        public readonly Utils.AppearanceObject Appearance = new Utils.AppearanceObject();
+
+        public XtraForm()
+        {
+            Appearance.Changed = () => Appearance.ApplyTo(this);
+        }
+
+        /// <summary>
+        /// The project makes its sub-forms MDI children and then docks them into a panel of the
+        /// main window; Mono refuses a form with an MDI parent in a panel, so here the MDI parent
+        /// is only remembered and the form becomes a child window.
+        /// </summary>
+        public new Form MdiParent
+        {
+            get { return mMdiParent; }
+            set { mMdiParent = value; TopLevel = value == null; }
+        }
+
+        private Form mMdiParent;
     }
 
     public class SimpleButton : Button
@@ -74,34 +93,66 @@ namespace DevExpress.XtraEditors
 
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
-    /// <summary>
-    /// Two panels; Horizontal (the default) puts them side by side, SplitterPosition is the size
-    /// of Panel1.
-    /// </summary>
-    public class SplitContainerControl : SplitContainer
+    public class SplitGroupPanel : Panel
     {
+        public int MinSize { get; set; }
+    }
+
+    /// <summary>
+    /// Two panels with a splitter between them; Horizontal (the default) puts them side by side,
+    /// SplitterPosition is the size of Panel1, PanelVisibility hides one of them.
+    /// </summary>
+    public class SplitContainerControl : Control, System.ComponentModel.ISupportInitialize
+    {
+        private readonly Splitter mSplitter = new Splitter();
         private bool mHorizontal = true;
+        private SplitPanelVisibility mVisibility = SplitPanelVisibility.Both;
+
+        public readonly SplitGroupPanel Panel1 = new SplitGroupPanel();
+        public readonly SplitGroupPanel Panel2 = new SplitGroupPanel();
+
+        public SplitContainerControl()
+        {
+            Panel2.Dock = DockStyle.Fill;
+            Controls.Add(Panel2);
+            Controls.Add(mSplitter);
+            Controls.Add(Panel1);
+            Horizontal = true;
+        }
 
         public bool Horizontal
         {
             get { return mHorizontal; }
-            set { mHorizontal = value; Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+            set { mHorizontal = value; PanelVisibility = mVisibility; }
         }
 
         public int SplitterPosition
         {
-            get { return SplitterDistance; }
-            set { if (value > 0) SplitterDistance = value; }
+            get { return mHorizontal ? Panel1.Width : Panel1.Height; }
+            set
+            {
+                int size = System.Math.Max(value, Panel1.MinSize);
+                if (mHorizontal) Panel1.Width = size; else Panel1.Height = size;
+            }
         }
 
         public SplitPanelVisibility PanelVisibility
         {
-            get { return Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; }
+            get { return mVisibility; }
             set
             {
-                Panel1Collapsed = value == SplitPanelVisibility.Panel2;
-                Panel2Collapsed = value == SplitPanelVisibility.Panel1;
+                mVisibility = value;
+                DockStyle side = mHorizontal ? DockStyle.Left : DockStyle.Top;
+                mSplitter.Dock = side;
+                mSplitter.MinSize = Panel1.MinSize;
+                mSplitter.Visible = value == SplitPanelVisibility.Both;
+                Panel1.Visible = value != SplitPanelVisibility.Panel2;
+                Panel2.Visible = value != SplitPanelVisibility.Panel1;
+                Panel1.Dock = value == SplitPanelVisibility.Panel1 ? DockStyle.Fill : side;
             }
         }
+
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }
