@@ -192,6 +192,11 @@ namespace DevExpress.XtraBars
                 item.Size = new Size(Math.Max(width, 0), Math.Max(mSize.Height, item.GetCurrentParent() == null ? 22 : item.Height));
                 item.TextAlign = TextAlignment == StringAlignment.Near ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleCenter;
             }
+            if (item.Owner != null)
+            {
+                item.Owner.PerformLayout();
+                item.Owner.Invalidate();
+            }
         }
     }
 
