@@ -50,9 +50,13 @@ namespace FenvoVel
             return InstrumentCmd.Send(uart, NAME, "Mode Measure");
         }
 
+        /// <summary>
+        /// Sets the point and switches to control, so the controller drives to it.
+        /// </summary>
         public static bool SetPressure(Uart uart, float pressure)
         {
-            return InstrumentCmd.Send(uart, NAME, "Setpt " + pressure.ToString(CultureInfo.InvariantCulture));
+            return InstrumentCmd.Send(uart, NAME, "Setpt " + pressure.ToString(CultureInfo.InvariantCulture))
+                && SetControlMode(uart);
         }
 
         public static bool GetPressure(Uart uart, out float pressure)

@@ -8,8 +8,8 @@ namespace FenvoVel
         //最大设备数
         public static int DEVICE_MAX_NUM = 240;
 
-        //任务名称数
-        public const int MAX_TASK_NUM = 7;
+        //任务数
+        public const int MAX_TASK_NUM = 10;
 
         /// <summary>
         /// Number of pressure configurations; it sizes the per-configuration arrays in Param, Calib

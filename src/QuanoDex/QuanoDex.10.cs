@@ -12,7 +12,7 @@ namespace QuanoDex
 {
     public partial class QuanoDex : DevExpress.XtraEditors.XtraForm, System.Windows.Forms.IMessageFilter
     {
-        private static string[] mTaskName = new string[PubData.MAX_TASK_NUM] { "电源自启", "电流校准", "压力校准", "保存校准", "回常温", "电流测试", "压力测试" };
+        private static string[] mTaskName = new string[PubData.MAX_TASK_NUM] { "检测压力", "参数下载", "电流校准", "压力校准", "保存校准", "传感器trim", "产测", "保存报告", "回常温", "完成" };
 
         public static string[] mDevParam = new string[]
         {
@@ -380,10 +380,9 @@ namespace QuanoDex
                 for (int i = 0; i < mDevParam.Length; i++)
                 {
                     rowWB.CreateCell(i).SetCellValue(mDevParam[i]);
-                    // Every value is copied as text through ToString, so numeric cells become
-                    // strings in the report. The database row must have at least mDevParam.Length
-                    // cells; otherwise GetCell returns null and the whole build fails.
-                    rowWB1.CreateCell(i).SetCellValue(rowDB.GetCell(i).ToString());
+                    // Every value is copied as text, so numeric cells become strings in the
+                    // report. A header with no cell in the database row gets an empty value.
+                    rowWB1.CreateCell(i).SetCellValue(Convert.ToString(rowDB.GetCell(i)));
                 }
 
                 sheetDB = database.GetSheet("校准参数");
@@ -396,7 +395,7 @@ namespace QuanoDex
                 for (int i = 0; i < mCalibParam.Length; i++)
                 {
                     rowWB.CreateCell(i).SetCellValue(mCalibParam[i]);
-                    rowWB1.CreateCell(i).SetCellValue(rowDB.GetCell(i).ToString());
+                    rowWB1.CreateCell(i).SetCellValue(Convert.ToString(rowDB.GetCell(i)));
                 }
 
                 sheetDB = database.GetSheet("测试参数");
@@ -409,7 +408,7 @@ namespace QuanoDex
                 for (int i = 0; i < mTestParam.Length; i++)
                 {
                     rowWB.CreateCell(i).SetCellValue(mTestParam[i]);
-                    rowWB1.CreateCell(i).SetCellValue(rowDB.GetCell(i).ToString());
+                    rowWB1.CreateCell(i).SetCellValue(Convert.ToString(rowDB.GetCell(i)));
                 }
 
                 sheetDB = database.GetSheet("校准任务");
@@ -424,7 +423,7 @@ namespace QuanoDex
                 for (int i = 0; i < mTaskInfo.Length; i++)
                 {
                     rowWB.CreateCell(i).SetCellValue(mTaskInfo[i]);
-                    rowWB1.CreateCell(i).SetCellValue(rowDB.GetCell(i).ToString());
+                    rowWB1.CreateCell(i).SetCellValue(Convert.ToString(rowDB.GetCell(i)));
                 }
 
                 sheetDB = database.GetSheet("校准结果");
@@ -437,7 +436,7 @@ namespace QuanoDex
                 for (int i = 0; i < mCalibResult.Length; i++)
                 {
                     rowWB.CreateCell(i).SetCellValue(mCalibResult[i]);
-                    rowWB1.CreateCell(i).SetCellValue(rowDB.GetCell(i).ToString());
+                    rowWB1.CreateCell(i).SetCellValue(Convert.ToString(rowDB.GetCell(i)));
                 }
 
                 sheetDB = database.GetSheet("电流测试-CH" + (devNo + 1).ToString());

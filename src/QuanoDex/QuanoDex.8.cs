@@ -14,21 +14,6 @@ namespace QuanoDex
     {
 
         /// <summary>
-        /// Row n-1 gives the slot order for n calibration points. Sample k (temperature-major, then
-        /// pressure) lands in slot mDataPos[n-1][k]. With 4 points, samples 0..3 go to slots 0, 3,
-        /// 4, 1.
-        /// </summary>
-        public static int[][] mDataPos = new int[6][]
-       {
-            new int[1]{0},
-            new int[2]{0,2},
-            new int[3]{0,1,2},
-            new int[4]{ 0,3,4,1 },
-            new int[5]{0,3,4,1,2},
-            new int[6]{ 0,3,5,1,2,4 }
-       };
-
-        /// <summary>
         /// Shared scratch buffer for register writes. Only the leading bytes a call sets are
         /// meaningful.
         /// </summary>
@@ -416,10 +401,9 @@ namespace QuanoDex
         public bool CalcPADCCoeff(int devIdx)
         {
             byte pressID = FenvoVel.PubData.DeviceData.pressCfgID[mRunningData.devIdx];
-            // Number of points passed to the sensor fit. Example: 2 temperatures and 2 pressures
-            // give 3 + 1 = 4. The tempNum × presNum samples written through mDataPos must fit that
-            // row.
-            int calibNumOfP = (FenvoVel.PubData.Calib.tempNum - 1) * 3 + FenvoVel.PubData.Calib.presNum[pressID] - 1;
+            // Number of points passed to the sensor fit: every temperature × pressure sample.
+            // Example: 2 temperatures and 2 pressures give 4.
+            int calibNumOfP = FenvoVel.PubData.Calib.tempNum * FenvoVel.PubData.Calib.presNum[pressID];
             float delta = FenvoVel.PubData.Param.pressURV[pressID] - FenvoVel.PubData.Param.pressLRV[pressID];
             double[] Offset0s = new double[5];
             double[] Ctc1s = new double[5];
@@ -475,9 +459,9 @@ namespace QuanoDex
                     T = FenvoVel.PubData.DeviceData.T0 + (sensorT - FenvoVel.PubData.DeviceData.MTO[devIdx]) * FenvoVel.PubData.DeviceData.KT[devIdx]
                             * (1 + FenvoVel.PubData.DeviceData.Kts[devIdx] * (sensorT - FenvoVel.PubData.DeviceData.MTO[devIdx]) * FenvoVel.PubData.DeviceData.KT[devIdx])
                             * 128;
-                    PDAT[mDataPos[calibNumOfP - 1][count]] = PADCcalc;
-                    POUT[mDataPos[calibNumOfP - 1][count]] = PADCerr;
-                    TDAT[mDataPos[calibNumOfP - 1][count]] = T;
+                    PDAT[count] = PADCcalc;
+                    POUT[count] = PADCerr;
+                    TDAT[count] = T;
                     count++;
                 }
             }

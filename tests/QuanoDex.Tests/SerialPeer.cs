@@ -16,7 +16,7 @@ namespace QuanoDex.Tests
     sealed class SerialPeer : IDisposable
     {
         readonly Process mSocat;
-        readonly FileStream mPeer;
+        readonly FileStream mPeer, mPeerOut;
         readonly Thread mThread;
         public readonly List<string> Commands = new List<string>();
         public readonly Uart Uart;
@@ -31,7 +31,9 @@ namespace QuanoDex.Tests
             for (int i = 0; i < 100 && !(File.Exists(app) && File.Exists(peer)); i++)
                 Thread.Sleep(50);
 
-            mPeer = new FileStream(peer, FileMode.Open, FileAccess.ReadWrite);
+            // Read and written through two handles: one FileStream on a tty writes its read buffer back.
+            mPeer = new FileStream(peer, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            mPeerOut = new FileStream(peer, FileMode.Open, FileAccess.Write, FileShare.ReadWrite);
             Uart = new Uart(new SerialPort(app));
             mThread = new Thread(() =>
             {
@@ -53,8 +55,8 @@ namespace QuanoDex.Tests
                         if (answer != null)
                         {
                             byte[] data = Encoding.ASCII.GetBytes(answer + "\r\n");
-                            mPeer.Write(data, 0, data.Length);
-                            mPeer.Flush();
+                            mPeerOut.Write(data, 0, data.Length);
+                            mPeerOut.Flush();
                         }
                     }
                 }
@@ -67,6 +69,7 @@ namespace QuanoDex.Tests
         {
             try { mSocat.Kill(); } catch (Exception) { }
             mPeer.Dispose();
+            mPeerOut.Dispose();
         }
     }
 }

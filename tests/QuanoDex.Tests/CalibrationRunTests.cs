@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using FenvoVel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+using Xunit;
+
+namespace QuanoDex.Tests
+{
+    public class CalibrationRunTests
+    {
+        const int TASK_COMPLETE = 9;
+
+        [Fact]
+        public void CalibrationRunCompletesAgainstTheDeviceStandIn()
+        {
+            using (Bench bench = new Bench(2))
+            {
+                bench.SetParams(("温度测试点1", "20.0"), ("电流测试点数", "2"), ("电流测试点1", "4.0000"), ("电流测试点2", "20.0000"),
+                    ("压力校准点数1", "2"), ("压力校准点1-1", "-40.000"), ("压力校准点1-2", "40.000"),
+                    ("压力测试点数1", "2"), ("压力测试点1-1", "-40.000"), ("压力测试点1-2", "40.000"));
+                PubData.Check.currentDelay = 3; PubData.Check.currentInterval = 1; PubData.Check.currentCheckNum = 2;
+                PubData.Check.presCheckNum = 1; PubData.Check.presInterval = 1; PubData.Check.senPressDelay = 2;
+                PubData.Check.presAdcCollectDelay = 3; PubData.Check.presAdcCollectInterval = 1; PubData.Check.presAdcCollectNum = 2;
+                PubData.Check.tempBoxInterval = 1; PubData.Check.tempBoxCheckNum = 1; PubData.Check.senTempDelay = 0;
+
+                bench.Open();
+                bench.Call("barBtnScan_ItemClick", null, null);
+                Assert.True(PubData.DeviceData.select[0] && PubData.DeviceData.select[1]);
+
+                // The Start handler after its licence check, with the run options of its prompt.
+                PubData.Option.bCheckPress = true;
+                PubData.Option.bStartTempbox = true;
+                PubData.Option.bBackToRoom = true;
+                PubData.Option.bStopTempbox = true;
+                PubData.Option.bCpcVent = true;
+                Parameter param = (Parameter)MainWindowTests.Field(bench.Window, "mObjParam");
+                PubData.deviceNum = 2;
+                param.SaveData(bench.ProjectPath);
+                param.UpdateSelectOption();
+                bench.Call("CalibDataTableUpdate");
+                Assert.True((bool)bench.Call("TaskStart"));
+
+                PubData.RunningData running() => (PubData.RunningData)MainWindowTests.Field(bench.Window, "mRunningData");
+                Assert.True(bench.Until(() => running().curState == 0, 600), "task " + running().curTask + " step " + running().curStep);
+                Assert.Equal(TASK_COMPLETE, running().curTask);
+
+                string dir = running().fileDir.Replace('\\', '/');
+                Assert.Equal(2, Directory.GetFiles(dir, "CH0*.xlsx").Length);
+                IWorkbook database;
+                using (FileStream file = File.OpenRead(dir + "/Calib_Database.xlsx"))
+                    database = new XSSFWorkbook(file);
+                for (int ch = 1; ch <= 2; ch++)
+                {
+                    // Two test currents and two test pressures, each within 0.05 % of the span.
+                    ISheet currents = database.GetSheet("电流测试-CH" + ch), pressures = database.GetSheet("压力测试-CH" + ch);
+                    Assert.Equal(2, currents.LastRowNum);
+                    Assert.Equal(2, pressures.LastRowNum);
+                    for (int row = 1; row <= 2; row++)
+                    {
+                        Assert.InRange(currents.GetRow(row).GetCell(5).NumericCellValue, -0.05, 0.05);
+                        Assert.InRange(pressures.GetRow(row).GetCell(6).NumericCellValue, -0.05, 0.05);
+                    }
+                }
+
+                // The stand-in holds the sensor coefficients the run packed for the last channel.
+                Assert.True(CtrlBoard.ReadChannelRegs(PubData.DevUart.ctrlBoard, 1, 0xA9, 8));
+                byte[] expected =
+                {
+                    PubData.DeviceRegister.regA9, PubData.DeviceRegister.regAA, PubData.DeviceRegister.regAB, PubData.DeviceRegister.regAC,
+                    PubData.DeviceRegister.regAD, PubData.DeviceRegister.regAE, PubData.DeviceRegister.regAF, PubData.DeviceRegister.regB0
+                };
+                Assert.Equal(expected, OWI.mOwiFrame.data.Take(8).ToArray());
+            }
+        }
+    }
+}
