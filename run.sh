@@ -10,6 +10,8 @@ python3 -m http.server 8321 --bind 127.0.0.1 --directory stubs/UpdateServer >/de
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 
+# The serial-line shim lets Mono open the device stand-in's pseudo-terminals.
+export LD_PRELOAD="$PWD/stubs/Devices/bin/libptyserial.so"
 cd src/QuanoDex/bin/Release/net48
 export MONO_IOMAP=all
 if [ -n "${DISPLAY:-}" ]; then

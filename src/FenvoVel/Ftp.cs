@@ -5,6 +5,11 @@ namespace FenvoVel
 {
     public class Ftp
     {
+        /// <summary>
+        /// Server and login of the report upload; the program sets them from its settings.
+        /// </summary>
+        public static string mHost = "", mUser = "", mPassword = "";
+
         public static void UploadFile(string localPath, string distID, string cpuID, string dirStr)
         {
             try
@@ -13,7 +18,7 @@ namespace FenvoVel
                 // makes every missing level.
                 string fileDir = $"Calibration\\" + $"{distID}-{cpuID}\\" + dirStr + "\\";
 
-                FluentFTP.FtpClient client = new FluentFTP.FtpClient("ftp://files.example/", "<ftp-user>", "<ftp-password>");
+                FluentFTP.FtpClient client = new FluentFTP.FtpClient(mHost, mUser, mPassword);
 
                 // Non-ASCII file names are sent as GB2312.
                 client.Encoding = System.Text.Encoding.GetEncoding("gb2312");

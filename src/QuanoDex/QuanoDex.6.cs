@@ -182,10 +182,10 @@ namespace QuanoDex
                     case 2:
                         // On the first pass (presIdx 0), this repeats step 0 at the last pressure
                         // point of the configuration. Trim therefore measures two points, the
-                        // first and the last.
+                        // first and the last; a configuration of one point measures it once.
                         if (bIsLastCh)
                         {
-                            if (mRunningData.presIdx == 0)
+                            if (mRunningData.presIdx == 0 && PubData.Calib.presNum[mRunningData.pressCfgIdx] > 1)
                             {
                                 mRunningData.presIdx = PubData.Calib.presNum[mRunningData.pressCfgIdx] - 1;
                                 mRunningData.curStep = 0;

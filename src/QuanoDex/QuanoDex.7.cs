@@ -239,9 +239,9 @@ namespace QuanoDex
 
             logMessage = "CH: " + (mRunningData.devIdx + 1);
 
-            // In ammeter debug mode the measured current is replaced by the calibration current of
-            // the current index, so the flow runs without a real meter.
-            if (PubData.DebugEn.bAmmeter) mRunningData.ammeterAo = PubData.Calib.current[mRunningData.currentIdx];
+            // In ammeter debug mode the measured current is replaced by the test current of the
+            // current index, so the flow runs without a real meter.
+            if (PubData.DebugEn.bAmmeter) mRunningData.ammeterAo = PubData.Test.current[mRunningData.currentIdx];
 
             Log_AppendLog("[测试]->" + logMessage + ",[CPC]:" + mRunningData.cpcPres.ToString("F3") + ",[电流]:" + mRunningData.ammeterAo.ToString("F4"), true);
 

@@ -51,8 +51,11 @@ namespace QuanoDex
                 FenvoVel.PubData.DeviceData.distID[devIdx] = FenvoVel.OWI.mOwiFrame.data[9];
                 // Reads 6 config registers starting at 0xA1. Bytes 0..5 of the frame map to
                 // 0xA1..0xA6.
+                byte regA5 = 0, regA6 = 0;
                 if (FenvoVel.CtrlBoard.ReadChannelRegs(FenvoVel.PubData.DevUart.ctrlBoard, devIdx, 0xA1, 6))
                 {
+                    regA5 = FenvoVel.OWI.mOwiFrame.data[4];
+                    regA6 = FenvoVel.OWI.mOwiFrame.data[5];
                     FenvoVel.PubData.DeviceData.select[devIdx] = true;
                     // Bits 5-4 of 0xA1 give the fault current level (0..3).
                     FenvoVel.PubData.DeviceData.faultLvl[devIdx] = (FenvoVel.OWI.mOwiFrame.data[0] & 0x30) >> 4;
@@ -76,11 +79,9 @@ namespace QuanoDex
                     {
                         return false;
                     }
-                    // Sets bit 0 in the two bytes written to 0xA5/0xA6. At this point the frame
-                    // holds the readback of the previous write, because WriteDevRegisters reads
-                    // back into mOwiFrame.data.
-                    mParamDataBuf[0] = (byte)(FenvoVel.OWI.mOwiFrame.data[4] | 0x01);
-                    mParamDataBuf[1] = (byte)(FenvoVel.OWI.mOwiFrame.data[5] | 0x01);
+                    // Sets bit 0 in the 0xA5/0xA6 values read above.
+                    mParamDataBuf[0] = (byte)(regA5 | 0x01);
+                    mParamDataBuf[1] = (byte)(regA6 | 0x01);
                     if (!WriteDevRegisters(devIdx, 0xA5, 0x02, mParamDataBuf))
                     {
                         FenvoVel.PubData.DeviceData.select[devIdx] = false;
@@ -112,8 +113,8 @@ namespace QuanoDex
 
                     // Counts / gain / 2^23 gives the fraction of full scale. Times 3.6 × 1000
                     // gives mV. Example: 0x400000 counts at gain 1 give 1800 mV.
-                    mVd = ((double)pmv / (double)FenvoVel.PubData.DeviceData.gainT[devIdx] / (double)0x800000) * 3.6d * 1000d;
-                    mVp = ((double)tmv / (double)FenvoVel.PubData.GetGainVal(FenvoVel.PubData.DeviceData.gainP[devIdx])
+                    mVd = ((double)tmv / (double)FenvoVel.PubData.DeviceData.gainT[devIdx] / (double)0x800000) * 3.6d * 1000d;
+                    mVp = ((double)pmv / (double)FenvoVel.PubData.GetGainVal(FenvoVel.PubData.DeviceData.gainP[devIdx])
                         / (double)0x800000) * 3.6d * 1000d;
 
                     UpdateDataTable(devIdx, "TmV", mVd.ToString("F3"));
@@ -127,10 +128,10 @@ namespace QuanoDex
                     {
                         return false;
                     }
-                    // Clears bit 0 in the same two bytes, after the readings are taken. As with
+                    // Clears bit 0 in the same two values, after the readings are taken. As with
                     // the write above, 0x30 is zeroed around the write and then restored.
-                    mParamDataBuf[0] = (byte)(FenvoVel.OWI.mOwiFrame.data[4] & (~0x01));
-                    mParamDataBuf[1] = (byte)(FenvoVel.OWI.mOwiFrame.data[5] & (~0x01));
+                    mParamDataBuf[0] = (byte)(regA5 & (~0x01));
+                    mParamDataBuf[1] = (byte)(regA6 & (~0x01));
                     if (!WriteDevRegisters(devIdx, 0xA5, 0x02, mParamDataBuf))
                     {
                         FenvoVel.PubData.DeviceData.select[devIdx] = false;

@@ -599,6 +599,9 @@ namespace QuanoDex
             mbSimulation = bSimulation;
 
             FenvoVel.PubData.authDistID = global::QuanoDex.Properties.Settings.Default.DistID;
+            Ftp.mHost = Properties.Settings.Default.FtpHost;
+            Ftp.mUser = Properties.Settings.Default.FtpUser;
+            Ftp.mPassword = Properties.Settings.Default.FtpPassword;
 
             //---------------------------------------------------------
             hideSubWindows();

@@ -23,7 +23,8 @@ namespace QuanoDex.Tests
         readonly Process mDevices;
         readonly string mProjectName = "测试" + Guid.NewGuid().ToString("N").Substring(0, 6);
 
-        public Bench(int channels)
+        /// <param name="slots">channel count of the device settings; by default the stand-in's</param>
+        public Bench(int channels, int slots = 0)
         {
             mDevices = Process.Start(new ProcessStartInfo("mono", $"Devices.exe {Dir} {channels} 1")
             {
@@ -38,7 +39,7 @@ namespace QuanoDex.Tests
             Directory.CreateDirectory(folder);
             foreach (string file in Directory.GetFiles(Path.Combine(Application.StartupPath, "默认")))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-            Edit(Path.Combine(folder, "device_param.xlsx"), new[] { "2", $"{Dir}/presgen", "0", "1", $"{Dir}/tempbox", "6", $"{Dir}/ammeter", "0", $"{Dir}/ctrlboard", channels.ToString() });
+            Edit(Path.Combine(folder, "device_param.xlsx"), new[] { "2", $"{Dir}/presgen", "0", "1", $"{Dir}/tempbox", "6", $"{Dir}/ammeter", "0", $"{Dir}/ctrlboard", (slots > 0 ? slots : channels).ToString() });
 
             IWorkbook projects = new XSSFWorkbook();
             ISheet sheet = projects.CreateSheet("项目");

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using FenvoVel;
@@ -10,11 +11,15 @@ namespace QuanoDex.Tests
 {
     public class CalibrationRunTests
     {
+        const int TASK_CALIB_PRESS = 3;
         const int TASK_COMPLETE = 9;
 
         [Fact]
         public void CalibrationRunCompletesAgainstTheDeviceStandIn()
         {
+            string ftpRoot = Path.Combine(Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(ftpRoot);
+            using (Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -i 127.0.0.1 -p 21 -u calib -P calib -w -d {ftpRoot}") { UseShellExecute = false, RedirectStandardError = true }))
             using (Bench bench = new Bench(2))
             {
                 bench.SetParams(("温度测试点1", "20.0"), ("电流测试点数", "2"), ("电流测试点1", "4.0000"), ("电流测试点2", "20.0000"),
@@ -43,6 +48,16 @@ namespace QuanoDex.Tests
                 Assert.True((bool)bench.Call("TaskStart"));
 
                 PubData.RunningData running() => (PubData.RunningData)MainWindowTests.Field(bench.Window, "mRunningData");
+
+                // Pause during the pressure calibration holds the run where it is; Start resumes it.
+                Assert.True(bench.Until(() => running().curTask == TASK_CALIB_PRESS, 300));
+                bench.Call("barOptPause_ItemClick", null, null);
+                int step = running().curStep;
+                bench.Until(() => false, 3);
+                Assert.Equal(2, running().curState);
+                Assert.Equal((TASK_CALIB_PRESS, step), (running().curTask, running().curStep));
+                Assert.True((bool)bench.Call("TaskStart"));
+
                 Assert.True(bench.Until(() => running().curState == 0, 600), "task " + running().curTask + " step " + running().curStep);
                 Assert.Equal(TASK_COMPLETE, running().curTask);
 
@@ -72,6 +87,13 @@ namespace QuanoDex.Tests
                     PubData.DeviceRegister.regAD, PubData.DeviceRegister.regAE, PubData.DeviceRegister.regAF, PubData.DeviceRegister.regB0
                 };
                 Assert.Equal(expected, OWI.mOwiFrame.data.Take(8).ToArray());
+
+                // The database and both reports went up to the FTP server.
+                string[] uploaded = Directory.GetFiles(ftpRoot, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray();
+                Assert.Contains("Calib_Database.xlsx", uploaded);
+                Assert.Equal(2, uploaded.Count(f => f.StartsWith("CH0")));
+                ftp.Kill();
+                Directory.Delete(ftpRoot, true);
             }
         }
     }
