@@ -274,9 +274,9 @@ namespace QuanoDex
                 PubData.FactoryParam.pressTest = factoryPressTest.Checked;
 
                 rowData.GetCell(cellIndex++).SetCellValue(factoryDeviation.Text);
-                // The accuracy value comes from the list index, while the file stores the
-                // displayed text.
-                PubData.FactoryParam.requiredAccuracy = PubData.GetDeviationValue(factoryDeviation.SelectedIndex);
+                // The accuracy is the displayed text, in %FS.
+                float.TryParse(factoryDeviation.Text, out PubData.FactoryParam.requiredAccuracy);
+                PubData.FactoryParam.requiredAccuracy /= 100;
 
                 rowData.GetCell(cellIndex++).SetCellValue(factoryTemplatePath.Text);
                 PubData.FactoryParam.templatePath = factoryTemplatePath.Text;
@@ -768,6 +768,7 @@ namespace QuanoDex
                     }
 
 
+                    Directory.CreateDirectory(reportPath.Substring(0, reportPath.LastIndexOf("\\")));
                     dr["report"] = reportPath;
                     row.Cells[mTestDataTable.Columns.Count - 1].SetCellValue(reportPath);
 

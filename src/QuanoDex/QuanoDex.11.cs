@@ -240,7 +240,7 @@ namespace QuanoDex
 						this.hideSubWindows();
 						this.showSubWindow(this.mObjFactory.factoryTitle.Height + this.mObjFactory.factoryPanel.Height);
 						this.mObjFactory.Show();
-						this.mObjFactory.SetSelectedPage(2);
+						this.mObjFactory.SetSelectedPage(1);
 					}
 				}
 				catch
@@ -430,7 +430,7 @@ namespace QuanoDex
 					{
 						switch (this.mRunningData.curTask)
 						{
-						// Tasks run in order: re-range (0), an empty step (1), pressure test (2),
+						// Tasks run in order: re-range (0), PV zero (1), pressure test (2),
 						// then completion (3). The re-range moves to the next channel only after
 						// that channel succeeds.
 						case 0:
@@ -449,7 +449,16 @@ namespace QuanoDex
 							}
 							break;
 						case 1:
-							this.mRunningData.curTask++;
+							if (!PubData.FactoryParam.pvZero)
+							{
+								this.mRunningData.curTask++;
+								this.Log_AppendLog("[PV调零]-----------------未选择-----------------", true);
+							}
+							else if (this.FactoryTest_Zero(this.mRunningData.devIdx))
+							{
+								this.mRunningData.curStep = 0;
+								this.mRunningData.bSwNextChannel = true;
+							}
 							break;
 						case 2:
 							if (PubData.FactoryParam.pressTest)

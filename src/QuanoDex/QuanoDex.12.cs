@@ -482,14 +482,9 @@ namespace QuanoDex
                 row["maxErr"] = maxErr.ToString(FenvoVel.PubData.Check.cpcAccuracy);
                 row["maxDiff"] = maxDiff.ToString(FenvoVel.PubData.Check.cpcAccuracy);
 
-                if (Math.Round(Math.Abs(maxErr), 3) <= FenvoVel.PubData.FactoryParam.requiredAccuracy * 16.0)
-                {
-                    FTestUpdateDataTable(i, "result", "OK");
-                }
-                else
-                {
-                    FTestUpdateDataTable(i, "result", "NG");
-                }
+                // Set on the row at once, like the errors above, so the report saved next has it.
+                row["result"] = (Math.Round(Math.Abs(maxErr), 3) <= FenvoVel.PubData.FactoryParam.requiredAccuracy * 16.0) ? "OK" : "NG";
+                FTestUpdateDataTable(i, "result", row["result"].ToString());
             }
         }
 

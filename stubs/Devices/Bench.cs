@@ -17,11 +17,17 @@ namespace Devices
         double mPressure, mSetPoint, mChamberSet = 25;
         bool mChamberRunning;
 
-        public Bench(int channels, byte distId)
+        /// <param name="calibrated">how many channels, from the first, leave calibration for
+        /// -40..40 kPa; the others are raw from the line</param>
+        public Bench(int channels, byte distId, int calibrated)
         {
             Channels = new Channel[channels];
             for (int i = 0; i < channels; i++)
+            {
                 Channels[i] = new Channel(i, distId);
+                if (i < calibrated)
+                    Channels[i].Calibrate(-40, 40);
+            }
         }
 
         public double Pressure { get { return mPressure; } }
@@ -125,6 +131,35 @@ namespace Devices
             PutFloat(0xCF, 0);
             PutFloat(0xD3, 100);
             Regs[0xD8] = (byte)(0xA0 | distId);
+        }
+
+        /// <summary>
+        /// The registers a finished calibration over lrv..urv leaves: the ADC trim maps the raw
+        /// pressure onto the 4–20 mA fraction, the sensor terms pass it through, and the DAC trim
+        /// undoes this channel's DAC error.
+        /// </summary>
+        public void Calibrate(float lrv, float urv)
+        {
+            double raw0 = mPressOffset + mPressGain * lrv / 100, raw1 = mPressOffset + mPressGain * urv / 100;
+            double slope = (16.0 / 24) / (raw1 - raw0);
+            int dig = 0;
+            while (dig < 3 && slope / (1 << dig) >= 1.5)
+                dig++;
+            Put(0xC9, 3, (raw0 - (4.0 / 24) / slope) * (1 << 23));
+            Put(0xCC, 2, (slope / (1 << dig) - 1) * 65536);
+            Regs[0xD7] = (byte)(dig << 6);
+            Put(0xAF, 2, 32767);                        // S0 just under 1
+            Put(0xC5, 2, mDacOffset * 32768);
+            Put(0xC7, 2, (1 / mDacGain - 1) * 65536);
+            PutFloat(0xCF, lrv);
+            PutFloat(0xD3, urv);
+        }
+
+        void Put(int reg, int bytes, double value)
+        {
+            long raw = (long)Math.Round(value);
+            for (int i = 0; i < bytes; i++)
+                Regs[reg + i] = (byte)(raw >> (8 * (bytes - 1 - i)));
         }
 
         void PutFloat(int reg, float value)

@@ -3,8 +3,9 @@
 //   DIR/ammeter    VC8155 ammeter (type 6)
 //   DIR/presgen    Mensor CPC6000 pressure controller (type 2)
 //   DIR/tempbox    DENKI chamber (type 1)
-// Usage: mono Devices.exe DIR CHANNELS [DISTID]. It prints "ready" once the ports exist and runs
-// until its standard input closes. Every reply is computed from what the program sent.
+// Usage: mono Devices.exe DIR CHANNELS [DISTID [CALIBRATED]]: the first CALIBRATED channels come
+// calibrated for -40..40 kPa, as from a finished run. It prints "ready" once the ports exist and
+// runs until its standard input closes. Every reply is computed from what the program sent.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -18,7 +19,8 @@ namespace Devices
         static void Main(string[] args)
         {
             string dir = args[0];
-            Bench bench = new Bench(int.Parse(args[1]), args.Length > 2 ? byte.Parse(args[2]) : (byte)1);
+            Bench bench = new Bench(int.Parse(args[1]), args.Length > 2 ? byte.Parse(args[2]) : (byte)1,
+                args.Length > 3 ? int.Parse(args[3]) : 0);
             Directory.CreateDirectory(dir);
 
             Serve(dir, "ctrlboard", (input, output) => new ControlBoard(bench).Run(input, output));

@@ -24,9 +24,10 @@ namespace QuanoDex.Tests
         readonly string mProjectName = "测试" + Guid.NewGuid().ToString("N").Substring(0, 6);
 
         /// <param name="slots">channel count of the device settings; by default the stand-in's</param>
-        public Bench(int channels, int slots = 0)
+        /// <param name="calibrated">how many of the stand-in's channels come calibrated</param>
+        public Bench(int channels, int slots = 0, int calibrated = 0)
         {
-            mDevices = Process.Start(new ProcessStartInfo("mono", $"Devices.exe {Dir} {channels} 1")
+            mDevices = Process.Start(new ProcessStartInfo("mono", $"Devices.exe {Dir} {channels} 1 {calibrated}")
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
