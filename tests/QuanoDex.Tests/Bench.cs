@@ -11,7 +11,7 @@ using NPOI.XSSF.UserModel;
 namespace QuanoDex.Tests
 {
     /// <summary>
-    /// The device stand-in on its pseudo-terminals, and a project of its own (first row of
+    /// The device stand-in on its pseudo-terminals (none for 0 channels), and a project of its own (first row of
     /// projects.xlsx, folder beside the program) whose device settings point at it. The main
     /// window is made behind the licence check, with the simulation flags off.
     /// </summary>
@@ -27,13 +27,16 @@ namespace QuanoDex.Tests
         /// <param name="calibrated">how many of the stand-in's channels come calibrated</param>
         public Bench(int channels, int slots = 0, int calibrated = 0)
         {
-            mDevices = Process.Start(new ProcessStartInfo("mono", $"Devices.exe {Dir} {channels} 1 {calibrated}")
+            if (channels > 0)
             {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-            });
-            Assert("ready", mDevices.StandardOutput.ReadLine());
+                mDevices = Process.Start(new ProcessStartInfo("mono", $"Devices.exe {Dir} {channels} 1 {calibrated}")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                });
+                Assert("ready", mDevices.StandardOutput.ReadLine());
+            }
 
             ProjectPath = Application.StartupPath + "\\" + mProjectName + "\\";
             string folder = Path.Combine(Application.StartupPath, mProjectName);
@@ -125,9 +128,12 @@ namespace QuanoDex.Tests
         {
             Window?.Dispose();
             PubData.DebugEn.bLicense = false;
-            mDevices.StandardInput.Close();
-            if (!mDevices.WaitForExit(5000))
-                mDevices.Kill();
+            if (mDevices != null)
+            {
+                mDevices.StandardInput.Close();
+                if (!mDevices.WaitForExit(5000))
+                    mDevices.Kill();
+            }
             File.Delete("projects.xlsx");
             Directory.Delete(Path.Combine(Application.StartupPath, mProjectName), true);
         }
