@@ -329,6 +329,7 @@ namespace QuanoDex
                 DataRow row = this.mProjects.Rows[0];
                 this.mCurPrjName = row["项目名称"].ToString();
                 this.mCurPrjDesc = row["描述"].ToString();
+                this.mCurPrjPath = mRunDir + this.mCurPrjName + "\\";
             }
         }
 
