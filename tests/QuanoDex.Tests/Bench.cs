@@ -34,6 +34,7 @@ namespace QuanoDex.Tests
                     UseShellExecute = false,
                     RedirectStandardInput = true,
                     RedirectStandardOutput = true,
+                    RedirectStandardError = true,
                 });
                 Assert("ready", mDevices.StandardOutput.ReadLine());
             }

@@ -19,7 +19,10 @@ namespace QuanoDex.Tests
         {
             string ftpRoot = Path.Combine(Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(ftpRoot);
-            using (Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -i 127.0.0.1 -p 21 -u calib -P calib -w -d {ftpRoot}") { UseShellExecute = false, RedirectStandardError = true }))
+            Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -i 127.0.0.1 -p 21 -u calib -P calib -w -d {ftpRoot}")
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            try
+            {
             using (Bench bench = new Bench(2))
             {
                 bench.SetParams(("温度测试点1", "20.0"), ("电流测试点数", "2"), ("电流测试点1", "4.0000"), ("电流测试点2", "20.0000"),
@@ -92,6 +95,10 @@ namespace QuanoDex.Tests
                 string[] uploaded = Directory.GetFiles(ftpRoot, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray();
                 Assert.Contains("Calib_Database.xlsx", uploaded);
                 Assert.Equal(2, uploaded.Count(f => f.StartsWith("CH0")));
+            }
+            }
+            finally
+            {
                 ftp.Kill();
                 Directory.Delete(ftpRoot, true);
             }
