@@ -20,7 +20,7 @@ namespace QuanoDex
             "状态",
             "测试标识",
             "测试人",
-            "测试时间",
+            "ReportPath",                   // Report_WriteDevParam writes the report path here; Report reads it by this name
             "OutputMin/4mA(uA)",
             "OutputMax/20mA(uA)",
             "G*2",
@@ -93,13 +93,14 @@ namespace QuanoDex
             "压力测试温箱温度"
         };
 
+        // The first five name the options Report_WriteTaskInfo writes, as Report reads them.
         public static string[] mTaskInfo = new string[]
         {
-            "测试任务",
+            "写入参数",
+            "电流校准",
+            "压力校准",
             "电流测试",
             "压力测试",
-            "产品类型",
-            "用户信息",
             "自动子任务选项",
             "选中通道"
         };

@@ -598,7 +598,8 @@ namespace QuanoDex
                         if (mReportData.bChSelect[i] && j < sheetRow.Cells.Count)
                         {
                             dataRow = sheet.GetRow(i + 1);
-                            mReportFile[i] = Path.GetFileName(dataRow.GetCell(j).ToString());
+                            // The stored path has Windows separators; both kinds are split on.
+                            mReportFile[i] = Path.GetFileName(dataRow.GetCell(j).ToString().Replace('\\', '/'));
                         }
                     }
                     // Only fires chGroup_SelectedIndexChanged if the index actually changes.
@@ -755,7 +756,8 @@ namespace QuanoDex
                 }
                 else if (mReportData.bCurrentTest)
                 {
-                    curveType.SelectedIndex = 2;
+                    // The current-error curve is the third item where it is offered.
+                    curveType.SelectedIndex = Math.Min(2, curveType.Items.Count - 1);
                     // Index 7 in the current-error list is 32 uA.
                     deviationType.SelectedIndex = 7;
                     cb_TAll.Checked = true;
@@ -1802,7 +1804,7 @@ namespace QuanoDex
             chGroup.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             chGroup.DropDownStyle = ComboBoxStyle.DropDownList;
             chGroup.FormattingEnabled = true;
-            chGroup.Items.AddRange(new object[] { "01~30", "31~60", "61~90", "91~120", "121~150", "151~180", "181~210" });
+            chGroup.Items.AddRange(new object[] { "01~30", "31~60", "61~90", "91~120", "121~150", "151~180", "181~210", "211~240" });
             chGroup.Location = new Point(120, 27);
             chGroup.Name = "chGroup";
             chGroup.Size = new Size(76, 22);

@@ -91,6 +91,16 @@ namespace QuanoDex.Tests
                 };
                 Assert.Equal(expected, OWI.mOwiFrame.data.Take(8).ToArray());
 
+                // The report viewer loads the database: its channels and which tasks ran.
+                using (Report report = new Report(bench.ProjectPath))
+                {
+                    Assert.True((bool)typeof(Report).GetMethod("loadReportData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(report, new object[] { running().databasePath.Replace('\\', '/') }));
+                    PubData.CalibReportData data = (PubData.CalibReportData)MainWindowTests.Field(report, "mReportData");
+                    Assert.Equal(2, data.mDeviceNum);
+                    Assert.True(data.bPressCalib && data.bPressTest);
+                }
+
                 // The database and both reports went up to the FTP server.
                 string[] uploaded = Directory.GetFiles(ftpRoot, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray();
                 Assert.Contains("Calib_Database.xlsx", uploaded);
