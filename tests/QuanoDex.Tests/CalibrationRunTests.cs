@@ -23,89 +23,89 @@ namespace QuanoDex.Tests
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             try
             {
-            using (Bench bench = new Bench(2))
-            {
-                bench.SetParams(("温度测试点1", "20.0"), ("电流测试点数", "2"), ("电流测试点1", "4.0000"), ("电流测试点2", "20.0000"),
-                    ("压力校准点数1", "2"), ("压力校准点1-1", "-40.000"), ("压力校准点1-2", "40.000"),
-                    ("压力测试点数1", "2"), ("压力测试点1-1", "-40.000"), ("压力测试点1-2", "40.000"));
-                PubData.Check.currentDelay = 3; PubData.Check.currentInterval = 1; PubData.Check.currentCheckNum = 2;
-                PubData.Check.presCheckNum = 1; PubData.Check.presInterval = 1; PubData.Check.senPressDelay = 2;
-                PubData.Check.presAdcCollectDelay = 3; PubData.Check.presAdcCollectInterval = 1; PubData.Check.presAdcCollectNum = 2;
-                PubData.Check.tempBoxInterval = 1; PubData.Check.tempBoxCheckNum = 1; PubData.Check.senTempDelay = 0;
-
-                bench.Open();
-                bench.Call("barBtnScan_ItemClick", null, null);
-                Assert.True(PubData.DeviceData.select[0] && PubData.DeviceData.select[1]);
-
-                // The Start handler after its licence check, with the run options of its prompt.
-                PubData.Option.bCheckPress = true;
-                PubData.Option.bStartTempbox = true;
-                PubData.Option.bBackToRoom = true;
-                PubData.Option.bStopTempbox = true;
-                PubData.Option.bCpcVent = true;
-                Parameter param = (Parameter)MainWindowTests.Field(bench.Window, "mObjParam");
-                PubData.deviceNum = 2;
-                param.SaveData(bench.ProjectPath);
-                param.UpdateSelectOption();
-                bench.Call("CalibDataTableUpdate");
-                Assert.True((bool)bench.Call("TaskStart"));
-
-                PubData.RunningData running() => (PubData.RunningData)MainWindowTests.Field(bench.Window, "mRunningData");
-
-                // Pause during the pressure calibration holds the run where it is; Start resumes it.
-                Assert.True(bench.Until(() => running().curTask == TASK_CALIB_PRESS, 300));
-                bench.Call("barOptPause_ItemClick", null, null);
-                int step = running().curStep;
-                bench.Until(() => false, 3);
-                Assert.Equal(2, running().curState);
-                Assert.Equal((TASK_CALIB_PRESS, step), (running().curTask, running().curStep));
-                Assert.True((bool)bench.Call("TaskStart"));
-
-                Assert.True(bench.Until(() => running().curState == 0, 600), "task " + running().curTask + " step " + running().curStep);
-                Assert.Equal(TASK_COMPLETE, running().curTask);
-
-                string dir = running().fileDir.Replace('\\', '/');
-                Assert.Equal(2, Directory.GetFiles(dir, "CH0*.xlsx").Length);
-                IWorkbook database;
-                using (FileStream file = File.OpenRead(dir + "/Calib_Database.xlsx"))
-                    database = new XSSFWorkbook(file);
-                for (int ch = 1; ch <= 2; ch++)
+                using (Bench bench = new Bench(2))
                 {
-                    // Two test currents and two test pressures, each within 0.05 % of the span.
-                    ISheet currents = database.GetSheet("电流测试-CH" + ch), pressures = database.GetSheet("压力测试-CH" + ch);
-                    Assert.Equal(2, currents.LastRowNum);
-                    Assert.Equal(2, pressures.LastRowNum);
-                    for (int row = 1; row <= 2; row++)
+                    bench.SetParams(("温度测试点1", "20.0"), ("电流测试点数", "2"), ("电流测试点1", "4.0000"), ("电流测试点2", "20.0000"),
+                        ("压力校准点数1", "2"), ("压力校准点1-1", "-40.000"), ("压力校准点1-2", "40.000"),
+                        ("压力测试点数1", "2"), ("压力测试点1-1", "-40.000"), ("压力测试点1-2", "40.000"));
+                    PubData.Check.currentDelay = 3; PubData.Check.currentInterval = 1; PubData.Check.currentCheckNum = 2;
+                    PubData.Check.presCheckNum = 1; PubData.Check.presInterval = 1; PubData.Check.senPressDelay = 2;
+                    PubData.Check.presAdcCollectDelay = 3; PubData.Check.presAdcCollectInterval = 1; PubData.Check.presAdcCollectNum = 2;
+                    PubData.Check.tempBoxInterval = 1; PubData.Check.tempBoxCheckNum = 1; PubData.Check.senTempDelay = 0;
+
+                    bench.Open();
+                    bench.Call("barBtnScan_ItemClick", null, null);
+                    Assert.True(PubData.DeviceData.select[0] && PubData.DeviceData.select[1]);
+
+                    // The Start handler after its licence check, with the run options of its prompt.
+                    PubData.Option.bCheckPress = true;
+                    PubData.Option.bStartTempbox = true;
+                    PubData.Option.bBackToRoom = true;
+                    PubData.Option.bStopTempbox = true;
+                    PubData.Option.bCpcVent = true;
+                    Parameter param = (Parameter)MainWindowTests.Field(bench.Window, "mObjParam");
+                    PubData.deviceNum = 2;
+                    param.SaveData(bench.ProjectPath);
+                    param.UpdateSelectOption();
+                    bench.Call("CalibDataTableUpdate");
+                    Assert.True((bool)bench.Call("TaskStart"));
+
+                    PubData.RunningData running() => (PubData.RunningData)MainWindowTests.Field(bench.Window, "mRunningData");
+
+                    // Pause during the pressure calibration holds the run where it is; Start resumes it.
+                    Assert.True(bench.Until(() => running().curTask == TASK_CALIB_PRESS, 300));
+                    bench.Call("barOptPause_ItemClick", null, null);
+                    int step = running().curStep;
+                    bench.Until(() => false, 3);
+                    Assert.Equal(2, running().curState);
+                    Assert.Equal((TASK_CALIB_PRESS, step), (running().curTask, running().curStep));
+                    Assert.True((bool)bench.Call("TaskStart"));
+
+                    Assert.True(bench.Until(() => running().curState == 0, 600), "task " + running().curTask + " step " + running().curStep);
+                    Assert.Equal(TASK_COMPLETE, running().curTask);
+
+                    string dir = running().fileDir.Replace('\\', '/');
+                    Assert.Equal(2, Directory.GetFiles(dir, "CH0*.xlsx").Length);
+                    IWorkbook database;
+                    using (FileStream file = File.OpenRead(dir + "/Calib_Database.xlsx"))
+                        database = new XSSFWorkbook(file);
+                    for (int ch = 1; ch <= 2; ch++)
                     {
-                        Assert.InRange(currents.GetRow(row).GetCell(5).NumericCellValue, -0.05, 0.05);
-                        Assert.InRange(pressures.GetRow(row).GetCell(6).NumericCellValue, -0.05, 0.05);
+                        // Two test currents and two test pressures, each within 0.05 % of the span.
+                        ISheet currents = database.GetSheet("电流测试-CH" + ch), pressures = database.GetSheet("压力测试-CH" + ch);
+                        Assert.Equal(2, currents.LastRowNum);
+                        Assert.Equal(2, pressures.LastRowNum);
+                        for (int row = 1; row <= 2; row++)
+                        {
+                            Assert.InRange(currents.GetRow(row).GetCell(5).NumericCellValue, -0.05, 0.05);
+                            Assert.InRange(pressures.GetRow(row).GetCell(6).NumericCellValue, -0.05, 0.05);
+                        }
                     }
+
+                    // The stand-in holds the sensor coefficients the run packed for the last channel.
+                    Assert.True(CtrlBoard.ReadChannelRegs(PubData.DevUart.ctrlBoard, 1, 0xA9, 8));
+                    byte[] expected =
+                    {
+                        PubData.DeviceRegister.regA9, PubData.DeviceRegister.regAA, PubData.DeviceRegister.regAB, PubData.DeviceRegister.regAC,
+                        PubData.DeviceRegister.regAD, PubData.DeviceRegister.regAE, PubData.DeviceRegister.regAF, PubData.DeviceRegister.regB0
+                    };
+                    Assert.Equal(expected, OWI.mOwiFrame.data.Take(8).ToArray());
+
+                    // The report viewer loads the database: its channels and which tasks ran.
+                    using (Report report = new Report(bench.ProjectPath))
+                    {
+                        Assert.True((bool)typeof(Report).GetMethod("loadReportData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Invoke(report, new object[] { running().databasePath.Replace('\\', '/') }));
+                        PubData.CalibReportData data = (PubData.CalibReportData)MainWindowTests.Field(report, "mReportData");
+                        Assert.Equal(2, data.mDeviceNum);
+                        Assert.True(data.bPressCalib && data.bPressTest);
+                    }
+
+                    // The database and both reports went up to the FTP server.
+                    string[] uploaded = Directory.GetFiles(ftpRoot, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray();
+                    Assert.Contains("Calib_Database.xlsx", uploaded);
+                    Assert.Equal(2, uploaded.Count(f => f.StartsWith("CH0")));
                 }
-
-                // The stand-in holds the sensor coefficients the run packed for the last channel.
-                Assert.True(CtrlBoard.ReadChannelRegs(PubData.DevUart.ctrlBoard, 1, 0xA9, 8));
-                byte[] expected =
-                {
-                    PubData.DeviceRegister.regA9, PubData.DeviceRegister.regAA, PubData.DeviceRegister.regAB, PubData.DeviceRegister.regAC,
-                    PubData.DeviceRegister.regAD, PubData.DeviceRegister.regAE, PubData.DeviceRegister.regAF, PubData.DeviceRegister.regB0
-                };
-                Assert.Equal(expected, OWI.mOwiFrame.data.Take(8).ToArray());
-
-                // The report viewer loads the database: its channels and which tasks ran.
-                using (Report report = new Report(bench.ProjectPath))
-                {
-                    Assert.True((bool)typeof(Report).GetMethod("loadReportData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                        .Invoke(report, new object[] { running().databasePath.Replace('\\', '/') }));
-                    PubData.CalibReportData data = (PubData.CalibReportData)MainWindowTests.Field(report, "mReportData");
-                    Assert.Equal(2, data.mDeviceNum);
-                    Assert.True(data.bPressCalib && data.bPressTest);
-                }
-
-                // The database and both reports went up to the FTP server.
-                string[] uploaded = Directory.GetFiles(ftpRoot, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray();
-                Assert.Contains("Calib_Database.xlsx", uploaded);
-                Assert.Equal(2, uploaded.Count(f => f.StartsWith("CH0")));
-            }
             }
             finally
             {

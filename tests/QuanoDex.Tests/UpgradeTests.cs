@@ -25,15 +25,15 @@ namespace QuanoDex.Tests
             {
                 using (Bench bench = new Bench(0))
                 {
-                Thread.Sleep(1000);
-                bench.Open();
-                Assert.True((bool)bench.Call("checkVerInfo"));
-                // The newer upgrader came down with it, and its version is kept locally.
-                Assert.Equal("upgrader", File.ReadAllText(Path.Combine(Application.StartupPath, "Upgrade.exe")));
-                Assert.Equal(2, FenvoVel.Profile.ReadIntValue("VERSION", "UpgradeVerCode", Application.StartupPath + "\\version.ini"));
+                    Thread.Sleep(1000);
+                    bench.Open();
+                    Assert.True((bool)bench.Call("checkVerInfo"));
+                    // The newer upgrader came down with it, and its version is kept locally.
+                    Assert.Equal("upgrader", File.ReadAllText(Path.Combine(Application.StartupPath, "Upgrade.exe")));
+                    Assert.Equal(2, FenvoVel.Profile.ReadIntValue("VERSION", "UpgradeVerCode", Application.StartupPath + "\\version.ini"));
 
-                File.WriteAllText(Path.Combine(served, "version.ini"), "[VERSION]\nAppVerCode=14\nAppVerName=1.1.4\nUpgradeVerCode=2\nUpgradeVerName=1.1\n");
-                Assert.False((bool)bench.Call("checkVerInfo"));
+                    File.WriteAllText(Path.Combine(served, "version.ini"), "[VERSION]\nAppVerCode=14\nAppVerName=1.1.4\nUpgradeVerCode=2\nUpgradeVerName=1.1\n");
+                    Assert.False((bool)bench.Call("checkVerInfo"));
                 }
             }
             finally
