@@ -137,7 +137,7 @@ namespace QuanoDex
                 IWorkbook database = Report_LoadData(path);
                 mObjParam.LoadDataFromWorkbook(database);
 
-                ISheet sheet = database.GetSheet("校准结果");
+                ISheet sheet = database.GetSheet("校准结果"), devParam = database.GetSheet("芯体参数");
                 mCalibDataTable.Rows.Clear();
                 for (int j = 0; j < sheet.LastRowNum; j++)
                 {
@@ -190,7 +190,7 @@ namespace QuanoDex
                     PubData.DeviceData.P0 = CellNumber(row, k++);
                     PubData.DeviceData.DIG_GAIN[j] = (byte)CellNumber(row, k++);
 
-                    mRunningData.reportPath[j] = database.GetSheet("芯体参数").GetRow(j + 1).GetCell(4).StringCellValue;
+                    mRunningData.reportPath[j] = devParam.GetRow(j + 1).GetCell(4).StringCellValue;
                 }
                 PubData.deviceNum = mCalibDataTable.Rows.Count;
 

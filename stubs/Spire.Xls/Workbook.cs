@@ -78,7 +78,8 @@ namespace Spire.Xls
             {
                 base.OnPrintPage(e);
                 Worksheet sheet = mOwner.Worksheets[0];
-                int rows = sheet.Rows.Length, cols = sheet.Columns.Length;
+                CellRange[] rowRanges = sheet.Rows;
+                int rows = rowRanges.Length, cols = sheet.Columns.Length;
                 if (rows == 0 || cols == 0)
                     return;
 
@@ -92,7 +93,7 @@ namespace Spire.Xls
                         {
                             RectangleF cell = new RectangleF(area.Left + c * cellW, area.Top + r * cellH, cellW, cellH);
                             e.Graphics.DrawRectangle(Pens.Gray, cell.X, cell.Y, cell.Width, cell.Height);
-                            e.Graphics.DrawString(sheet.Rows[r].Columns[c].Value, font, Brushes.Black, cell);
+                            e.Graphics.DrawString(rowRanges[r].Columns[c].Value, font, Brushes.Black, cell);
                         }
                     }
                 }
