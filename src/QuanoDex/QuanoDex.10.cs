@@ -27,70 +27,45 @@ namespace QuanoDex
             "OF*2"
         };
 
+        // Report_WriteCalibParam's columns: each count, then its CALIB_*_NUM value slots.
         public static string[] mCalibParam = new string[]
         {
-            "芯体型号",
-            "状态",
-            "压力量程代码",
-            "压力量程下限",
-            "压力量程上限",
+            "温度校准点数",
+            "温度点1",
+            "温度点2",
+            "温度点3",
+            "电流校准点数",
+            "电流点1",
+            "电流点2",
+            "电流点3",
+            "压力校准点数",
+            "压力点1",
+            "压力点2",
+            "压力点3",
+            "压力点4",
+        };
+
+        // Report_WriteTestParam's columns: each count, then its TEST_*_NUM value slots.
+        public static string[] mTestParam = new string[]
+        {
+            "温度测试点数",
             "温度点1",
             "温度点2",
             "温度点3",
             "温度点4",
             "温度点5",
-        };
-
-        public static string[] mTestParam = new string[]
-        {
-            "芯体型号",
-            "状态",
-            "电流测试温箱温度1",
-            "电流设置点1",
-            "电流设置点2",
-            "电流设置点3",
-            "电流设置点4",
-            "电流设置点5",
-            "电流设置点6",
-            "电流设置点7",
-            "电流设置点8",
-            "电流设置点9",
-            "电流设置点10",
-            "电流设置点11",
-            "电流设置点12",
-            "电流设置点13",
-            "电流设置点14",
-            "电流设置点15",
-            "电流设置点16",
-            "电流设置点17",
-            "电流设置点18",
-            "电流设置点19",
-            "电流设置点20",
-            "电流设置点21",
-            "电流测试沉浸温度2",
-            "压力压力点1",
-            "压力压力点2",
-            "压力压力点3",
-            "压力压力点4",
-            "压力压力点5",
-            "压力压力点6",
-            "压力压力点7",
-            "压力压力点8",
-            "压力压力点9",
-            "压力压力点10",
-            "压力压力点11",
-            "压力压力点12",
-            "压力压力点13",
-            "压力压力点14",
-            "压力压力点15",
-            "压力压力点16",
-            "压力压力点17",
-            "压力压力点18",
-            "压力压力点19",
-            "压力压力点20",
-            "压力压力点21",
-            "压力测试沉浸温度3",
-            "压力测试温箱温度"
+            "电流测试点数",
+            "电流点1",
+            "电流点2",
+            "电流点3",
+            "电流点4",
+            "电流点5",
+            "压力测试点数",
+            "压力点1",
+            "压力点2",
+            "压力点3",
+            "压力点4",
+            "压力点5"
         };
 
         // The first five name the options Report_WriteTaskInfo writes, as Report reads them.
@@ -105,6 +80,8 @@ namespace QuanoDex
             "选中通道"
         };
 
+        // Column 6 holds the grid's pressure configuration and column 23 the first T/P ADC pair
+        // that Report_WriteCalibResult writes; Report finds them by these names.
         public static string[] mCalibResult = new string[]
         {   "芯体型号",
             "状态",
@@ -112,7 +89,7 @@ namespace QuanoDex
             "电流校准温度1点(V@ADC)",
             "电流校准温度1点(V@MCU)",
             "电流校准温度1点(mA@ADC)",
-            "电流校准温度1点(mA@MCU)",
+            "压力配置",
             "电流校准温度2点(V@ADC)",
             "电流校准温度2点(V@MCU)",
             "电流校准温度2点(mA@ADC)",
@@ -129,7 +106,7 @@ namespace QuanoDex
             "电流校准温度5点(V@MCU)",
             "电流校准温度5点(mA@ADC)",
             "电流校准温度5点(mA@MCU)",
-            "T-k1",
+            "T1P1-TAD",
             "T-b1",
             "T-k2",
             "T-b2",
@@ -195,7 +172,7 @@ namespace QuanoDex
             "温箱温度(℃)",
             "输入电流(mA)",
             "电流输出(mA)",
-            "电流误差(mA)",
+            "误差(mA)",
             "电流误差百分比(%)"
         };
         public static string[] mPressTest = new string[]
@@ -206,7 +183,7 @@ namespace QuanoDex
             "压力表(bar)",
             "换算电流(mA)",
             "电流输出(mA)",
-            "压力误差百分比(%)"
+            "精度(%)"
         };
 
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -27,6 +28,7 @@ namespace QuanoDex.Tests
         /// <param name="calibrated">how many of the stand-in's channels come calibrated</param>
         public Bench(int channels, int slots = 0, int calibrated = 0)
         {
+            ResetPubData();
             if (channels > 0)
             {
                 mDevices = Process.Start(new ProcessStartInfo("mono", $"Devices.exe {Dir} {channels} 1 {calibrated}")
@@ -81,6 +83,20 @@ namespace QuanoDex.Tests
             Save(book, path);
         }
 
+        /// <summary>PubData's statics as a newly started program has them, whatever an earlier test left there.</summary>
+        static void ResetPubData()
+        {
+            foreach (Type type in new[] { typeof(PubData) }.Concat(typeof(PubData).GetNestedTypes()))
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!field.IsLiteral && !field.IsInitOnly)
+                        field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+                type.TypeInitializer?.Invoke(null, null);
+            }
+        }
+
         static IWorkbook Load(string path)
         {
             using (FileStream file = File.OpenRead(path))
@@ -127,7 +143,12 @@ namespace QuanoDex.Tests
 
         public void Dispose()
         {
-            Window?.Dispose();
+            if (Window != null)
+            {
+                // As the window's closing does: its worker threads leave their loops.
+                typeof(global::QuanoDex.QuanoDex).GetField("mTaskEnd", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, true);
+                Window.Dispose();
+            }
             PubData.DebugEn.bLicense = false;
             if (mDevices != null)
             {

@@ -99,6 +99,10 @@ namespace QuanoDex.Tests
                         PubData.CalibReportData data = (PubData.CalibReportData)MainWindowTests.Field(report, "mReportData");
                         Assert.Equal(2, data.mDeviceNum);
                         Assert.True(data.bPressCalib && data.bPressTest);
+                        // Each channel's file gives its P-AD points and test deviations.
+                        Assert.Equal((2, 2), (data.mCalibPressNum[1], data.mTestPressNum[1]));
+                        Assert.True(data.mCalibPAD[1, 0, 1] > data.mCalibPAD[1, 0, 0]);
+                        Assert.InRange(data.mDeviation[1, 0, 1], -0.05, 0.05);
                     }
 
                     // The database and both reports went up to the FTP server.
