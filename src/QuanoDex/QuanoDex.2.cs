@@ -985,6 +985,8 @@ namespace QuanoDex
                 if (cbo.SelectedItem != null && cbo.Text != dataRow["pressCfgID"].ToString())
                 {
                     dataRow["pressCfgID"] = cbo.Text;
+                    // The run reads the channel's configuration from DeviceData.
+                    PubData.DeviceData.pressCfgID[calibData.CurrentCell.RowIndex] = (byte)cbo.SelectedIndex;
                 }
             }
             catch

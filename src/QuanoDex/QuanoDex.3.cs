@@ -936,6 +936,7 @@ namespace QuanoDex
                 dr["distID"] = "";
                 dr["devNo"] = "";
                 dr["pressCfgID"] = "配置1";//新增加
+                DeviceData.pressCfgID[i - 1] = 0;
                 dr["TmV"] = "";
                 dr["PmV"] = "";
                 dr["register"] = "寄存器";

@@ -38,6 +38,9 @@ namespace QuanoDex
         public void Wait_End()
         {
             Close();
+            // Mono leaves a tool window that was shown from a modal dialog's handler on screen
+            // after Close; disposing it takes the window away.
+            Dispose();
         }
     }
 }

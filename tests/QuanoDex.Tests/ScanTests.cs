@@ -12,12 +12,16 @@ namespace QuanoDex.Tests
             using (Bench bench = new Bench(1, 2))
             {
                 bench.Open();
+                // A configuration left by a loaded database goes back to 配置1 with the new rows.
+                PubData.DeviceData.pressCfgID[0] = 1;
                 bench.Call("barBtnScan_ItemClick", null, null);
                 bench.Until(() => false, 1);
 
                 DataTable table = (DataTable)MainWindowTests.Field(bench.Window, "mCalibDataTable");
                 DataRow online = table.Rows[0];
                 Assert.Equal("在线", online["status"]);
+                Assert.Equal("配置1", online["pressCfgID"]);
+                Assert.Equal(0, PubData.DeviceData.pressCfgID[0]);
                 Assert.Equal("1", online["distID"]);
                 Assert.Equal(0f, PubData.DeviceData.LRV[0]);
                 Assert.Equal(100f, PubData.DeviceData.URV[0]);
