@@ -83,19 +83,26 @@ namespace Spire.Xls
                 if (rows == 0 || cols == 0)
                     return;
 
+                // The page is drawn on a 300 dpi bitmap first: Mono's printer graphics drop text
+                // that is laid out in a rectangle, and offset text drawn at a point.
                 Rectangle area = e.MarginBounds;
                 float cellW = (float)area.Width / cols, cellH = Math.Min(20f, (float)area.Height / rows);
+                using (Bitmap page = new Bitmap(area.Width * 3, area.Height * 3))
+                using (Graphics graphics = Graphics.FromImage(page))
                 using (Font font = new Font(System.Drawing.FontFamily.GenericSansSerif, Math.Max(4f, cellH * 0.45f), FontStyle.Regular, GraphicsUnit.Pixel))
                 {
+                    graphics.Clear(Color.White);
+                    graphics.ScaleTransform(3, 3);
                     for (int r = 0; r < rows; r++)
                     {
                         for (int c = 0; c < cols; c++)
                         {
-                            RectangleF cell = new RectangleF(area.Left + c * cellW, area.Top + r * cellH, cellW, cellH);
-                            e.Graphics.DrawRectangle(Pens.Gray, cell.X, cell.Y, cell.Width, cell.Height);
-                            e.Graphics.DrawString(rowRanges[r].Columns[c].Value, font, Brushes.Black, cell);
+                            RectangleF cell = new RectangleF(c * cellW, r * cellH, cellW, cellH);
+                            graphics.DrawRectangle(Pens.Gray, cell.X, cell.Y, cell.Width, cell.Height);
+                            graphics.DrawString(rowRanges[r].Columns[c].Value, font, Brushes.Black, cell);
                         }
                     }
+                    e.Graphics.DrawImage(page, area);
                 }
                 e.HasMorePages = false;
             }
