@@ -32,8 +32,11 @@ namespace FenvoVel
                 System.Threading.Thread.Sleep(10);
                 s_left--;
                 // Pumps the message loop between slices so the form keeps repainting; event
-                // handlers can therefore run during the wait.
-                Application.DoEvents();
+                // handlers can therefore run during the wait. Only the window thread (STA) pumps:
+                // under Mono all threads share one X connection, and a worker thread that pumps
+                // takes the events the window thread is waiting for.
+                if (System.Threading.Thread.CurrentThread.GetApartmentState() == System.Threading.ApartmentState.STA)
+                    Application.DoEvents();
             }
         }
 

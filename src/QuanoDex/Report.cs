@@ -97,6 +97,7 @@ namespace QuanoDex
         private TextBox filePath;
         private Label label1;
         private SimpleButton btnSelectFile;
+        private SimpleButton btnPhoto;
         private ComboBox curveType;
         private Label label3;
         private ComboBox deviationType;
@@ -1567,6 +1568,7 @@ namespace QuanoDex
             label3 = new Label();
             Curve1 = new Chart();
             btnSelectFile = new SimpleButton();
+            btnPhoto = new SimpleButton();
             filePath = new TextBox();
             groupBox2 = new GroupBox();
             chGroup = new ComboBox();
@@ -1629,6 +1631,7 @@ namespace QuanoDex
             panel1.Controls.Add(label3);
             panel1.Controls.Add(Curve1);
             panel1.Controls.Add(btnSelectFile);
+            panel1.Controls.Add(btnPhoto);
             panel1.Controls.Add(filePath);
             panel1.Controls.Add(groupBox2);
             panel1.Controls.Add(label1);
@@ -1746,6 +1749,15 @@ namespace QuanoDex
             btnSelectFile.TabIndex = 29;
             btnSelectFile.Text = "...";
             btnSelectFile.Click += btnSelectFile_Click;
+            // 
+            // btnPhoto
+            // 
+            btnPhoto.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnPhoto.Location = new Point(1150, 668);
+            btnPhoto.Name = "btnPhoto";
+            btnPhoto.Size = new Size(87, 25);
+            btnPhoto.Text = "保存图片";
+            btnPhoto.Click += btnPhoto_Click;
             // 
             // filePath
             // 

@@ -152,7 +152,28 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public void BeginInit() { }
+        // The designer fills the panels before it sizes this control: their controls take their
+        // anchors once the panels have their size, at the first layout after BeginInit.
+        private bool mPanelsSuspended;
+
+        public void BeginInit()
+        {
+            Panel1.SuspendLayout();
+            Panel2.SuspendLayout();
+            mPanelsSuspended = true;
+        }
+
         public void EndInit() { }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            if (mPanelsSuspended)
+            {
+                mPanelsSuspended = false;
+                Panel1.ResumeLayout(false);
+                Panel2.ResumeLayout(false);
+            }
+        }
     }
 }
