@@ -1,6 +1,7 @@
 /*
  * Native stand-in for the kernel32 calls the program makes under Mono (built as libkernel32.so
- * beside the program, which Mono finds for DllImport("kernel32") and ("kernel32.dll")):
+ * beside the program, which Mono finds for DllImport("kernel32"), and for ("kernel32.dll") through
+ * the dllmap in the program's config):
  * GetPrivateProfileString / WritePrivateProfileString read and write the INI file for real;
  * Beep and SetThreadExecutionState have nothing to drive here and answer as Windows does on
  * success. Backslashes in INI paths are taken as folder separators.
