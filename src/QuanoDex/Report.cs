@@ -1508,8 +1508,11 @@ namespace QuanoDex
 
             if (sfd.ShowDialog() == DialogResult.OK)
             {
-                // The pause lets the closed dialog leave the screen before capture.
+                // The pause lets the closed dialog leave the screen; the window's queued paints
+                // (the form and its charts) then run, so the area it covered is redrawn before the
+                // capture.
                 System.Threading.Thread.Sleep(500);//为了将对话框消失
+                Application.DoEvents();
                 Bitmap t = new Bitmap(this.Width, this.Height);//实例化一个和窗体一样大的bitmap
                 Graphics g = Graphics.FromImage(t);
                 g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
