@@ -76,17 +76,20 @@ namespace FenvoVel
         //标定/检测通用参数
         public static class Check
         {
+            //温箱每升高5度的延时时间:30s,120s
+            public static int tempBoxDelayDef = 30;
+
             //温箱每升高5度的延时时间:120s
-            public static int tempBoxDelay;
+            public static int tempBoxDelay = tempBoxDelayDef;
 
             //温度检测总时长 300s
-            public static int tempBoxCheckNum;//每个温度读温箱温度次数
+            public static int tempBoxCheckNum = 300 / 5;//每个温度读温箱温度次数
 
             //温箱检测间隔时间 5s
-            public static int tempBoxInterval;
+            public static int tempBoxInterval = 5;
 
             //温箱检测偏差:节点与目标值偏差 0.075
-            public static float tempBoxDeviation;
+            public static float tempBoxDeviation = 0.075f;
 
             //压力表检测参数:2s
             public static int presCheckNum = 3;
@@ -98,9 +101,6 @@ namespace FenvoVel
 
             public static string cpcAccuracy = "F3";
 
-
-            //温箱每升高5度的延时时间:30s,120s
-            public static int tempBoxDelayDef = 30;
 
             //工厂标定检测参数
             //电流检测延时时间:10s

@@ -31,7 +31,8 @@ namespace Devices
         }
 
         public double Pressure { get { return mPressure; } }
-        public double Temperature { get { return mChamberRunning ? mChamberSet : 25; } }
+        /// <summary>A running chamber settles a few hundredths of a degree off its set point.</summary>
+        public double Temperature { get { return mChamberRunning ? mChamberSet + 0.04 : 25; } }
 
         public Channel Channel(int index)
         {
@@ -84,7 +85,7 @@ namespace Devices
             }
         }
 
-        /// <summary>DENKI chamber, command set as TempBox speaks it; it reaches its set point at once.</summary>
+        /// <summary>DENKI chamber, command set as TempBox speaks it; it settles at once.</summary>
         public string Chamber(string cmd)
         {
             lock (Lock)
@@ -92,7 +93,7 @@ namespace Devices
                 if (cmd == "ROM?")
                     return "DENKI";
                 if (cmd == "TEMP?")
-                    return string.Format(CultureInfo.InvariantCulture, "{0:F1},{1:F1},150.0,-40.0", Temperature, mChamberSet);
+                    return string.Format(CultureInfo.InvariantCulture, "{0:F2},{1:F1},150.0,-40.0", Temperature, mChamberSet);
                 if (cmd.StartsWith("TEMP, S"))
                     mChamberSet = double.Parse(cmd.Substring(7), CultureInfo.InvariantCulture);
                 else if (cmd == "MODE, CONSTANT")
