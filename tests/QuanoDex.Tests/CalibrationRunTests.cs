@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using FenvoVel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -31,7 +33,7 @@ namespace QuanoDex.Tests
                     PubData.Check.currentDelay = 3; PubData.Check.currentInterval = 1; PubData.Check.currentCheckNum = 2;
                     PubData.Check.presCheckNum = 1; PubData.Check.presInterval = 1; PubData.Check.senPressDelay = 2;
                     PubData.Check.presAdcCollectDelay = 3; PubData.Check.presAdcCollectInterval = 1; PubData.Check.presAdcCollectNum = 2;
-                    PubData.Check.tempBoxInterval = 1; PubData.Check.tempBoxCheckNum = 1; PubData.Check.senTempDelay = 0;
+                    PubData.Check.tempBoxInterval = 1; PubData.Check.tempBoxCheckNum = 1; PubData.Check.senTempDelay = 30;
 
                     bench.Open();
                     bench.Call("barBtnScan_ItemClick", null, null);
@@ -55,14 +57,31 @@ namespace QuanoDex.Tests
                     // Pause during the pressure calibration holds the run where it is; Start resumes it.
                     Assert.True(bench.Until(() => running().curTask == TASK_CALIB_PRESS, 300));
                     bench.Call("barOptPause_ItemClick", null, null);
+                    bench.Until(() => false, 1); // the step under way ends
                     int step = running().curStep;
                     bench.Until(() => false, 3);
                     Assert.Equal(2, running().curState);
                     Assert.Equal((TASK_CALIB_PRESS, step), (running().curTask, running().curStep));
                     Assert.True((bool)bench.Call("TaskStart"));
 
+                    // 结束等待 ends the 30-minute sensor-temperature wait; the log says so and the run goes on.
+                    Assert.True(bench.Until(() => running().curStep == 2, 60));
+                    bench.Call("btnSkipWait_Click", null, null);
+                    Assert.True(bench.Until(() => running().curStep > 2, 10));
+                    Assert.Contains("人为结束等待", ((Control)MainWindowTests.Field(bench.Window, "log")).Text);
+
                     Assert.True(bench.Until(() => running().curState == 0, 600), "task " + running().curTask + " step " + running().curStep);
                     Assert.Equal(TASK_COMPLETE, running().curTask);
+
+                    // The live curves got the run's currents, the chamber at its set point and the P/T ADC readings.
+                    Series[] curves = (Series[])MainWindowTests.Field(MainWindowTests.Field(bench.Window, "mObjCurve"), "mSeries");
+                    Assert.Contains(curves[0].Points, p => Math.Abs(p.YValues[0] - 20) < 0.05);
+                    Assert.Contains(curves[1].Points, p => Math.Abs(p.YValues[0] - 20) < 0.075);
+                    Assert.True(curves[2].Points.Count > 0 && curves[3].Points.Count > 0);
+                    // The progress page shows the pressure calibration and test at 20 ℃ as done.
+                    Progress progress = (Progress)MainWindowTests.Field(bench.Window, "mObjProgress");
+                    foreach (string label in new[] { "progCalibPT1State", "progTestPT1State" })
+                        Assert.StartsWith("20.0 已完成", ((Label)MainWindowTests.Field(progress, label)).Text);
 
                     string dir = running().fileDir.Replace('\\', '/');
                     Assert.Equal(2, Directory.GetFiles(dir, "CH0*.xlsx").Length);

@@ -8,6 +8,8 @@ namespace QuanoDex.Tests
     sealed class MessageBoxAnswer : IDisposable
     {
         readonly Timer mTimer = new Timer { Interval = 200 };
+        /// <summary>Whether a message box came up.</summary>
+        public bool Answered;
 
         public MessageBoxAnswer(DialogResult answer)
         {
@@ -16,7 +18,10 @@ namespace QuanoDex.Tests
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 {
                     if (form.GetType().FullName.Contains("MessageBox"))
+                    {
                         form.DialogResult = answer;
+                        Answered = true;
+                    }
                 }
             };
             mTimer.Start();
