@@ -113,6 +113,8 @@ namespace QuanoDex.Tests
         {
             PubData.DebugEn.bLicense = true;
             Window = new global::QuanoDex.QuanoDex(0);
+            // A handle, as the shown window has: the worker threads then hand their updates to this thread.
+            _ = Window.Handle;
             return Window;
         }
 
