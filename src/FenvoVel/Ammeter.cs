@@ -200,8 +200,7 @@ namespace FenvoVel
     {
         /// <summary>
         /// The receive buffer is static and shared by all calls to this model, so concurrent use on
-        /// two ports would mix responses. It is also not cleared between reads, so bytes left from
-        /// a longer earlier reply can remain in the decoded string.
+        /// two ports would mix responses. Only the bytes of the latest reply are decoded.
         /// </summary>
         private static byte[] mRespBuf = new byte[50];
 
@@ -225,7 +224,7 @@ namespace FenvoVel
                 {
                     uart.Send(sendBuf[i]);
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
-                    if (len < 4 || !System.Text.Encoding.Default.GetString(mRespBuf)
+                    if (len < 4 || !System.Text.Encoding.Default.GetString(mRespBuf, 0, len)
                                                         .Trim('\0').Contains("\r\n"))
                     {
                         bRes = false;
@@ -235,6 +234,7 @@ namespace FenvoVel
             }
             catch (Exception e)
             {
+                bRes = false;
                 Log.Write("8808A init fail: " + e.Message, MsgType.Information);
             }
             // The port is opened and closed on every call, so each call stands alone, including
@@ -265,7 +265,7 @@ namespace FenvoVel
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
                 if(len > 6)
                 {
-                    string resp = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string resp = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
                     var Data = $"[{DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)}]: " + resp + "\r\n";
                     Log.Write(Data, MsgType.Information);
                     if (resp.Contains("\r\n"))
@@ -275,12 +275,10 @@ namespace FenvoVel
                         if (value.Count() >= 1)
                         {
                             Log.Write(value[0], MsgType.Information);
-                            // TryParse's result is ignored: an unparsable token gives 0 and still
-                            // returns true. The meter reports amps, and ×1000 converts to mA, e.g.
-                            // 0.004 → 4.
-                            float.TryParse(value[0], out current);
+                            // An unparsable token gives false. The meter reports amps, and ×1000
+                            // converts to mA, e.g. 0.004 → 4.
+                            bRes = float.TryParse(value[0], out current);
                             current = current * 1000;
-                            bRes = true;
                         }
                     }
                 }
@@ -329,13 +327,14 @@ namespace FenvoVel
                 }
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
 
-                if (len < 3 || !Encoding.Default.GetString(mRespBuf).Trim('\0').Contains("DCI"))
+                if (len < 3 || !Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0').Contains("DCI"))
                 {
                     bRes = false;
                 }
             }
             catch (Exception e)
             {
+                bRes = false;
                 Log.Write("DM3058 init fail: " + e.Message, MsgType.Information);
             }
             uart.Close();
@@ -368,7 +367,7 @@ namespace FenvoVel
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                     if (len > 6)
                     {
-                        string resp = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                        string resp = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
                         var Data = $"[{DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)}]: " + resp + "\r\n";
                         Log.Write(Data, MsgType.Information);
                         if (resp.Contains("\n"))
@@ -376,9 +375,8 @@ namespace FenvoVel
                             string[] value = resp.Split('\n');
                             if (value.Count() >= 1)
                             {
-                                float.TryParse(value[0], out current);
+                                bRes = float.TryParse(value[0], out current);
                                 current = current * 1000;
-                                bRes = true;
                                 break;
                             }
                         }
@@ -433,6 +431,7 @@ namespace FenvoVel
             }
             catch (Exception e)
             {
+                bRes = false;
                 Log.Write("34401A init fail: " + e.Message, MsgType.Information);
             }
             uart.Close();
@@ -483,20 +482,19 @@ namespace FenvoVel
                 {
                     uart.Send("READ?\r\n");
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
-                    // Any non-empty reply is accepted. The first comma-separated field is parsed
-                    // as amps and converted to mA.
+                    // Any non-empty reply is read. The first comma-separated field is parsed
+                    // as amps and converted to mA; false when it is not a number.
                     if (len > 0)
                     {
-                        string resp = System.Text.Encoding.Default.GetString(mRespBuf).Trim('\0');
+                        string resp = System.Text.Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
                         var Data = $"[{DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)}]: " + resp + "\r\n";
                         Log.Write(Data, MsgType.Information);
                         string[] value = resp.Split(',');
                         if (value.Count() >= 1)
                         {
                             Log.Write(value[0], MsgType.Information);
-                            float.TryParse(value[0], out current);
+                            bRes = float.TryParse(value[0], out current);
                             current = current * 1000;
-                            bRes = true;
                             break;
                         }
                     }

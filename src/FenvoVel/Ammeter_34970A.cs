@@ -34,8 +34,7 @@ namespace FenvoVel
                     "CURR:RANG 0.100000\r\n",
                     "CURR:NPLC 10\r\n",
                 };
-                // Set before the commands go out, so an exception while sending still returns
-                // true.
+                // Set before the commands go out; an exception while sending clears it again.
                 bRet = true;
                 uart.mSerialPort.ReadTimeout = 200;
                 uart.mSerialPort.DtrEnable = true;
@@ -48,6 +47,7 @@ namespace FenvoVel
             }
             catch (Exception ex)
             {
+                bRet = false;
                 Log.Write("34970A init fail: " + ex.Message, MsgType.Information);
             }
             // The port is closed on every path after a successful open so another task can take
@@ -92,7 +92,8 @@ namespace FenvoVel
 
         /// <summary>
         /// Returns the reading scaled by 1000, so a meter reply in amps comes back in mA; false
-        /// when the port fails, nothing arrives or no comma-separated field is found.
+        /// when the port fails, nothing arrives, no comma-separated field is found or the reading
+        /// does not parse.
         /// </summary>
         public static bool ReadCurrent(Uart uart, out float current)
         {
@@ -119,9 +120,7 @@ namespace FenvoVel
                     len = uart.Receive(mRespBuf, mRespBuf.Length);
                     if (len > 0)
                     {
-                        // The buffer is never cleared, so bytes left from a longer earlier reply
-                        // stay after the new one and end up in this string.
-                        string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                        string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                         string str = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)
                                 + "]: " + readStr + "\r\n";
@@ -135,12 +134,11 @@ namespace FenvoVel
 
                             if (deviceResp.Count() >= 2)
                             {
-                                // Takes the second comma field; if it does not parse, current
-                                // becomes 0 and the method still returns true.
-                                float.TryParse(deviceResp[1], out current);
+                                // Takes the first comma field, the reading; false if it does
+                                // not parse.
+                                bRet = float.TryParse(deviceResp[0], out current);
                                 // Amps to mA, e.g. 0.012 A becomes 12.0 mA.
                                 current = current * 1000.0f;
-                                bRet = true;
                                 break;
                             }
                         }

@@ -34,7 +34,7 @@ namespace FenvoVel
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
                 if (len > 4)
                 {
-                    string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
                     if (readStr.Contains("DCI"))
                     {
                         bRet = true;
@@ -86,7 +86,7 @@ namespace FenvoVel
 
                 if (len > 4)
                 {
-                    string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     string str = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)
                                 + "]: " + readStr + "\r\n";
@@ -94,10 +94,9 @@ namespace FenvoVel
 
                     if (readStr.Contains("\r\n"))
                     {   
-                        // The whole reply string is parsed, so any extra text makes parsing fail
-                        // and current stays 0 while true is still returned.
-                        float.TryParse(readStr, out current);
-                        bRet = true;
+                        // The whole reply string is parsed; a reply that is not a number
+                        // gives false.
+                        bRet = float.TryParse(readStr, out current);
                     }
                 }
                 else

@@ -74,7 +74,7 @@ namespace FenvoVel
 
                 if (len > 4)
                 {
-                    string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     string str = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)
                                 + "]: " + readStr + "\r\n";
@@ -86,10 +86,9 @@ namespace FenvoVel
 
                     if (deviceResp.Count() >= 1)
                     {
-                        float.TryParse(deviceResp[0], out current);
+                        bRet = float.TryParse(deviceResp[0], out current);
                         // Amps to mA, e.g. 0.02 A gives 20.0 mA.
                         current = current * 1000.0f;
-                        bRet = true;
                     }
                 }
                 else

@@ -36,7 +36,7 @@ namespace FenvoVel
                 // not checked further.
                 if (len >= 4)
                 {
-                    string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
                     if (!readStr.Contains("\r\n"))
                     {
                         bRet = false;
@@ -50,6 +50,7 @@ namespace FenvoVel
             }
             catch (Exception ex)
             {
+                bRet = false;
                 Log.Write("8246B init fail: " + ex.Message, MsgType.Information);
             }
 
@@ -94,7 +95,7 @@ namespace FenvoVel
                 // Replies of 11 bytes or fewer count as failed reads.
                 if (len > 11)
                 {
-                    string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     string str = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)
                                 + "]: " + readStr + "\r\n";
@@ -106,9 +107,8 @@ namespace FenvoVel
                         // prefix; a reply shorter than 11 characters from there throws and is
                         // logged as a read failure.
                         readStr = readStr.Substring(5, 6);
-                        // An unparsable field leaves 0 and still returns true.
-                        float.TryParse(readStr, out current);
-                        bRet = true;
+                        // An unparsable field gives false.
+                        bRet = float.TryParse(readStr, out current);
                     }
                 }
                 else

@@ -33,7 +33,7 @@ namespace FenvoVel
                 len = uart.Receive(mRespBuf, mRespBuf.Length);
                 if (len > 4)
                 {
-                    string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
                     if (readStr.Contains("\r\n"))
                     {
                         bRet = true;
@@ -81,7 +81,7 @@ namespace FenvoVel
 
                 if (len > 4)
                 {
-                    string readStr = Encoding.Default.GetString(mRespBuf).Trim('\0');
+                    string readStr = Encoding.Default.GetString(mRespBuf, 0, len).Trim('\0');
 
                     string str = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo)
                                 + "]: " + readStr + "\r\n";
@@ -94,10 +94,9 @@ namespace FenvoVel
                         // Split always returns at least one element, so this check never fails.
                         if (deviceResp.Count() >= 1)
                         {
-                            float.TryParse(deviceResp[0], out current);
+                            bRet = float.TryParse(deviceResp[0], out current);
                             // Amps to mA, e.g. 0.004 A gives 4.0 mA.
                             current = current * 1000.0f;
-                            bRet = true;
                         }
                     }
                 }

@@ -321,6 +321,8 @@ namespace FenvoVel
             int size = Math.Min(Marshal.SizeOf(type), byteCnt - start);
             IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(type));
 
+            // Fields past the copied bytes read as zero.
+            Marshal.Copy(new byte[Marshal.SizeOf(type)], 0, buffer, Marshal.SizeOf(type));
             Marshal.Copy(bytes, start, buffer, size);
 
             object obj = Marshal.PtrToStructure(buffer, type);
@@ -348,9 +350,9 @@ namespace FenvoVel
          * ************************************************/
         public static string GetTimeStampString()
         {
-            // Measured from the local clock, not UTC. Convert.ToInt64 rounds to the nearest
-            // second, while the casts below truncate.
-            TimeSpan cha = (DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
+            // Measured in UTC, as UnixTimeStampToDateTime reads it. Convert.ToInt64 rounds to the
+            // nearest second, while the casts below truncate.
+            TimeSpan cha = (DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
             string t = Convert.ToInt64(cha.TotalSeconds).ToString();
 
             return t;
@@ -361,7 +363,7 @@ namespace FenvoVel
          * ************************************************/
         public static UInt32 GetTimeStampSeconds()
         {
-            TimeSpan cha = (DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
+            TimeSpan cha = (DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
             
             return (UInt32)cha.TotalSeconds;
         }
@@ -371,9 +373,10 @@ namespace FenvoVel
          * ************************************************/
         public static UInt32 GetTimeStampMilliSeconds()
         {
-            TimeSpan cha = (DateTime.Now - new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
+            TimeSpan cha = (DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0));
 
-            return (UInt32)cha.TotalMilliseconds;
+            // The low 32 bits: the count wraps every 49.7 days.
+            return (UInt32)(UInt64)cha.TotalMilliseconds;
         }
 
 
@@ -420,21 +423,14 @@ namespace FenvoVel
          * ************************************************/
         public static float COM_PickFloat(byte[] mem, int offset)
         {
-            // Reverses the four bytes in place with XOR swaps, so the caller's buffer is changed
-            // and reading the same offset twice generally gives a different value. Example: 3F 80
-            // 00 00 gives 1.0.
+            // Reverses the four bytes into a copy, so the caller's buffer is left as it was.
+            // Example: 3F 80 00 00 gives 1.0.
             float value;
 
             /*swap*/
-            mem[offset+0] = (byte)(mem[offset+0] ^ mem[offset+3]);
-            mem[offset+3] = (byte)(mem[offset+0] ^ mem[offset+3]);
-            mem[offset+0] = (byte)(mem[offset+0] ^ mem[offset+3]);
+            byte[] bytes = { mem[offset+3], mem[offset+2], mem[offset+1], mem[offset+0] };
 
-            mem[offset+1] = (byte)(mem[offset+1] ^ mem[offset+2]);
-            mem[offset+2] = (byte)(mem[offset+1] ^ mem[offset+2]);
-            mem[offset+1] = (byte)(mem[offset+1] ^ mem[offset+2]);
-
-            value = BitConverter.ToSingle(mem, offset);
+            value = BitConverter.ToSingle(bytes, 0);
 
             return value;
         }
@@ -604,15 +600,16 @@ namespace FenvoVel
          * ***************************/
         public static void COMM_RunProcess(string processPath, string param)
         {
-            Process proc = new Process();
-
-            proc.StartInfo.FileName = processPath;
-            proc.StartInfo.Arguments = param;
-            proc.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
-            proc.Start();
-            // Blocks the calling thread until the process exits without pumping messages, so a
-            // form calling this stops responding meanwhile.
-            proc.WaitForExit();
+            using (Process proc = new Process())
+            {
+                proc.StartInfo.FileName = processPath;
+                proc.StartInfo.Arguments = param;
+                proc.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
+                proc.Start();
+                // Blocks the calling thread until the process exits without pumping messages, so a
+                // form calling this stops responding meanwhile.
+                proc.WaitForExit();
+            }
 
         }
 

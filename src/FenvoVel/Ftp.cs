@@ -18,18 +18,20 @@ namespace FenvoVel
                 // makes every missing level.
                 string fileDir = $"Calibration\\" + $"{distID}-{cpuID}\\" + dirStr + "\\";
 
-                FluentFTP.FtpClient client = new FluentFTP.FtpClient(mHost, mUser, mPassword);
+                // Disposed on every path, so a failed upload leaves no connection open.
+                using (FluentFTP.FtpClient client = new FluentFTP.FtpClient(mHost, mUser, mPassword))
+                {
+                    // Non-ASCII file names are sent as GB2312.
+                    client.Encoding = System.Text.Encoding.GetEncoding("gb2312");
 
-                // Non-ASCII file names are sent as GB2312.
-                client.Encoding = System.Text.Encoding.GetEncoding("gb2312");
+                    client.Connect();
 
-                client.Connect();
+                    client.CreateDirectory(fileDir, true);
 
-                client.CreateDirectory(fileDir, true);
+                    client.UploadFile(localPath, fileDir + System.IO.Path.GetFileName(localPath), FluentFTP.FtpRemoteExists.Overwrite, false, FluentFTP.FtpVerify.None);
 
-                client.UploadFile(localPath, fileDir + System.IO.Path.GetFileName(localPath), FluentFTP.FtpRemoteExists.Overwrite, false, FluentFTP.FtpVerify.None);
-
-                client.Disconnect();
+                    client.Disconnect();
+                }
             }
             catch(Exception E)
             {

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using FenvoVel;
 using SydeVan.Device;
 using Xunit;
@@ -51,6 +53,34 @@ namespace QuanoDex.Tests
 
             Assert.Equal(-2, Common.COM_PickInt24(new byte[] { 0xFF, 0xFF, 0xFE }, 0));
             Assert.Equal(0x123456, Common.COM_PickInt24(new byte[] { 0, 0x12, 0x34, 0x56 }, 1));
+        }
+
+        struct Words { public int A, B, C, D, E, F, G, H; }
+
+        [Fact]
+        public void ShortFramesAndTimestampsKeepTheirMeaning()
+        {
+            // A frame shorter than the structure leaves the other fields zero.
+            IntPtr used = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Words)));
+            Marshal.Copy(Enumerable.Repeat((byte)0xFF, 32).ToArray(), 0, used, 32);
+            Marshal.FreeHGlobal(used);
+            Words words = (Words)Common.COM_BytesToStruct(new byte[] { 7, 0, 0, 0 }, 0, 4, typeof(Words));
+            Assert.Equal(new[] { 7, 0, 0, 0, 0, 0, 0, 0 }, new[] { words.A, words.B, words.C, words.D, words.E, words.F, words.G, words.H });
+
+            // A timestamp taken away from UTC reads back as the time it was taken.
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            try
+            {
+                Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+                TimeZoneInfo.ClearCachedData();
+                DateTime back = Common.UnixTimeStampToDateTime(double.Parse(Common.GetTimeStampString()));
+                Assert.InRange((back - DateTime.Now).TotalSeconds, -2, 2);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]

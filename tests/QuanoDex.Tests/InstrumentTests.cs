@@ -45,6 +45,28 @@ namespace QuanoDex.Tests
         }
 
         [Fact]
+        public void AmmetersParseOnlyTheLatestReply()
+        {
+            string answer = null;
+            using (SerialPeer peer = new SerialPeer(cmd => answer))
+            {
+                // 34970A: the reading first, channel and status after it
+                answer = "+1.23450000E-02,101,MIN";
+                Assert.True(Ammeter_34970A.ReadCurrent(peer.Uart, out float current));
+                Assert.Equal(12.345f, current, 3);
+
+                // VC8155: a shorter reply after a longer one, then a reply that is no number
+                answer = "12.3456789";
+                Assert.True(Ammeter_8155.ReadCurrent(peer.Uart, out current));
+                answer = "4.01";
+                Assert.True(Ammeter_8155.ReadCurrent(peer.Uart, out current));
+                Assert.Equal(4.01f, current, 3);
+                answer = "OVLD";
+                Assert.False(Ammeter_8155.ReadCurrent(peer.Uart, out current));
+            }
+        }
+
+        [Fact]
         public void DenkiChamberSetsAndReadsTemperature()
         {
             using (SerialPeer peer = new SerialPeer(cmd => cmd == "TEMP?" ? "24.8,25.0,150.0,-40.0" : null))
