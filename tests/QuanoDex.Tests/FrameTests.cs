@@ -92,8 +92,12 @@ namespace QuanoDex.Tests
             (double mt0, double kt, double kts) = cal.CalibrateExtTemp(2, raw, 0);
             foreach (var (err, _) in cal.CalculateExtTemp(raw, 0, mt0, kt, kts))
             {
-                Assert.True(System.Math.Abs(err) < 1e-6);
+                Assert.True(Math.Abs(err) < 1e-6);
             }
+
+            var one = new List<(double rawT, double refT)> { (0.15, 31.4) };
+            (mt0, kt, kts) = cal.CalibrateExtTemp(1, one, 0);
+            Assert.True(Math.Abs(cal.CalculateExtTemp(one, 0, mt0, kt, kts)[0].Item1) < 1e-6);
 
             (mt0, kt, _) = cal.CalibrateExtTemp(1, new List<(double, double)> { (3.0, 25.0) }, 0);
             Assert.Equal(1.0, mt0);

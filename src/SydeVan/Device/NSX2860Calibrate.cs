@@ -170,10 +170,15 @@ namespace SydeVan.Device
                 // pt2  ±0.5
                 initialGood[i][7] = (0.5) * (2.0 * rnd.NextDouble() - 1);
                 allDifference[i][7] = ((0.5) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
+
+                // The pinned coefficients start at zero too, as the loop below keeps them.
+                if (tCount == 1) { initialGood[i][1] = initialGood[i][4] = 0; }
+                if (tCount == 1 || tCount == 2) { initialGood[i][2] = initialGood[i][5] = 0; }
+                if (pCount == 2) { initialGood[i][6] = 0; }
+                if (pCount == 2 || pCount == 3) { initialGood[i][7] = 0; }
             }
-            // CopyTo is a shallow copy, so bestParamA[i] and initialGood[i] point to the same
-            // arrays. A personal best therefore tracks each move, and the beta term is zero.
-            initialGood.CopyTo(bestParamA, 0);//sets bestParamA identical to initialGood
+            // Each personal best is a copy of its candidate's values, not the same array.
+            for (int i = 0; i < N; i++) initialGood[i].CopyTo(bestParamA[i], 0);//sets bestParamA identical to initialGood
             for (int i = 0; i < N; i++)
             {
                 List<(double, double)> value = CalculatePress(rawDatas, initialGood[i], TStand, PStand);
@@ -248,8 +253,8 @@ namespace SydeVan.Device
                 for (int i = 0; i < N; i++)
                 {
                     List<(double, double)> value = CalculatePress(rawDatas, initialGood[i], TStand, PStand);
-                    // A candidate only replaces its stored distance when it improves. Because of
-                    // the shared arrays, the parameters have already moved either way.
+                    // A candidate only replaces its stored distance and personal best when it
+                    // improves.
                     if (Math.Sqrt(value.Sum(x => Math.Pow(x.Item1, 2)) / value.Count) < distances[i])
                     {
                         distances[i] = Math.Sqrt(value.Sum(x => Math.Pow(x.Item1, 2)) / value.Count);
@@ -315,10 +320,10 @@ namespace SydeVan.Device
             switch (tCount)
             {
                 case 1:
-                    // With one point the slope stays 1, so the offset equals the raw reading,
-                    // clamped to ±1. Both this case and case 2 need rawDatas to hold enough
-                    // entries, or indexing throws.
-                    mt0 = rawTDatas[0];
+                    // With one point the slope stays 1, so the offset is the raw reading less
+                    // the target, clamped to ±1. Both this case and case 2 need rawDatas to hold
+                    // enough entries, or indexing throws.
+                    mt0 = rawTDatas[0] - targetTDatas[0];
                     mt0 = mt0 > 1 ? 1 : mt0;
                     mt0 = mt0 < -1 ? -1 : mt0;
                     break;
@@ -360,7 +365,8 @@ namespace SydeVan.Device
                     }
                     double[] distances = new double[N];
                     double[] errorBestCurParam = new double[DT];
-                    double gamma = 8;
+                    // The finest sampling radius, kept when the first error is already 1 or less.
+                    double gamma = 0.001;
                     // Random numbers
 
                     var rnd = new Random();
@@ -370,7 +376,7 @@ namespace SydeVan.Device
                         initialGood[i][1] = 8 * (2.0 * rnd.NextDouble() - 1); //±8  x = a0 + a1 * x + a2 * x2
                         initialGood[i][2] = 2.0 * rnd.NextDouble() - 1; //±1
                     }
-                    initialGood.CopyTo(bestParamA, 0);//sets bestParamA identical to initialGood
+                    for (int i = 0; i < N; i++) initialGood[i].CopyTo(bestParamA[i], 0);//sets bestParamA identical to initialGood
                     for (int i = 0; i < N; i++)
                     {
                         List<(double, double)> value = CalculateExtTemp(rawDatas, t0, initialGood[i][0], initialGood[i][1], initialGood[i][2]);
@@ -385,8 +391,7 @@ namespace SydeVan.Device
                     while (errorBestGlobalT > errorTarget && countT < 2000)
                     {
                         // Sampling radius shrinks as the error falls. Below 1 it keeps its last
-                        // value, and if the first error is 1 or less it stays 8 until clamping
-                        // applies.
+                        // value, or its first when the first error is 1 or less.
                         if (errorBestGlobalT > 20) { gamma = 0.5; }
                         else if (errorBestGlobalT > 10) { gamma = 0.1; }
                         else if (errorBestGlobalT > 5) { gamma = 0.05; }
