@@ -271,13 +271,13 @@ namespace QuanoDex
             recordIndex += 2;
 
             dr = mCoeffDataTable.NewRow();
-            // Also unsigned 24-bit. Dividing by 2^23 gives 0 up to just under 2, and it is shown
-            // with format F0.
+            // Also unsigned 24-bit. Dividing by 2^23 gives 0 up to just under 2, shown with six
+            // decimals like the others.
             coeff32 = (regData[recordIndex] << 16) + (regData[recordIndex + 1] << 8) + regData[recordIndex + 2];
             value = coeff32 / Math.Pow(2, 23);
             PubData.DeviceData.PADC_OFF[mDeviceIdx] = value;
             dr["coeff"] = "PADC_OFF";
-            dr["coeffValue"] = value.ToString("F0");
+            dr["coeffValue"] = value.ToString("F6");
             mCoeffDataTable.Rows.Add(dr);
             recordIndex += 3;
 
@@ -354,6 +354,12 @@ namespace QuanoDex
                 MessageBox.Show("请输入正确的通道号.");
                 return;
             }
+            // The grid must already hold mRegNum rows from a read or a load.
+            if (mRegDataTable.Rows.Count < mRegNum)
+            {
+                MessageBox.Show("请先读取或加载寄存器.");
+                return;
+            }
 
             regBtnWrite.Enabled = false;
 
@@ -373,8 +379,8 @@ namespace QuanoDex
                 return;
             }
 
-            // This reads mRegNum rows, so the grid must already hold 57 rows from a read or a
-            // load. If a value10 cell does not parse as a byte, 0 is sent for that register.
+            // This reads mRegNum rows, checked above. If a value10 cell does not parse as a byte, 0
+            // is sent for that register.
             for (int i = 0; i < mRegNum; i++)
             {
                 dr = mRegDataTable.Rows[i];
@@ -506,8 +512,8 @@ namespace QuanoDex
             WaitDlg wait = new WaitDlg("Waiting...");
             wait.Wait_Start(wait);
 
-            // Any exception here is caught with no message, and the wait dialog and button are
-            // restored either way.
+            // Any exception here is caught and shown once the wait dialog and button are restored.
+            string error = null;
             try
             {
                 IWorkbook workbook = new XSSFWorkbook();
@@ -521,16 +527,20 @@ namespace QuanoDex
                     row.CreateCell(2).SetCellValue(dr["value10"].ToString());
                     row.CreateCell(3).SetCellValue(dr["value16"].ToString());
                 }
-                FileStream stream = new FileStream(fname, FileMode.Create);
-                workbook.Write(stream);
-                stream.Close();
+                using (FileStream stream = new FileStream(fname, FileMode.Create))
+                {
+                    workbook.Write(stream);
+                }
             }
-            catch
+            catch (Exception ex)
             {
+                error = ex.Message;
             }
 
             wait.Wait_End();
             regBtnSave.Enabled = true;
+            if (error != null)
+                MessageBox.Show("保存失败: " + error);
         }
 
         private string LoadFromFile()
@@ -564,11 +574,14 @@ namespace QuanoDex
             WaitDlg wait = new WaitDlg("Waiting...");
             wait.Wait_Start(wait);
 
+            string error = null;
             try
             {
-                FileStream stream = new FileStream(fname, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                IWorkbook workbook = new XSSFWorkbook(stream);
-                stream.Close();
+                IWorkbook workbook;
+                using (FileStream stream = new FileStream(fname, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    workbook = new XSSFWorkbook(stream);
+                }
 
                 ISheet sheet = workbook.GetSheet("register");
                 for (int i = 0; i <= sheet.LastRowNum; i++)
@@ -596,19 +609,23 @@ namespace QuanoDex
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                error = ex.Message;
             }
 
             wait.Wait_End();
             regBtnLoad.Enabled = true;
+            if (error != null)
+                MessageBox.Show("加载失败: " + error);
         }
 
         #endregion
 
         /// <summary>
         /// Only the hex column is editable (the others are read-only). After an edit, the decimal
-        /// and binary columns are rebuilt from it. For example, "A5" becomes 165 and 10100101.
+        /// and binary columns are rebuilt from it. For example, "A5" becomes 165 and 10100101. Text
+        /// that is not a hex byte is put back to the decimal column's value.
         /// </summary>
         private void regList_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
@@ -616,7 +633,11 @@ namespace QuanoDex
                 return;
 
             DataRow dr = mRegDataTable.Rows[e.RowIndex];
-            int b = Convert.ToInt32(dr["value16"].ToString(), 16);
+            if (!byte.TryParse(dr["value16"].ToString(), System.Globalization.NumberStyles.HexNumber, null, out byte b))
+            {
+                dr["value16"] = byte.TryParse(dr["value10"].ToString(), out b) ? b.ToString("X2") : "";
+                return;
+            }
             dr["value10"] = b.ToString();
             dr["value2"] = Convert.ToString(b, 2).PadLeft(8, '0');
         }
@@ -640,7 +661,11 @@ namespace QuanoDex
                 return;
             }
             // The address box is parsed as hex, so "A1" means register 0xA1.
-            regAddr = Convert.ToByte(regInputAddr.Text, 16);
+            if (!byte.TryParse(regInputAddr.Text, System.Globalization.NumberStyles.HexNumber, null, out regAddr))
+            {
+                MessageBox.Show("请输入正确的寄存器信息.");
+                return;
+            }
 
             regBtnRead2.Enabled = false;
 
@@ -681,7 +706,11 @@ namespace QuanoDex
                 return;
             }
 
-            regAddr = Convert.ToByte(regInputAddr.Text, 16);
+            if (!byte.TryParse(regInputAddr.Text, System.Globalization.NumberStyles.HexNumber, null, out regAddr))
+            {
+                MessageBox.Show("请输入正确的寄存器信息.");
+                return;
+            }
             // The value box holds hex text that is turned into the bytes to send. regCount is
             // passed as given alongside these bytes.
             byte[] values = Common.COM_HexStrToBytes(regInputValue.Text);

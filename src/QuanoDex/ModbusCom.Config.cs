@@ -346,19 +346,21 @@ namespace QuanoDex
                 {
                     // path is joined directly to mFileName, so it must already end with a
                     // directory separator. FileMode.Create replaces any existing file.
-                    FileStream file = new FileStream(path + mFileName, FileMode.Create);
-                    mIWorkbook.Write(file);
-                    file.Close();
+                    using (FileStream file = new FileStream(path + mFileName, FileMode.Create))
+                    {
+                        mIWorkbook.Write(file);
+                    }
                 }
                 else
                 {
                     // This message appears only when filling the workbook fails. Errors while
-                    // writing the file go to the log alone.
+                    // writing the file go to the log and give false.
                     MessageBox.Show("保存失败");
                 }
             }
             catch (Exception e)
             {
+                ret = false;
                 FenvoVel.Log.Write("save param fail: " + e.Message, MsgType.Information);
             }
             return ret;

@@ -126,9 +126,10 @@ namespace QuanoDex
             {
                 // The file is opened with ReadWrite sharing so loading does not fail just because
                 // another process has it open for writing.
-                FileStream fsRead = new FileStream(mFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                this.mIWorkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(fsRead);
-                fsRead.Close();
+                using (FileStream fsRead = new FileStream(mFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    this.mIWorkbook = new NPOI.XSSF.UserModel.XSSFWorkbook(fsRead);
+                }
             }
             else
             {
@@ -139,9 +140,10 @@ namespace QuanoDex
                 row1.CreateCell(0).SetCellValue("项目名称");
                 row1.CreateCell(1).SetCellValue("描述");
                 row1.CreateCell(2).SetCellValue("创建时间");
-                FileStream fsWrite = new FileStream(mFileName, FileMode.Create);
-                mIWorkbook.Write(fsWrite);
-                fsWrite.Close();
+                using (FileStream fsWrite = new FileStream(mFileName, FileMode.Create))
+                {
+                    mIWorkbook.Write(fsWrite);
+                }
             }
 
             NPOI.SS.UserModel.ISheet sheet2 = this.mIWorkbook.GetSheet("项目");
@@ -189,6 +191,12 @@ namespace QuanoDex
             NPOI.SS.UserModel.ISheet sheet = null;
             NPOI.SS.UserModel.IRow row = null;
             DateTime currentTime = DateTime.Now.ToLocalTime();
+            // A name already in the list is refused: two entries would share one folder.
+            foreach (DataRow listed in this.mProjects.Rows)
+            {
+                if (listed[0].ToString() == name)
+                    return false;
+            }
             try
             {
                 sheet = this.mIWorkbook.GetSheet("项目");
@@ -201,9 +209,10 @@ namespace QuanoDex
 
                 // FileMode.Create truncates the file, and the whole workbook is rewritten on every
                 // change.
-                FileStream fsWrite = new FileStream(mFileName, FileMode.Create);
-                mIWorkbook.Write(fsWrite);
-                fsWrite.Close();
+                using (FileStream fsWrite = new FileStream(mFileName, FileMode.Create))
+                {
+                    mIWorkbook.Write(fsWrite);
+                }
 
                 DataRow dr = this.mProjects.NewRow();
                 dr[0] = name;
@@ -235,6 +244,14 @@ namespace QuanoDex
             }
             catch
             {
+                // The failed project leaves neither the sheet nor the list.
+                if (row != null)
+                    sheet.RemoveRow(row);
+                for (int i = this.mProjects.Rows.Count - 1; i >= 0; i--)
+                {
+                    if (this.mProjects.Rows[i][0].ToString() == name)
+                        this.mProjects.Rows.RemoveAt(i);
+                }
                 result = false;
             }
 
@@ -292,21 +309,25 @@ namespace QuanoDex
 
             // 先移动xlsx文件中的内容
             NPOI.SS.UserModel.ISheet sheet = this.mIWorkbook.GetSheet("项目");
-            // Grid row i sits on sheet row i + 1 because sheet row 0 holds the headings. Shifting
-            // the rows below it up by one writes over the deleted project's row; for grid row 2
+            // The project's place in the table, which keeps the sheet's order even when the grid is
+            // sorted.
+            int index = this.mProjects.Rows.IndexOf(((DataRowView)projectList.CurrentRow.DataBoundItem).Row);
+            // Table row i sits on sheet row i + 1 because sheet row 0 holds the headings. Shifting
+            // the rows below it up by one writes over the deleted project's row; for table row 2
             // that moves sheet rows 4..LastRowNum to 3..LastRowNum-1.
-            if (projectList.CurrentRow.Index + 1 >= sheet.LastRowNum)
+            if (index + 1 >= sheet.LastRowNum)
             {
-                sheet.ShiftRows(projectList.CurrentRow.Index + 2, projectList.CurrentRow.Index + 2, -1);
+                sheet.ShiftRows(index + 2, index + 2, -1);
             }
             else
             {
-                sheet.ShiftRows(projectList.CurrentRow.Index + 2, sheet.LastRowNum, -1);
+                sheet.ShiftRows(index + 2, sheet.LastRowNum, -1);
             }
             // 写入文件
-            FileStream fsWrite = new FileStream(mFileName, FileMode.Create);
-            mIWorkbook.Write(fsWrite);
-            fsWrite.Close();
+            using (FileStream fsWrite = new FileStream(mFileName, FileMode.Create))
+            {
+                mIWorkbook.Write(fsWrite);
+            }
 
             // 删除文件夹
             if (Directory.Exists(mRunDir + prjName))
@@ -316,7 +337,7 @@ namespace QuanoDex
             }
 
             // 再删除表格中该项
-            this.mProjects.Rows.RemoveAt(projectList.CurrentRow.Index);
+            this.mProjects.Rows.RemoveAt(index);
             if (projectList.Rows.Count > 0)
             {
                 projectList.Rows[0].Selected = true;

@@ -238,8 +238,9 @@ namespace QuanoDex
             catch (System.Exception ex)
             {
                 // Any exception ends the load early. Controls and PubData fields read before it
-                // keep their new values, and later ones keep their old values. mbRebuildFile may
-                // already be set.
+                // keep their new values, and later ones keep their old values. mbRebuildFile is
+                // cleared, so the file is not rewritten from a partial load.
+                mbRebuildFile = false;
                 Log.Write("load param from workbook fail: " + ex.Message, MsgType.Information);
             }
         }
@@ -255,11 +256,12 @@ namespace QuanoDex
                 {
                     // FileShare.ReadWrite lets the file open even while another process has it
                     // open for writing.
-                    FileStream fp = new FileStream(fullname, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                    mIWorkbook = new XSSFWorkbook(fp);
                     // The workbook has already been read from the stream by the constructor, so
-                    // the stream can be closed before the sheet is used.
-                    fp.Close();
+                    // the stream is closed before the sheet is used.
+                    using (FileStream fp = new FileStream(fullname, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        mIWorkbook = new XSSFWorkbook(fp);
+                    }
                     LoadDataFromWorkbook(mIWorkbook);
                     // The controls already hold the loaded values when the file is deleted, so
                     // those values are what SaveData writes back.

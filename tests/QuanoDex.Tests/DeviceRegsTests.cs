@@ -1,4 +1,6 @@
+using System.Data;
 using System.Reflection;
+using System.Windows.Forms;
 using FenvoVel;
 using NOVOSNS_NSA2860_Cal;
 using Xunit;
@@ -22,7 +24,26 @@ namespace QuanoDex.Tests
 
                 using (DeviceRegs dialog = new DeviceRegs(0))
                 {
-                    typeof(DeviceRegs).GetMethod("regBtnRead_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, null });
+                    // Writing before any read, or reading from an address that is no hex, is refused with a message.
+                    using (MessageBoxAnswer answer = new MessageBoxAnswer(DialogResult.OK))
+                    {
+                        Click(dialog, "regBtnWrite_Click");
+                        Assert.True(answer.Answered);
+                        answer.Answered = false;
+                        ((TextBox)MainWindowTests.Field(dialog, "regInputAddr")).Text = "ZZ";
+                        ((TextBox)MainWindowTests.Field(dialog, "regInputNum")).Text = "2";
+                        Click(dialog, "regBtnRead2_Click");
+                        Assert.True(answer.Answered);
+                    }
+
+                    Click(dialog, "regBtnRead_Click");
+
+                    // A hex cell edited to text that is no byte goes back to the register's value.
+                    DataTable grid = (DataTable)MainWindowTests.Field(dialog, "mRegDataTable");
+                    string hex = (string)grid.Rows[8]["value16"];
+                    grid.Rows[8]["value16"] = "1G";
+                    typeof(DeviceRegs).GetMethod("regList_CellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, new DataGridViewCellEventArgs(3, 8) });
+                    Assert.Equal(hex, grid.Rows[8]["value16"]);
                 }
 
                 Assert.Equal(0.5, PubData.DeviceData.Offset0[0], 4);
@@ -36,6 +57,11 @@ namespace QuanoDex.Tests
                 Assert.Equal(0.5, PubData.DeviceData.P0, 4);
                 Assert.Equal(1.0, PubData.DeviceData.Scale_S[0], 4);
             }
+        }
+
+        static void Click(DeviceRegs dialog, string handler)
+        {
+            typeof(DeviceRegs).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, null });
         }
     }
 }

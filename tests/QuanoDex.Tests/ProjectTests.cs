@@ -1,7 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace QuanoDex.Tests
@@ -17,24 +21,48 @@ namespace QuanoDex.Tests
                 DataGridView list = (DataGridView)MainWindowTests.Field(project, "projectList");
                 string folder = Path.Combine(Application.StartupPath, "新项目");
 
-                // Create, then select the new row, in the open dialog.
-                Run(project,
-                    () => { ((TextBox)MainWindowTests.Field(project, "prjName")).Text = "新项目"; Invoke(project, "btnCreate_Click"); },
-                    () => { list.CurrentCell = list.Rows[1].Cells[0]; Invoke(project, "btnOpen_Click"); });
+                // Create two, then select one, in the open dialog; a name already listed is refused.
+                using (MessageBoxAnswer answer = new MessageBoxAnswer(DialogResult.OK))
+                {
+                    Run(project,
+                        () => Create(project, "新项目2"),
+                        () => Create(project, "新项目"),
+                        () => Create(project, "新项目"),
+                        () => { list.CurrentCell = list.Rows[2].Cells[0]; Invoke(project, "btnOpen_Click"); });
+                    Assert.True(answer.Answered);
+                }
+                Assert.Equal(3, list.Rows.Count);
                 Assert.Equal(4, Directory.GetFiles(folder, "*.xlsx").Length);
                 Assert.Equal("新项目", project.mCurPrjName);
                 Assert.Equal(Application.StartupPath + "\\新项目\\", project.mCurPrjPath);
 
-                // Deleting the current project, confirmed, and closing makes the one left current.
+                // Deleting the current project from the sorted list, confirmed, and closing makes the first one left current.
                 using (new MessageBoxAnswer(DialogResult.Yes))
                     Run(project,
-                        () => { list.CurrentCell = list.Rows[1].Cells[0]; Invoke(project, "btnDelete_Click"); },
+                        () =>
+                        {
+                            list.Sort(list.Columns[0], ListSortDirection.Ascending);
+                            list.CurrentCell = list.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "新项目").Cells[0];
+                            Invoke(project, "btnDelete_Click");
+                        },
                         () => project.Close());
                 Assert.False(Directory.Exists(folder));
-                Assert.Equal(1, list.Rows.Count);
+                Assert.Equal(2, list.Rows.Count);
                 Assert.NotEqual("新项目", project.mCurPrjName);
                 Assert.Equal(Application.StartupPath + "\\" + project.mCurPrjName + "\\", project.mCurPrjPath);
+                using (FileStream file = File.OpenRead(Path.Combine(Application.StartupPath, "projects.xlsx")))
+                {
+                    ISheet sheet = new XSSFWorkbook(file).GetSheet("项目");
+                    Assert.Equal(new[] { project.mCurPrjName, "新项目2" }, Enumerable.Range(1, sheet.LastRowNum).Select(r => sheet.GetRow(r).GetCell(0).StringCellValue));
+                }
+                Directory.Delete(Path.Combine(Application.StartupPath, "新项目2"), true);
             }
+        }
+
+        static void Create(Project project, string name)
+        {
+            ((TextBox)MainWindowTests.Field(project, "prjName")).Text = name;
+            Invoke(project, "btnCreate_Click");
         }
 
         /// <summary>Shows the dialog and runs the steps one after another inside it, as a user would.</summary>

@@ -1,5 +1,8 @@
+using System.IO;
 using System.Windows.Forms;
 using FenvoVel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace QuanoDex.Tests
@@ -37,6 +40,24 @@ namespace QuanoDex.Tests
                 Parameter reloaded = new Parameter();
                 reloaded.LoadData(bench.ProjectPath);
                 Assert.Equal("35.5", ((TextBox)MainWindowTests.Field(reloaded, "calibTemp1")).Text);
+
+                // A file that cannot be written is no saved configuration.
+                Assert.False(reloaded.SaveData(bench.ProjectPath + "无此目录\\"));
+
+                // A file with a cell too many is rebuilt, but not from a load that a damaged cell broke off.
+                string path = bench.ProjectPath.Replace('\\', '/') + "calib_param.xlsx";
+                IWorkbook book;
+                using (FileStream file = File.OpenRead(path))
+                    book = new XSSFWorkbook(file);
+                IRow row = book.GetSheetAt(0).GetRow(1);
+                int cells = row.LastCellNum;
+                row.GetCell(cells - 1).SetCellValue("damaged");
+                row.CreateCell(cells).SetCellValue("extra");
+                using (FileStream file = File.Create(path))
+                    book.Write(file);
+                new Parameter().LoadData(bench.ProjectPath);
+                using (FileStream file = File.OpenRead(path))
+                    Assert.Equal(cells + 1, new XSSFWorkbook(file).GetSheetAt(0).GetRow(1).LastCellNum);
             }
         }
     }
