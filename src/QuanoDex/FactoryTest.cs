@@ -403,11 +403,11 @@ namespace QuanoDex
         private Int32 excelColumnsCount(CellRange mergeArea)
         {
             // An unmerged cell counts as one column. A merged cell counts as its whole width,
-            // taken from the cell count of its merge area.
+            // taken from the column count of its merge area.
             Int32 colSpan = 1;
             if (mergeArea != null)
             {
-                colSpan = mergeArea.Count;
+                colSpan = mergeArea.ColumnCount;
             }
             return colSpan;
         }
@@ -730,9 +730,10 @@ namespace QuanoDex
                 subFile = mTestReportPath.Substring(mTestReportPath.LastIndexOf("\\") + 1);
 
                 // 加载检测数据文件
-                file = new FileStream(mTestReportPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                workbookName = new XSSFWorkbook(file);
-                file.Close();
+                using (file = new FileStream(mTestReportPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    workbookName = new XSSFWorkbook(file);
+                }
 
                 // 提取工作表
                 worksheetName = workbookName.GetSheetAt(0);
@@ -776,9 +777,10 @@ namespace QuanoDex
                 }
 
                 // 将路径保存文件
-                file = new FileStream(mTestReportPath, FileMode.Create);
-                workbookName.Write(file);
-                file.Close();
+                using (file = new FileStream(mTestReportPath, FileMode.Create))
+                {
+                    workbookName.Write(file);
+                }
                 result = true;
             }
             catch (Exception ex)
@@ -859,9 +861,10 @@ namespace QuanoDex
             try
             {
                 // 加载检测数据文件
-                FileStream file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                workbook = new XSSFWorkbook(file);
-                file.Close();
+                using (FileStream file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    workbook = new XSSFWorkbook(file);
+                }
 
                 // Clears the shared test table before refilling it. Cells are copied by position,
                 // so the spreadsheet's columns must match the table's column order, and no empty
@@ -928,41 +931,47 @@ namespace QuanoDex
             waitDlg.Wait_Start(waitDlg);
 
             Workbook workBook = new Workbook();
-            for (int i = 0; i < mTestDataTable.Rows.Count; i++)
+            // The wait box goes when a report fails to load or print, too.
+            try
             {
-                waitDlg.Wait_UpdateTitle("打印" + (i + 1).ToString() + "/" + mTestDataTable.Rows.Count.ToString());
-                dr = mTestDataTable.Rows[i];
-                // Rows without an existing report file are reported to the user and skipped, and
-                // the rest still print.
-                if (!File.Exists(dr["report"].ToString()))
+                for (int i = 0; i < mTestDataTable.Rows.Count; i++)
                 {
-                    MessageBox.Show("文件[" + dr["report"].ToString() + "]不存在。");
-                    continue;
+                    waitDlg.Wait_UpdateTitle("打印" + (i + 1).ToString() + "/" + mTestDataTable.Rows.Count.ToString());
+                    dr = mTestDataTable.Rows[i];
+                    // Rows without an existing report file are reported to the user and skipped, and
+                    // the rest still print.
+                    if (!File.Exists(dr["report"].ToString()))
+                    {
+                        MessageBox.Show("文件[" + dr["report"].ToString() + "]不存在。");
+                        continue;
+                    }
+
+                    workBook.LoadFromFile(dr["report"].ToString());
+                    //Sheet
+                    Worksheet worksheet = workBook.Worksheets[0];
+                    //设置打印格式
+                    worksheet.PageSetup.FitToPagesWide = 1;
+                    worksheet.PageSetup.FitToPagesTall = 1;
+                    worksheet.PageSetup.TopMargin = 0.5;
+                    worksheet.PageSetup.BottomMargin = 1;
+                    worksheet.PageSetup.LeftMargin = 0;
+                    worksheet.PageSetup.RightMargin = 0.6;
+
+                    // Sheet设置打印对象为PrintDialog
+                    workBook.PrintDialog = dialog;
+                    //使用printController 属性设置其值为StandardPrintController，StandardPrintController 指定在打印一个文档时不向用户显示任何用户界面
+                    workBook.PrintDocument.PrintController = new System.Drawing.Printing.StandardPrintController();
+                    //调用Sheet.PrintDocument.Print()方法打印Excel表
+                    workBook.PrintDocument.Print();
+                    // Carries over the printer that was actually used, so that later reports go to
+                    // that same printer.
+                    dialog.PrinterSettings.PrinterName = dialog.Document.PrinterSettings.PrinterName;
                 }
-
-                workBook.LoadFromFile(dr["report"].ToString());
-                //Sheet
-                Worksheet worksheet = workBook.Worksheets[0];
-                //设置打印格式
-                worksheet.PageSetup.FitToPagesWide = 1;
-                worksheet.PageSetup.FitToPagesTall = 1;
-                worksheet.PageSetup.TopMargin = 0.5;
-                worksheet.PageSetup.BottomMargin = 1;
-                worksheet.PageSetup.LeftMargin = 0;
-                worksheet.PageSetup.RightMargin = 0.6;
-
-                // Sheet设置打印对象为PrintDialog
-                workBook.PrintDialog = dialog;
-                //使用printController 属性设置其值为StandardPrintController，StandardPrintController 指定在打印一个文档时不向用户显示任何用户界面
-                workBook.PrintDocument.PrintController = new System.Drawing.Printing.StandardPrintController();
-                //调用Sheet.PrintDocument.Print()方法打印Excel表
-                workBook.PrintDocument.Print();
-                // Carries over the printer that was actually used, so that later reports go to
-                // that same printer.
-                dialog.PrinterSettings.PrinterName = dialog.Document.PrinterSettings.PrinterName;
             }
-
-            waitDlg.Wait_End();
+            finally
+            {
+                waitDlg.Wait_End();
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -565,9 +565,10 @@ namespace QuanoDex
             try
             {
                 // 打开.xlsx文件
-                FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                mWorkbook = new XSSFWorkbook(fs); // 2007版本
-                fs.Close();
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    mWorkbook = new XSSFWorkbook(fs); // 2007版本
+                }
 
                 // 获取参数表，
                 // 如果存在参数表， 则该excel文件为报表列表文件
@@ -648,10 +649,12 @@ namespace QuanoDex
                     if (mReportData.bChSelect[chNo] && File.Exists(dir + "\\" + mReportFile[chNo]))
                     {
                         // 打开.xlsx文件
-                        fs = new FileStream(dir + "\\" + mReportFile[chNo], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                        mWorkbook = new XSSFWorkbook(fs); // 2007版本
-                        fs.Close();
-                        if (!loadCalibData(mWorkbook, chNo) || !loadTestData(mWorkbook, chNo))
+                        using (FileStream fs = new FileStream(dir + "\\" + mReportFile[chNo], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        {
+                            mWorkbook = new XSSFWorkbook(fs); // 2007版本
+                        }
+                        // Both parts are loaded even when the first fails.
+                        if (!loadCalibData(mWorkbook, chNo) | !loadTestData(mWorkbook, chNo))
                             bRet = false;
                     }
                 }
@@ -968,8 +971,12 @@ namespace QuanoDex
                     Curve1.ChartAreas[0].AxisX.Maximum += 1.0;
                 }
             }
-            Curve1.ChartAreas[0].AxisY.Minimum = minY;
-            Curve1.ChartAreas[0].AxisY.Maximum = maxY;
+            // With no temperature checked no point was taken, and the range is left as it was.
+            if (minY <= maxY)
+            {
+                Curve1.ChartAreas[0].AxisY.Minimum = minY;
+                Curve1.ChartAreas[0].AxisY.Maximum = maxY;
+            }
 
             if (Curve1.ChartAreas[0].AxisY.Minimum == Curve1.ChartAreas[0].AxisY.Maximum)
             {
@@ -1513,13 +1520,15 @@ namespace QuanoDex
                 // capture.
                 System.Threading.Thread.Sleep(500);//为了将对话框消失
                 Application.DoEvents();
-                Bitmap t = new Bitmap(this.Width, this.Height);//实例化一个和窗体一样大的bitmap
-                Graphics g = Graphics.FromImage(t);
-                g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
-                // Copies the screen area under the form, so anything on top of the form is
-                // captured too.
-                g.CopyFromScreen(this.Left, this.Top, 0, 0, this.Size);//"this" can reference a windows form             
-                t.Save(sfd.FileName.ToString());
+                using (Bitmap t = new Bitmap(this.Width, this.Height))//实例化一个和窗体一样大的bitmap
+                using (Graphics g = Graphics.FromImage(t))
+                {
+                    g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
+                    // Copies the screen area under the form, so anything on top of the form is
+                    // captured too.
+                    g.CopyFromScreen(this.Left, this.Top, 0, 0, this.Size);//"this" can reference a windows form             
+                    t.Save(sfd.FileName.ToString());
+                }
                 MessageBox.Show("保存成功");
             }
         }

@@ -172,7 +172,7 @@ namespace Spire.Xls
             mLastCol = lastCol;
         }
 
-        public int Count { get { return (mLastRow - mRow + 1) * (mLastCol - mCol + 1); } }
+        public int ColumnCount { get { return mLastCol - mCol + 1; } }
 
         /// <summary>The cells of the range's first row, one range per column.</summary>
         public CellRange[] Columns

@@ -122,6 +122,15 @@ namespace QuanoDex.Tests
                         Assert.Equal((2, 2), (data.mCalibPressNum[1], data.mTestPressNum[1]));
                         Assert.True(data.mCalibPAD[1, 0, 1] > data.mCalibPAD[1, 0, 0]);
                         Assert.InRange(data.mDeviation[1, 0, 1], -0.05, 0.05);
+
+                        // The P-AD curves of a shown channel with no temperature ticked leave the value axis as it was.
+                        typeof(Report).GetField("mCurCalibPressNum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(report, 2);
+                        ((CheckBox[])MainWindowTests.Field(report, "mCbDevice"))[0].Checked = true;
+                        foreach (CheckBox temp in (CheckBox[])MainWindowTests.Field(report, "mCbTemp"))
+                            temp.Checked = false;
+                        report.RebuildPADCurve();
+                        Axis values = ((Chart)MainWindowTests.Field(report, "Curve1")).ChartAreas[0].AxisY;
+                        Assert.False(values.Minimum > values.Maximum);
                     }
 
                     // The database and both reports went up to the FTP server.

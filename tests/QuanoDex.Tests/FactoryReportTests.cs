@@ -16,6 +16,16 @@ namespace QuanoDex.Tests
         {
             using (Bench bench = new Bench(0))
             {
+                // The 最大误差 label merged over two rows is one column wide.
+                string template = bench.ProjectPath + "report_template.xlsx";
+                XSSFWorkbook book;
+                using (FileStream file = File.OpenRead(template.Replace('\\', '/')))
+                    book = new XSSFWorkbook(file);
+                ISheet first = book.GetSheetAt(0);
+                first.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(Find(first, "最大误差").RowIndex, Find(first, "最大误差").RowIndex + 1, 0, 0));
+                using (FileStream file = File.Create(template.Replace('\\', '/')))
+                    book.Write(file);
+
                 bench.Open();
                 PubData.deviceNum = 1;
                 bench.Call("TestDataTableInit");
@@ -39,7 +49,6 @@ namespace QuanoDex.Tests
                 bench.Call("ReportSaveReport", bench.ProjectPath);
 
                 FactoryTest factory = (FactoryTest)MainWindowTests.Field(bench.Window, "mObjFactory");
-                string template = bench.ProjectPath + "report_template.xlsx";
                 Assert.True((bool)Invoke(factory, "generateReport", template));
 
                 string reportPath = (string)row["report"], report = reportPath.Replace('\\', '/');
@@ -51,6 +60,7 @@ namespace QuanoDex.Tests
                 Assert.Equal("SN001", Right(sheet, "产品编号"));
                 Assert.Equal("0~100KPa", Right(sheet, "工作量程"));
                 Assert.Equal("0.008", Right(sheet, "最大误差"));
+                Assert.Equal("0.012", Right(sheet, "最大回差"));
                 Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), Right(sheet, "检测日期"));
                 // The five points, two rows below 检测值: pressure, current, up, down, error,
                 // hysteresis, error over the 16 mA span.
