@@ -210,9 +210,8 @@ namespace QuanoDex
                     else
                         row = sheet.CreateRow(i + 1);
 
-                    // rowIdx goes up once per device, so device i is written to column i of its
-                    // own row, not to column 0.
-                    row.CreateCell(rowIdx++).SetCellValue(PubData.DeviceData.Offset0[i]);
+                    // Device i is written to its own row, in column 0 under the OFFSET0 heading.
+                    row.CreateCell(rowIdx).SetCellValue(PubData.DeviceData.Offset0[i]);
                 }
             }
             catch (Exception ex)
@@ -313,9 +312,10 @@ namespace QuanoDex
 
                 // FileMode.Create truncates any existing database file. The whole workbook is
                 // written first, and only then are the per-device reports built from it in memory.
-                FileStream fData = new FileStream(mRunningData.databasePath, FileMode.Create);
-                mCalibDataBase.Write(fData);
-                fData.Close();
+                using (FileStream fData = new FileStream(mRunningData.databasePath, FileMode.Create))
+                {
+                    mCalibDataBase.Write(fData);
+                }
 
                 int i;
                 // Each device report is saved independently. A failure in one is logged inside
@@ -470,9 +470,10 @@ namespace QuanoDex
                 // failed build leaves any earlier report file untouched.
                 if (Report_DeviceFileBuild(database, workbook, devNo))
                 {
-                    FileStream fs1 = new FileStream(filePath, FileMode.Create);
-                    workbook.Write(fs1);
-                    fs1.Close();
+                    using (FileStream fs1 = new FileStream(filePath, FileMode.Create))
+                    {
+                        workbook.Write(fs1);
+                    }
                 }
             }
             catch (Exception ex)

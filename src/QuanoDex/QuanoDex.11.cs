@@ -127,9 +127,8 @@ namespace QuanoDex
 			}
 			else if (name == "t_scan" && this.mRunningData.curState == 0)
 			{
-				// The prompt uses the zero-based row index, while other messages show the channel
-				// number plus 1.
-				WaitDlg waitDlg = new WaitDlg("扫描CH" + e.RowIndex.ToString() + "...");
+				// The prompt shows the channel number, the row index plus 1, as other messages do.
+				WaitDlg waitDlg = new WaitDlg("扫描CH" + (e.RowIndex + 1).ToString() + "...");
 				waitDlg.Wait_Start(waitDlg);
 				this.FTestScanAfterChangeCh((byte)e.RowIndex);
 				waitDlg.Wait_End();

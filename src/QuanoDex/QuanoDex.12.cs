@@ -530,13 +530,17 @@ namespace QuanoDex
             //最终写入文件
             try
             {
-                var file = new FileStream(fileName, FileMode.Create);
-                workbook.Write(file);
-                file.Close();
+                using (var file = new FileStream(fileName, FileMode.Create))
+                {
+                    workbook.Write(file);
+                }
                 Log_AppendLog("出厂测试完成，生成报告：" + fileName);
                 mObjFactory.SetReportPath(fileName);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Log_AppendLog("出厂测试完成，生成报告失败：" + ex.Message);
+            }
         }
 
 

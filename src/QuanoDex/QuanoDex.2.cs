@@ -798,7 +798,8 @@ namespace QuanoDex
 
         private void calibData_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0)
+            // Header cells: row -1, or column -1 for the row headers.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
             {
                 return;
             }
@@ -886,6 +887,9 @@ namespace QuanoDex
 
         private void calibData_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
+            // Row header cells have column index -1 and keep the default painting.
+            if (e.ColumnIndex < 0)
+                return;
             string colName = calibData.Columns[e.ColumnIndex].Name;
             if(colName == "pressCfgID")
             {
@@ -933,9 +937,9 @@ namespace QuanoDex
                 if (calibData.CurrentCell.RowIndex == -1)
                     return;
                 mParamIdCombx = e.Control as ComboBox;
-                // A handler is added each time the editor is shown, and the grid may reuse the
-                // same combo box, so one change can run the handler several times; the equality
-                // check below keeps repeat writes harmless.
+                // The grid may reuse the same combo box, so the handler is taken off before it is
+                // added, and one change runs it once.
+                mParamIdCombx.SelectedIndexChanged -= cbo_SelectedIndexChanged;
                 mParamIdCombx.SelectedIndexChanged += new EventHandler(cbo_SelectedIndexChanged);
             }
         }
@@ -968,13 +972,17 @@ namespace QuanoDex
             }
 
             //绘画背景颜色,根据不同的Index来画选中颜色
-            e.Graphics.FillRectangle(new SolidBrush(Color.LightBlue), e.Bounds);
-            e.Graphics.DrawString(cb.Items[e.Index].ToString(), e.Font, new SolidBrush(Color.Red), new Point(e.Bounds.X, e.Bounds.Y));
+            using (Brush back = new SolidBrush(Color.LightBlue), fore = new SolidBrush(Color.Red))
+            {
+                e.Graphics.FillRectangle(back, e.Bounds);
+                e.Graphics.DrawString(cb.Items[e.Index].ToString(), e.Font, fore, new Point(e.Bounds.X, e.Bounds.Y));
+            }
             e.DrawFocusRectangle();
         }
         private void cbo_SelectedIndexChanged(object sender, EventArgs e)
         {
             var cbo = sender as ComboBox;
+            cbo.Leave -= combox_Leave;
             cbo.Leave += new EventHandler(combox_Leave);
 
             try

@@ -105,8 +105,8 @@ namespace QuanoDex
         }
         private bool CalibPressEnterCalibMode(byte devIdx)
         {
-            // If the control box configuration fails, the method skips all writes and still
-            // returns true.
+            // Only the channel that configures its board (TaskConfigCtrlBox) makes the writes; an
+            // earlier channel on the board has made them for the others.
             if (TaskConfigCtrlBox(devIdx, mRunningData.pressCfgIdx))
             {
                 // Set the ammeter switch on all eight positions to the same mode before entering

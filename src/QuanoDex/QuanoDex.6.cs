@@ -286,10 +286,9 @@ namespace QuanoDex
             switch (mRunningData.curStep)
             {
                 case 0:
-                    // Skips the channel if it is not in the configuration being run or has no test
-                    // pressure points. Note that this checks Test.presNum while step 2 checks
-                    // Calib.presNum.
-                    if (pressCfgID != mRunningData.pressCfgIdx || PubData.Test.presNum[pressCfgID] == 0)
+                    // Skips the channel if it is not in the configuration being run or has no
+                    // calibration pressure points, the points the trim uses (as step 2 checks).
+                    if (pressCfgID != mRunningData.pressCfgIdx || PubData.Calib.presNum[pressCfgID] == 0)
                     {
                         mRunningData.bSwNextChannel = true;
                         break;

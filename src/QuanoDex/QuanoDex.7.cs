@@ -24,8 +24,8 @@ namespace QuanoDex
             byte boardIdx = (byte)(devIdx / 30);
 
             // The register setup and ammeter switching run only for the first pressure point
-            // (presIdx 0) and only when the control box config succeeds. Every later point, or a
-            // failed config, just switches the channel and still returns true.
+            // (presIdx 0) and only for the channel that configures its board (TaskConfigCtrlBox:
+            // no earlier selected channel there did). Every other call just switches the channel.
             if (mRunningData.presIdx == 0 && TaskConfigCtrlBox(devIdx, mRunningData.pressCfgIdx))
             {
                 byte i;
@@ -751,6 +751,7 @@ namespace QuanoDex
             if (!WriteAllDevOneRegister((byte)(devIdx / 30), 0x30, 0x00, false)) return bReturn;
             if (!WriteAllDevOneRegister((byte)(devIdx / 30), 0xA1, PubData.CalcA1RegisterValue(), false)) return bReturn;
 
+            bReturn = true;
             return bReturn;
         }
     }

@@ -269,13 +269,13 @@ namespace QuanoDex
             byte[] ret = new byte[4];
             ushort regdata;
 
-            // Intercept is written in Q15 and slope in Q16, high byte first. Example: intercept
-            // 0.01 gives 327, stored as 0x01 0x47.
-            regdata = (ushort)(intercept * Math.Pow(2, 15));
+            // Intercept is written in Q15 and slope in Q16, high byte first, as signed 16-bit
+            // values. Example: intercept 0.01 gives 327, stored as 0x01 0x47.
+            regdata = (ushort)(short)(intercept * Math.Pow(2, 15));
             ret[0] = (byte)(regdata >> 8);
             ret[1] = (byte)(regdata);
 
-            regdata = (ushort)(slope * Math.Pow(2, 16));
+            regdata = (ushort)(short)(slope * Math.Pow(2, 16));
             ret[2] = (byte)(regdata >> 8);
             ret[3] = (byte)(regdata);
 

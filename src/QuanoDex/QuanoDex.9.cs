@@ -33,7 +33,11 @@ namespace QuanoDex
         {
         	/* 通道所属的控制板号 */
             number = (byte)(devIdx / 30);
-            FenvoVel.CtrlBoard.EnterOwiModeAll(FenvoVel.PubData.DevUart.ctrlBoard, number);
+            if (!FenvoVel.CtrlBoard.EnterOwiModeAll(FenvoVel.PubData.DevUart.ctrlBoard, number))
+            {
+                Log_AppendLog("[写入参数]->控制板[" + number.ToString("X2") + "]->[进入OWI]->失败", true);
+                return false;
+            }
             Log_AppendLog("[写入参数]->控制板[" + number.ToString("X2") + "]->[进入OWI]->成功", true);
             
             // WriteAllDevOneRegister addresses every device on the board at once. Any failure
@@ -84,8 +88,8 @@ namespace QuanoDex
                 return false;
 
         }
-        // This runs even when TaskConfigCtrlBox returns false. In that case the table shows the
-        // distributor ID although nothing was written to the board.
+        // This runs also when TaskConfigCtrlBox returns false: an earlier channel on the board
+        // then wrote the distributor ID to every device there.
         UpdateDataTable(devIdx, "distID", FenvoVel.PubData.authDistID.ToString(), false);
 
         /* 第一次或者配置改变时，压力量程才会有变化 */
@@ -227,9 +231,10 @@ namespace QuanoDex
                 // read from the copy. FileShare.ReadWrite lets the copy be opened while another
                 // process holds it.
                 File.Copy(oldPath, newPath, true);
-                FileStream fs = new FileStream(newPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                mCalibDataBase = new XSSFWorkbook(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(newPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    mCalibDataBase = new XSSFWorkbook(fs);
+                }
             }
             catch(Exception e)
             {
@@ -248,9 +253,10 @@ namespace QuanoDex
         {
             try
             {
-                FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                mCalibDataBase = new XSSFWorkbook(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    mCalibDataBase = new XSSFWorkbook(fs);
+                }
             }
             catch (Exception e)
             {

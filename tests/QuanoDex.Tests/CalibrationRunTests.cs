@@ -145,5 +145,30 @@ namespace QuanoDex.Tests
                 Directory.Delete(ftpRoot, true);
             }
         }
+
+        [Fact]
+        public void SensorTrimTakesAConfigurationWithCalibrationPointsOnly()
+        {
+            using (Bench bench = new Bench(0))
+            {
+                bench.Open();
+                PubData.DebugEn.bPresGen = true;
+                PubData.DeviceData.select[0] = true;
+                PubData.Calib.presNum[0] = 2;
+                PubData.Test.presNum[0] = 0;
+                PubData.RunningData running = (PubData.RunningData)MainWindowTests.Field(bench.Window, "mRunningData");
+                running.devIdx = 0;
+                running.pressCfgIdx = 0;
+                running.presIdx = 0;
+                running.curStep = 0;
+                running.bPresManualCtrl = false;
+                running.bSwNextChannel = false;
+
+                // The first step sets the trim's calibration pressure instead of passing the channel by.
+                bench.Call("TaskSensorTrim");
+                Assert.False(running.bSwNextChannel);
+                Assert.Equal(1, running.curStep);
+            }
+        }
     }
 }

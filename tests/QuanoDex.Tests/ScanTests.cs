@@ -34,6 +34,9 @@ namespace QuanoDex.Tests
                 // The scan gives 0xA5/0xA6 back their own values.
                 Assert.True(CtrlBoard.ReadChannelRegs(PubData.DevUart.ctrlBoard, 0, 0xA5, 2));
                 Assert.Equal(new byte[] { 0x02, 0xB2 }, new[] { OWI.mOwiFrame.data[0], OWI.mOwiFrame.data[1] });
+
+                // Setting every device of the board to OWI mode reports its success.
+                Assert.True((bool)bench.Call("TaskScanSetOwiMode", (byte)0));
             }
         }
     }
