@@ -147,8 +147,12 @@ namespace QuanoDex.Tests
         {
             if (Window != null)
             {
-                // As the window's closing does: its worker threads leave their loops.
+                // As the window's closing does: its worker threads leave their loops, here before the window goes,
+                // as an update one of them hands on to a window without a handle throws.
                 typeof(global::QuanoDex.QuanoDex).GetField("mTaskEnd", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, true);
+                Thread[] workers = typeof(global::QuanoDex.QuanoDex).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Where(f => f.FieldType == typeof(Thread)).Select(f => (Thread)f.GetValue(Window)).Where(t => t != null).ToArray();
+                Until(() => workers.All(t => !t.IsAlive), 30);
                 Window.Dispose();
             }
             PubData.DebugEn.bLicense = false;
