@@ -197,7 +197,6 @@ namespace QuanoDex
         {
             ISheet sheet;
             IRow row;
-            int rowIdx = 0;
             try
             {
                 sheet = mCalibDataBase.GetSheet("寄存器");
@@ -211,7 +210,7 @@ namespace QuanoDex
                         row = sheet.CreateRow(i + 1);
 
                     // Device i is written to its own row, in column 0 under the OFFSET0 heading.
-                    row.CreateCell(rowIdx).SetCellValue(PubData.DeviceData.Offset0[i]);
+                    row.CreateCell(0).SetCellValue(PubData.DeviceData.Offset0[i]);
                 }
             }
             catch (Exception ex)
