@@ -39,7 +39,7 @@ namespace FenvoVel
             bool bRes = false;
             // A debug flag or manual type skips the hardware and only simulates the delay.
             // ReadCurrent then reports a fixed 4.0 mA.
-            if (true == PubData.DebugEn.bAmmeter || 0 == type)   // for debug
+            if (true == PubData.DebugEn.bAmmeter || AMMETER_MANUAL == type)   // for debug
             {
                 Common.COM_Sleep(100);
                 return true;
@@ -94,7 +94,7 @@ namespace FenvoVel
         public static bool DeInit(Uart uart, int type)
         {
             bool bRes = false;
-            if (true == PubData.DebugEn.bAmmeter || 0 == type)  // for debug
+            if (true == PubData.DebugEn.bAmmeter || AMMETER_MANUAL == type)  // for debug
             {
                 Common.COM_Sleep(100);
                 return true;
@@ -148,7 +148,7 @@ namespace FenvoVel
         {
             bool bRes = false;
             current = 0;
-            if (true == PubData.DebugEn.bAmmeter || 0 == type)  // for debug
+            if (true == PubData.DebugEn.bAmmeter || AMMETER_MANUAL == type)  // for debug
             {
                 Common.COM_Sleep(100);
                 // Simulated reading at the 4 mA end of a 4–20 mA loop.

@@ -553,7 +553,7 @@ namespace FenvoVel
         /***************************************************
          * 计算平均值
          * ************************************************/
-        public static int CalcAvageValue(int[] data, int count)
+        public static int CalcAverageValue(int[] data, int count)
         {
             double avgVal = 0;
             int i;
@@ -576,7 +576,7 @@ namespace FenvoVel
         /***************************************************
          * 计算平均值
          * ************************************************/
-        public static float CalcAvageValue(float[] data, int count)
+        public static float CalcAverageValue(float[] data, int count)
         {
             double avgVal = 0;
             int i;
@@ -925,7 +925,7 @@ namespace FenvoVel
         /*插值*/
         public static double COMM_Linear(int s32Cur, int[] as32X, int[] as32Y, int u8Num)
         {
-            double s32Out = 0;
+            double outVal = 0;
             int u8Start;
 
             /*只有一个Entry的线性表退出*/
@@ -940,11 +940,11 @@ namespace FenvoVel
             // An exact hit on a table x returns the table y without interpolating.
             if (s32Cur == as32X[u8Start])
             {
-                s32Out = as32Y[u8Start];
+                outVal = as32Y[u8Start];
             }
             else if (s32Cur == as32X[u8Start + 1])
             {
-                s32Out = as32Y[u8Start + 1];
+                outVal = as32Y[u8Start + 1];
             }
             else
             {
@@ -957,14 +957,14 @@ namespace FenvoVel
                         u8Start--;
                     }
 
-                    s32Out = COMM_ParabInterp(as32X[u8Start], as32Y[u8Start], as32X[u8Start + 1], as32Y[u8Start + 1], as32X[u8Start + 2], as32Y[u8Start + 2], s32Cur);
+                    outVal = COMM_ParabInterp(as32X[u8Start], as32Y[u8Start], as32X[u8Start + 1], as32Y[u8Start + 1], as32X[u8Start + 2], as32Y[u8Start + 2], s32Cur);
                 }
                 else
                 {
-                    s32Out = COMM_LinearInterp(as32X[u8Start], as32Y[u8Start], as32X[u8Start + 1], as32Y[u8Start + 1], s32Cur);
+                    outVal = COMM_LinearInterp(as32X[u8Start], as32Y[u8Start], as32X[u8Start + 1], as32Y[u8Start + 1], s32Cur);
                 }
             }
-            return s32Out;
+            return outVal;
         }
 
     }

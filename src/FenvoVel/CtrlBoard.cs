@@ -48,17 +48,17 @@ namespace FenvoVel
             bool ok = false;
             int cnt = delayMS / uart.mSerialPort.ReadTimeout;
             int readByteNum;
-            int averagePos = 0;
+            int recvPos = 0;
 
             mRespLen = 0;
             while(cnt-- > 0)
             {
-                readByteNum = uart.Receive(mRespBuf, averagePos, mRespBuf.Length);
+                readByteNum = uart.Receive(mRespBuf, recvPos, mRespBuf.Length);
                 if (readByteNum > 0)
                 {
                     // Bytes are appended, so a frame split across several reads is still found.
                     // The whole buffer is parsed again after each read.
-                    averagePos += readByteNum;
+                    recvPos += readByteNum;
                     mRespLen += readByteNum;
 
                     ok = OWI_ParseFrame(mOwiFrame, mRespBuf, mRespLen);
@@ -100,25 +100,25 @@ namespace FenvoVel
         /// Searches data for a reply frame: addr, len, cmd, result, then len-5 data bytes, then the
         /// CRC. The length byte counts the whole frame, so a reply with no data has len 5. Returns
         /// true on the first frame whose CRC matches. The matching fields and data are written into
-        /// farme along the way, even for a frame that later fails the CRC.
+        /// frame along the way, even for a frame that later fails the CRC.
         /// </summary>
-        public static bool OWI_ParseFrame(OWIRespFrame farme, byte[] data, int dataLen)
+        public static bool OWI_ParseFrame(OWIRespFrame frame, byte[] data, int dataLen)
         {
             byte owi_frame_state = OWI_GET_BOARD_ADDR;
             bool ret = false;
-            byte byte_count = 0;
+            byte cur_byte = 0;
             byte crc;
-            byte resp_crc = 0;
+            byte data_idx = 0;
             int i = 0;
 
             for (int j = 0; j < dataLen; j++)
             {
-                byte_count = data[j];
+                cur_byte = data[j];
 
                 switch (owi_frame_state)
                 {
                     case OWI_GET_BOARD_ADDR:
-                        if (byte_count == farme.boardAddr)
+                        if (cur_byte == frame.boardAddr)
                         {
                             owi_frame_state = OWI_GET_LEN;
                             i = j;
@@ -127,9 +127,9 @@ namespace FenvoVel
                     case OWI_GET_LEN:
                         // A length below 5 cannot hold addr, len, cmd, result and CRC, so the
                         // search for an address starts again.
-                        if (byte_count >= 5)
+                        if (cur_byte >= 5)
                         {
-                            farme.byteCount = byte_count;
+                            frame.byteCount = cur_byte;
                             owi_frame_state = OWI_GET_CMD_NO;
                         }
                         else
@@ -138,29 +138,28 @@ namespace FenvoVel
                         }
                         break;
                     case OWI_GET_CMD_NO:
-                        if (byte_count == farme.commandNo)
+                        if (cur_byte == frame.commandNo)
                             owi_frame_state = OWI_GET_RESULT;
                         else
                             owi_frame_state = OWI_GET_BOARD_ADDR;
                         break;
                     case OWI_GET_RESULT:
-                        farme.result = byte_count;
-                        if (farme.byteCount == 5)
+                        frame.result = cur_byte;
+                        if (frame.byteCount == 5)
                         {
                             owi_frame_state = OWI_GET_CRC;
-                            resp_crc = 0;
+                            data_idx = 0;
                         }
                         else
                         {
                             owi_frame_state = OWI_GET_DATA;
-                            resp_crc = 0;
+                            data_idx = 0;
                         }
                         break;
                     case OWI_GET_DATA:
-                        // resp_crc is reused here as the data index, and it is reset to 0 when the
-                        // result byte is read.
-                        farme.data[resp_crc++] = byte_count;
-                        if (resp_crc >= farme.byteCount - 5)
+                        // data_idx is reset to 0 when the result byte is read.
+                        frame.data[data_idx++] = cur_byte;
+                        if (data_idx >= frame.byteCount - 5)
                             owi_frame_state = OWI_GET_CRC;
                         break;
                     case OWI_GET_CRC:
@@ -168,7 +167,7 @@ namespace FenvoVel
                         // The CRC covers j - i bytes, that is, everything before the CRC byte
                         // counted from where the address was matched.
                         crc = OWI_CalcCRC(data.Skip(i).ToArray(), j - i);
-                        if (crc == byte_count)
+                        if (crc == cur_byte)
                             return true;
                         break;
                     default:
@@ -218,8 +217,8 @@ namespace FenvoVel
             uart.mSerialPort.ReadTimeout = 50;
             if (uart.Open())
             {
-                string readResp = Common.COM_Bytes2String(mRequestBuf, mRequestLen);
-                string logStr = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: OWI Tx:" + readResp + "\r\n";
+                string reqStr = Common.COM_Bytes2String(mRequestBuf, mRequestLen);
+                string logStr = "[" + DateTime.Now.ToString("MM/dd HH:mm:ss.fff", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "]: OWI Tx:" + reqStr + "\r\n";
                 Log.Write(logStr, MsgType.Information);
 
                 // The expected address and command are taken from the request, so the parser
@@ -402,7 +401,7 @@ namespace FenvoVel
 
             if( SwitchAmmeter(uart, ctrlBoxNo, 17 ) ){
                 mDataBuf[0] = 1;     // OWI : 1
-                mDataBuf[1] = (byte)channelNo;
+                mDataBuf[1] = channelNo;
 
                 OWI.OWI_BuildRequest((byte)(CtrlBoard.START_ADDR + ctrlBoxNo * 16), 2, mDataBuf, 2);
                 ret = OWI.OWI_DoCommand(uart, 2500);

@@ -148,9 +148,9 @@ namespace FenvoVel
             /// Sized from the byte constants when the class initializes; tempNum and currentNum are
             /// expected to stay within these lengths.
             /// </summary>
-            public static float[] temp = new float[(int)CALIB_TEMP_NUM];
+            public static float[] temp = new float[CALIB_TEMP_NUM];
             public static int currentNum;
-            public static float[] current = new float[(int)CALIB_CURRENT_NUM];
+            public static float[] current = new float[CALIB_CURRENT_NUM];
             public static int[] presNum = new int[PRESS_CFG_NUM];
 
             public static float[] presUpper = new float[PRESS_CFG_NUM];
@@ -159,7 +159,7 @@ namespace FenvoVel
             /// Indexed as [configuration, point], with up to CALIB_PRES_NUM points for each
             /// configuration.
             /// </summary>
-            public static float[,] pressure = new float[PRESS_CFG_NUM, (int)CALIB_PRES_NUM];
+            public static float[,] pressure = new float[PRESS_CFG_NUM, CALIB_PRES_NUM];
         }
 
         public static class Test
@@ -168,11 +168,11 @@ namespace FenvoVel
             public static float tempUpper;
             public static float tempLower;
             public static int completeTempNum; //已经完成校准的温度
-            public static float[] temp = new float[(int)TEST_TEMP_NUM];
+            public static float[] temp = new float[TEST_TEMP_NUM];
             public static int currentNum;
             public static float currentUpper;
             public static float currentLower;
-            public static float[] current = new float[(int)TEST_CURRENT_NUM];
+            public static float[] current = new float[TEST_CURRENT_NUM];
             public static int[] presNum = new int[PRESS_CFG_NUM];
 
             public static float[] presUpper = new float[PRESS_CFG_NUM];
@@ -181,7 +181,7 @@ namespace FenvoVel
             /// Indexed as [configuration, test point], up to TEST_PRES_NUM points for each
             /// configuration.
             /// </summary>
-            public static float[,] pressure = new float[PRESS_CFG_NUM, (int)TEST_PRES_NUM];
+            public static float[,] pressure = new float[PRESS_CFG_NUM, TEST_PRES_NUM];
         }
 
         //标定/检测进度状态
@@ -198,9 +198,9 @@ namespace FenvoVel
             /// <summary>
             /// One progress entry per calibration temperature, indexed by calibTempIdx.
             /// </summary>
-            public static byte[] calibPress = new byte[(int)CALIB_TEMP_NUM];
-            public static uint[] calibPressStart = new uint[(int)CALIB_TEMP_NUM];
-            public static uint[] calibPressEnd = new uint[(int)CALIB_TEMP_NUM];
+            public static byte[] calibPress = new byte[CALIB_TEMP_NUM];
+            public static uint[] calibPressStart = new uint[CALIB_TEMP_NUM];
+            public static uint[] calibPressEnd = new uint[CALIB_TEMP_NUM];
 
             public static byte writeCalib;
             public static uint writeCalibStart;
@@ -210,12 +210,12 @@ namespace FenvoVel
             /// <summary>
             /// One entry per test temperature, indexed by testTempIdx.
             /// </summary>
-            public static byte[] testCurrent = new byte[(int)TEST_TEMP_NUM];
-            public static uint[] testCurrentStart = new uint[(int)TEST_TEMP_NUM];
-            public static uint[] testCurrentEnd = new uint[(int)TEST_TEMP_NUM];
-            public static byte[] testPress = new byte[(int)TEST_TEMP_NUM];
-            public static uint[] testPressStart = new uint[(int)TEST_TEMP_NUM];
-            public static uint[] testPressEnd = new uint[(int)TEST_TEMP_NUM];
+            public static byte[] testCurrent = new byte[TEST_TEMP_NUM];
+            public static uint[] testCurrentStart = new uint[TEST_TEMP_NUM];
+            public static uint[] testCurrentEnd = new uint[TEST_TEMP_NUM];
+            public static byte[] testPress = new byte[TEST_TEMP_NUM];
+            public static uint[] testPressStart = new uint[TEST_TEMP_NUM];
+            public static uint[] testPressEnd = new uint[TEST_TEMP_NUM];
         }
 
         public static class FactoryParam
@@ -329,9 +329,9 @@ namespace FenvoVel
             /// </summary>
             public CalibData()
             {
-                calibCurrent = new float[(int)CALIB_CURRENT_NUM];
-                calibSenTempAdc = new int[(int)CALIB_TEMP_NUM, (int)CALIB_PRES_NUM];
-                calibPresAdc = new int[(int)CALIB_TEMP_NUM, (int)CALIB_PRES_NUM];
+                calibCurrent = new float[CALIB_CURRENT_NUM];
+                calibSenTempAdc = new int[CALIB_TEMP_NUM, CALIB_PRES_NUM];
+                calibPresAdc = new int[CALIB_TEMP_NUM, CALIB_PRES_NUM];
             }
         }
 

@@ -34,7 +34,7 @@ namespace FenvoVel
                 char_bits++;
             }
 
-            mByteDelay = (float)((char_bits) * 1000.0f / mSerialPort.BaudRate);
+            mByteDelay = char_bits * 1000.0f / mSerialPort.BaudRate;
 
         }
 
