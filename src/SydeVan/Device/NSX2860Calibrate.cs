@@ -53,27 +53,19 @@ namespace SydeVan.Device
         public double[] CalculatePress((double, double[]) coeffs, List<(double t, double p, double mp)> values)
         {
             double[] results = new double[values.Count];
-            double k0 = 0;
-            double k1 = 0;
-            double k2 = 0;
-            double k3 = 0;
-            double ty1 = 0;
-            double ty1s = 0;
-            double pt1 = 0;
-            double pt2 = 0;
+            double k0 = coeffs.Item2[0];
+            double k1 = coeffs.Item2[1];
+            double k2 = coeffs.Item2[2];
+            double k3 = coeffs.Item2[3];
+            double ty1 = coeffs.Item2[4];
+            double ty1s = coeffs.Item2[5];
+            double pt1 = coeffs.Item2[6];
+            double pt2 = coeffs.Item2[7];
             int index = 0;
-            k0 = coeffs.Item2[0];
-            k1 = coeffs.Item2[1];
-            k2 = coeffs.Item2[2];
-            k3 = coeffs.Item2[3];
-            ty1 = coeffs.Item2[4];
-            ty1s = coeffs.Item2[5];
-            pt1 = coeffs.Item2[6];
-            pt2 = coeffs.Item2[7];
             foreach (var value in values)
             {
-                double x = k0 + k1 * (value.t - 0) + k2 * Math.Pow((value.t - 0), 2);
-                double gx = k3 * (1 + ty1 * (value.t - 0) + ty1s * Math.Pow((value.t - 0), 2));
+                double x = k0 + k1 * value.t + k2 * Math.Pow(value.t, 2);
+                double gx = k3 * (1 + ty1 * value.t + ty1s * Math.Pow(value.t, 2));
                 double yx = (value.p - x) * gx;
                 // The output is a cubic in yx. For example, with yx=0.2, pt1=0.5 and pt2=0, the
                 // result is 0.2+0.02+0.5=0.72.
@@ -103,8 +95,8 @@ namespace SydeVan.Device
                 double x = k0 + k1 * (value.t - tStand) + k2 * Math.Pow((value.t - tStand), 2);
                 double gx = k3 * (1 + ty1 * (value.t - tStand) + ty1s * Math.Pow((value.t - tStand), 2));
                 double yx = (value.p - x) * gx;
-                var tmp = yx + pt1 * Math.Pow((yx), 2) + pt2 * Math.Pow(yx, 3) + pStand;
-                results.Add((tmp - value.mp, tmp));
+                var press = yx + pt1 * Math.Pow(yx, 2) + pt2 * Math.Pow(yx, 3) + pStand;
+                results.Add((press - value.mp, press));
             }
             return results;
         }
@@ -114,19 +106,19 @@ namespace SydeVan.Device
         /// leaves all 8 free. Stops at errorTarget RMS or after 1000 passes. Each call is random
         /// and may give different results; an empty rawDatas gives NaN distances.
         /// </summary>
-        public (double, double[]) CalibratePress(int tCount, int pCount, List<(double t, double p, double mp)> rawDatas, double TStand, double PStand)
+        public (double, double[]) CalibratePress(int tCount, int pCount, List<(double t, double p, double mp)> rawDatas, double tStand, double pStand)
         {
-            double[][] initialGood = new double[N][];
-            double[][] allDifference = new double[N][];
-            double[][] bestParamA = new double[N][];
+            double[][] positions = new double[N][];
+            double[][] velocities = new double[N][];
+            double[][] personalBest = new double[N][];
             for (int i = 0; i < N; i++)
             {
-                initialGood[i] = new double[D];
-                allDifference[i] = new double[D];
-                bestParamA[i] = new double[D];
+                positions[i] = new double[D];
+                velocities[i] = new double[D];
+                personalBest[i] = new double[D];
             }
             double[] distances = new double[N];
-            double[] errorBestCurParam = new double[D];
+            double[] globalBest = new double[D];
             double alpha = 1.5;
             double beta = 2;
             // This starting gamma is always replaced inside the loop before it is used.
@@ -138,50 +130,50 @@ namespace SydeVan.Device
             {
 
                 // K0  ±1
-                initialGood[i][0] = (2.0 * rnd.NextDouble() - 1); //±1
+                positions[i][0] = (2.0 * rnd.NextDouble() - 1); //±1
                 // Initial velocities are a tenth of each coefficient's range, so the first steps
                 // stay small compared with the search box.
-                allDifference[i][0] = ((2.0 * rnd.NextDouble() - 1)) * 0.1;
+                velocities[i][0] = ((2.0 * rnd.NextDouble() - 1)) * 0.1;
 
                 // K1 ±0.00781
-                initialGood[i][1] = (0.00781) * (2.0 * rnd.NextDouble() - 1);
-                allDifference[i][1] = ((0.00781) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
+                positions[i][1] = (0.00781) * (2.0 * rnd.NextDouble() - 1);
+                velocities[i][1] = ((0.00781) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
 
                 // K2 ±0.000061
-                initialGood[i][2] = (0.000061) * (2.0 * rnd.NextDouble() - 1);
-                allDifference[i][2] = ((0.000061) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
+                positions[i][2] = (0.000061) * (2.0 * rnd.NextDouble() - 1);
+                velocities[i][2] = ((0.000061) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
 
                 // K3  0 - 2
-                initialGood[i][3] = 2 * rnd.NextDouble();
-                allDifference[i][3] = (2 * rnd.NextDouble()) * 0.1;
+                positions[i][3] = 2 * rnd.NextDouble();
+                velocities[i][3] = (2 * rnd.NextDouble()) * 0.1;
 
                 // ty1  ±0.00781
-                initialGood[i][4] = (0.00781) * (2.0 * rnd.NextDouble() - 1);
-                allDifference[i][4] = ((0.00781) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
+                positions[i][4] = (0.00781) * (2.0 * rnd.NextDouble() - 1);
+                velocities[i][4] = ((0.00781) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
 
                 // ty1s  ±0.000061
-                initialGood[i][5] = (0.000061) * (2.0 * rnd.NextDouble() - 1);
-                allDifference[i][5] = ((0.000061) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
+                positions[i][5] = (0.000061) * (2.0 * rnd.NextDouble() - 1);
+                velocities[i][5] = ((0.000061) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
 
                 // pt1  ±1 
-                initialGood[i][6] = (2.0 * rnd.NextDouble() - 1);
-                allDifference[i][6] = ((2.0 * rnd.NextDouble() - 1)) * 0.1;
+                positions[i][6] = (2.0 * rnd.NextDouble() - 1);
+                velocities[i][6] = ((2.0 * rnd.NextDouble() - 1)) * 0.1;
 
                 // pt2  ±0.5
-                initialGood[i][7] = (0.5) * (2.0 * rnd.NextDouble() - 1);
-                allDifference[i][7] = ((0.5) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
+                positions[i][7] = (0.5) * (2.0 * rnd.NextDouble() - 1);
+                velocities[i][7] = ((0.5) * (2.0 * rnd.NextDouble() - 1)) * 0.1;
 
                 // The pinned coefficients start at zero too, as the loop below keeps them.
-                if (tCount == 1) { initialGood[i][1] = initialGood[i][4] = 0; }
-                if (tCount == 1 || tCount == 2) { initialGood[i][2] = initialGood[i][5] = 0; }
-                if (pCount == 2) { initialGood[i][6] = 0; }
-                if (pCount == 2 || pCount == 3) { initialGood[i][7] = 0; }
+                if (tCount == 1) { positions[i][1] = positions[i][4] = 0; }
+                if (tCount == 1 || tCount == 2) { positions[i][2] = positions[i][5] = 0; }
+                if (pCount == 2) { positions[i][6] = 0; }
+                if (pCount == 2 || pCount == 3) { positions[i][7] = 0; }
             }
             // Each personal best is a copy of its candidate's values, not the same array.
-            for (int i = 0; i < N; i++) initialGood[i].CopyTo(bestParamA[i], 0);//sets bestParamA identical to initialGood
+            for (int i = 0; i < N; i++) positions[i].CopyTo(personalBest[i], 0);
             for (int i = 0; i < N; i++)
             {
-                List<(double, double)> value = CalculatePress(rawDatas, initialGood[i], TStand, PStand);
+                List<(double, double)> value = CalculatePress(rawDatas, positions[i], tStand, pStand);
                 // Fitness is the RMS of (computed - mp) over all samples.
                 distances[i] = Math.Sqrt(value.Sum(x => Math.Pow(x.Item1, 2)) / value.Count);
             }
@@ -189,7 +181,7 @@ namespace SydeVan.Device
             for (int j = 0; j < D; j++)
             {
                 // IndexOf takes the first candidate with the minimum when several tie.
-                errorBestCurParam[j] = bestParamA[Array.IndexOf(distances, errorBestGlobal)][j];
+                globalBest[j] = personalBest[Array.IndexOf(distances, errorBestGlobal)][j];
             }
             int count = 0;
             while (errorBestGlobal > errorTarget && count < 1000)
@@ -206,14 +198,14 @@ namespace SydeVan.Device
 
                     for (int j = 0; j < D; j++)
                     {
-                        allDifference[i][j] = gamma * allDifference[i][j]
-                                            + beta * rnd.NextDouble() * (bestParamA[i][j] - initialGood[i][j])
-                                            + alpha * rnd.NextDouble() * (errorBestCurParam[j] - initialGood[i][j]);
-                        initialGood[i][j] += allDifference[i][j];
+                        velocities[i][j] = gamma * velocities[i][j]
+                                            + beta * rnd.NextDouble() * (personalBest[i][j] - positions[i][j])
+                                            + alpha * rnd.NextDouble() * (globalBest[j] - positions[i][j]);
+                        positions[i][j] += velocities[i][j];
                         // Clamp to the bounds in xLimitItems. The velocity is not reset, so a
                         // clamped candidate can keep pressing against the bound.
-                        initialGood[i][j] = initialGood[i][j] > xLimitItems[j].Item2 ? xLimitItems[j].Item2 : initialGood[i][j];
-                        initialGood[i][j] = initialGood[i][j] < xLimitItems[j].Item1 ? xLimitItems[j].Item1 : initialGood[i][j];
+                        positions[i][j] = positions[i][j] > xLimitItems[j].Item2 ? xLimitItems[j].Item2 : positions[i][j];
+                        positions[i][j] = positions[i][j] < xLimitItems[j].Item1 ? xLimitItems[j].Item1 : positions[i][j];
 
                         // The coefficients are zeroed inside the j loop, and fixed indices are
                         // overwritten on every j; the result is the same as zeroing them once per
@@ -223,14 +215,14 @@ namespace SydeVan.Device
                             // With one temperature point the fit cannot see temperature slope, so
                             // the linear and quadratic temperature terms are forced to zero.
                             case 1:
-                                initialGood[i][1] = initialGood[i][4] = 0;
-                                allDifference[i][1] = allDifference[i][4] = 0;
-                                initialGood[i][2] = initialGood[i][5] = 0;
-                                allDifference[i][2] = allDifference[i][5] = 0;
+                                positions[i][1] = positions[i][4] = 0;
+                                velocities[i][1] = velocities[i][4] = 0;
+                                positions[i][2] = positions[i][5] = 0;
+                                velocities[i][2] = velocities[i][5] = 0;
                                 break;
                             case 2:
-                                initialGood[i][2] = initialGood[i][5] = 0;
-                                allDifference[i][2] = allDifference[i][5] = 0;
+                                positions[i][2] = positions[i][5] = 0;
+                                velocities[i][2] = velocities[i][5] = 0;
                                 break;
                         }
 
@@ -239,12 +231,12 @@ namespace SydeVan.Device
                             // Two pressure points fix a straight line, so both nonlinearity terms
                             // are zeroed; three points allow only the square term.
                             case 2:
-                                initialGood[i][6] = initialGood[i][7] = 0;
-                                allDifference[i][6] = allDifference[i][7] = 0;
+                                positions[i][6] = positions[i][7] = 0;
+                                velocities[i][6] = velocities[i][7] = 0;
                                 break;
                             case 3:
-                                initialGood[i][7] = 0;
-                                allDifference[i][7] = 0;
+                                positions[i][7] = 0;
+                                velocities[i][7] = 0;
                                 break;
                         }
 
@@ -252,7 +244,7 @@ namespace SydeVan.Device
                 }
                 for (int i = 0; i < N; i++)
                 {
-                    List<(double, double)> value = CalculatePress(rawDatas, initialGood[i], TStand, PStand);
+                    List<(double, double)> value = CalculatePress(rawDatas, positions[i], tStand, pStand);
                     // A candidate only replaces its stored distance and personal best when it
                     // improves.
                     if (Math.Sqrt(value.Sum(x => Math.Pow(x.Item1, 2)) / value.Count) < distances[i])
@@ -260,7 +252,7 @@ namespace SydeVan.Device
                         distances[i] = Math.Sqrt(value.Sum(x => Math.Pow(x.Item1, 2)) / value.Count);
                         for (int j = 0; j < D; j++)
                         {
-                            bestParamA[i][j] = initialGood[i][j];
+                            personalBest[i][j] = positions[i][j];
                         }
                     }
                 }
@@ -269,13 +261,13 @@ namespace SydeVan.Device
                     errorBestGlobal = distances.Min();
                     for (int j = 0; j < D; j++)
                     {
-                        errorBestCurParam[j] = bestParamA[Array.IndexOf(distances, errorBestGlobal)][j];
+                        globalBest[j] = personalBest[Array.IndexOf(distances, errorBestGlobal)][j];
                     }
                 }
                 count++;
             }
 
-            return (errorBestGlobal, errorBestCurParam);
+            return (errorBestGlobal, globalBest);
         }
 
 
@@ -285,12 +277,12 @@ namespace SydeVan.Device
         /// </summary>
         public List<(double, double)> CalculateExtTemp(List<(double rawT, double refT)> rawDatas, double t0, double mt0, double kt, double kts)
         {
-            List<(double, double)> re = new List<(double, double)>();
+            List<(double, double)> results = new List<(double, double)>();
             rawDatas.ForEach(rawData => {
                 double t = t0 + (rawData.rawT - mt0) * kt * (1 + kts * (rawData.rawT - mt0) * kt) * 128 + 25;
-                re.Add((t - rawData.refT, t));
+                results.Add((t - rawData.refT, t));
             });
-            return re;
+            return results;
         }
 
         public void CalcExtTempCoeff(double[] rawT, double[] targetT)
@@ -356,15 +348,15 @@ namespace SydeVan.Device
                     mt0 = mt0 < -1 ? -1 : mt0;
                     break;
                 default:
-                    double[][] initialGood = new double[N][];//a0,a1,a2
-                    double[][] bestParamA = new double[N][];
+                    double[][] positions = new double[N][];//a0,a1,a2
+                    double[][] personalBest = new double[N][];
                     for (int i = 0; i < N; i++)
                     {
-                        initialGood[i] = new double[DT];
-                        bestParamA[i] = new double[DT];
+                        positions[i] = new double[DT];
+                        personalBest[i] = new double[DT];
                     }
                     double[] distances = new double[N];
-                    double[] errorBestCurParam = new double[DT];
+                    double[] globalBest = new double[DT];
                     // The finest sampling radius, kept when the first error is already 1 or less.
                     double gamma = 0.001;
                     // Random numbers
@@ -372,20 +364,20 @@ namespace SydeVan.Device
                     var rnd = new Random();
                     for (int i = 0; i < N; i++)
                     {
-                        initialGood[i][0] = 2.0 * rnd.NextDouble() - 1; //±1
-                        initialGood[i][1] = 8 * (2.0 * rnd.NextDouble() - 1); //±8  x = a0 + a1 * x + a2 * x2
-                        initialGood[i][2] = 2.0 * rnd.NextDouble() - 1; //±1
+                        positions[i][0] = 2.0 * rnd.NextDouble() - 1; //±1
+                        positions[i][1] = 8 * (2.0 * rnd.NextDouble() - 1); //±8  x = a0 + a1 * x + a2 * x2
+                        positions[i][2] = 2.0 * rnd.NextDouble() - 1; //±1
                     }
-                    for (int i = 0; i < N; i++) initialGood[i].CopyTo(bestParamA[i], 0);//sets bestParamA identical to initialGood
+                    for (int i = 0; i < N; i++) positions[i].CopyTo(personalBest[i], 0);
                     for (int i = 0; i < N; i++)
                     {
-                        List<(double, double)> value = CalculateExtTemp(rawDatas, t0, initialGood[i][0], initialGood[i][1], initialGood[i][2]);
+                        List<(double, double)> value = CalculateExtTemp(rawDatas, t0, positions[i][0], positions[i][1], positions[i][2]);
                         distances[i] = Math.Sqrt(value.Sum(x => Math.Pow(x.Item1, 2)) / value.Count);
                     }
                     double errorBestGlobalT = distances.Min();
                     for (int j = 0; j < DT; j++)
                     {
-                        errorBestCurParam[j] = bestParamA[Array.IndexOf(distances, errorBestGlobalT)][j];
+                        globalBest[j] = personalBest[Array.IndexOf(distances, errorBestGlobalT)][j];
                     }
                     int countT = 0;
                     while (errorBestGlobalT > errorTarget && countT < 2000)
@@ -403,23 +395,23 @@ namespace SydeVan.Device
                             {
                                 double err = ((2.0 * rnd.NextDouble() - 1)) * gamma;
                                 // Each candidate is resampled uniformly around the global best
-                                // rather than moved by velocity, so bestParamA only records
+                                // rather than moved by velocity, so personalBest only records
                                 // personal bests.
-                                initialGood[i][j] = errorBestCurParam[j] + err;
-                                initialGood[i][j] = initialGood[i][j] > xTLimitItems[j].Item2 ? xTLimitItems[j].Item2 : initialGood[i][j];
-                                initialGood[i][j] = initialGood[i][j] < xTLimitItems[j].Item1 ? xTLimitItems[j].Item1 : initialGood[i][j];
+                                positions[i][j] = globalBest[j] + err;
+                                positions[i][j] = positions[i][j] > xTLimitItems[j].Item2 ? xTLimitItems[j].Item2 : positions[i][j];
+                                positions[i][j] = positions[i][j] < xTLimitItems[j].Item1 ? xTLimitItems[j].Item1 : positions[i][j];
                             }
                         }
                         for (int i = 0; i < N; i++)
                         {
-                            List<(double, double)> value = CalculateExtTemp(rawDatas, t0, initialGood[i][0], initialGood[i][1], initialGood[i][2]);
+                            List<(double, double)> value = CalculateExtTemp(rawDatas, t0, positions[i][0], positions[i][1], positions[i][2]);
                             var tmpDistance = Math.Sqrt(value.Sum(x => Math.Pow(x.Item1, 2)) / value.Count);
                             if (tmpDistance < distances[i])
                             {
                                 distances[i] = tmpDistance;
                                 for (int j = 0; j < DT; j++)
                                 {
-                                    bestParamA[i][j] = initialGood[i][j];
+                                    personalBest[i][j] = positions[i][j];
                                 }
                             }
                         }
@@ -428,14 +420,14 @@ namespace SydeVan.Device
                             errorBestGlobalT = distances.Min();
                             for (int j = 0; j < DT; j++)
                             {
-                                errorBestCurParam[j] = bestParamA[Array.IndexOf(distances, errorBestGlobalT)][j];
+                                globalBest[j] = personalBest[Array.IndexOf(distances, errorBestGlobalT)][j];
                             }
                         }
                         countT++;
                     }
-                    mt0 = errorBestCurParam[0];
-                    kt = errorBestCurParam[1];
-                    kts = errorBestCurParam[2];
+                    mt0 = globalBest[0];
+                    kt = globalBest[1];
+                    kts = globalBest[2];
                     break;
             }
             return (mt0, kt, kts);
