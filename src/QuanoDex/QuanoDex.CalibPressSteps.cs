@@ -18,7 +18,7 @@ namespace QuanoDex
             // calling until curStep advances to the next task.
             switch (mRunningData.curStep)
 			{
-                case 0:
+                case CHECK_PRESS_INIT:
                     byte pressCfgID;
                     // Both extremes start at 0, so the minimum only moves below zero and the
                     // maximum only moves above zero. A bench whose points are all positive never
@@ -45,7 +45,7 @@ namespace QuanoDex
                     }
                     mRunningData.curStep++;
                     break;
-                case 1:
+                case CHECK_PRESS_SET_MIN_PRESS:
                     // A zero minimum means no negative point is configured. Both the set step and
                     // the wait step are then skipped.
                     if (mCheckMinPress != 0)
@@ -56,32 +56,32 @@ namespace QuanoDex
                     }
                     else
                     {
-                        mRunningData.curStep = 3;
+                        mRunningData.curStep = CHECK_PRESS_SET_MAX_PRESS;
                     }
                     break;
-                case 2:
+                case CHECK_PRESS_WAIT_MIN_PRESS:
                     if (CheckPressWaitPressure(mCheckMinPress))
                     {
                         mRunningData.curStep++;
                     }
                     break;
-                case 3:
+                case CHECK_PRESS_SET_MAX_PRESS:
                     if (mCheckMaxPress != 0)
                     {
                         CheckPressSetPressure(mCheckMaxPress);
                     }
                     else
                     {
-                        mRunningData.curStep = 5;
+                        mRunningData.curStep = CHECK_PRESS_COMPLETE;
                     }
                     break;
-                case 4:
+                case CHECK_PRESS_WAIT_MAX_PRESS:
                     if (CheckPressWaitPressure(mCheckMaxPress))
                     {
                         mRunningData.curStep++;
                     }
                     break;
-                case 5:
+                case CHECK_PRESS_COMPLETE:
                     // The path is vented before the next task. This step keeps retrying each call
                     // until venting succeeds.
                     if (FenvoVel.PressureGen.SetVentMode(PubData.DevUart.presGen, PubData.DevType.presGen))
@@ -607,7 +607,7 @@ namespace QuanoDex
             int pressCfgID = PubData.DeviceData.pressCfgID[mRunningData.devIdx];
             switch (mRunningData.curStep)
             {
-                case 3:
+                case CALIB_PRESS_SET_PRESS:
                     // After the last channel, move on to the next pressure configuration that has
                     // selected devices. When none remain, skip to step 6 and vent.
                     if (bIsLastCh)
@@ -617,7 +617,7 @@ namespace QuanoDex
                             mRunningData.pressCfgIdx++;
                             if (mRunningData.pressCfgIdx >= PubData.PRESS_CFG_NUM)
                             {
-                                mRunningData.curStep = 6;
+                                mRunningData.curStep = CALIB_PRESS_COMPLETE;
                                 mRunningData.currentIdx = 0;
                                 mRunningData.pressCfgIdx = 0;
                                 mRunningData.presIdx = 0;
@@ -654,7 +654,7 @@ namespace QuanoDex
                         FenvoVel.CtrlBoard.SwitchDevChannel(PubData.DevUart.ctrlBoard, mRunningData.devIdx);
                     }
                     break;
-                case 5:
+                case CALIB_PRESS_COLLECT_PRESS:
                     if (bIsLastCh)
                     {
                         // Step through the pressure points of this configuration first, then the
@@ -662,7 +662,7 @@ namespace QuanoDex
                         if ((mRunningData.presIdx + 1) < PubData.Calib.presNum[mRunningData.pressCfgIdx])
                         {
                             ++mRunningData.presIdx;
-                            mRunningData.curStep = 3;
+                            mRunningData.curStep = CALIB_PRESS_SET_PRESS;
                         }
                         else if ((mRunningData.pressCfgIdx + 1) < PubData.PRESS_CFG_NUM)
                         {
@@ -679,7 +679,7 @@ namespace QuanoDex
                                     if (TaskGetValidNum(PubData.deviceNum, mRunningData.pressCfgIdx) > 0)
                                     {
                                         mRunningData.presIdx = 0;
-                                        mRunningData.curStep = 3;
+                                        mRunningData.curStep = CALIB_PRESS_SET_PRESS;
                                         break;
                                     }
                                 }
@@ -699,7 +699,7 @@ namespace QuanoDex
                             {
                                 // A matching channel goes back to step 4 with fresh timers so
                                 // collection starts anew for it.
-                                mRunningData.curStep = 4;
+                                mRunningData.curStep = CALIB_ENTER_MEASURE_MODE;
                                 mRunningData.lastLogTimestamp = Common.GetTimeStampSeconds();
                                 mRunningData.lastTimestamp = Common.GetTimeStampSeconds();
                                 break;

@@ -32,7 +32,7 @@ namespace QuanoDex
             byte pressCfgID = PubData.DeviceData.pressCfgID[mRunningData.devIdx];
             switch (mRunningData.curStep)
             {
-                case 0:
+                case CALIB_PRESS_SET_TEMPBOX:
                     {
                         // Resumes from saved progress. If every temperature is already done, it
                         // jumps straight to step 6. tempIdx is decremented first because step 6
@@ -44,7 +44,7 @@ namespace QuanoDex
                             if (mRunningData.tempIdx >= PubData.Calib.tempNum) {
                                 //结果记录    
                                 mRunningData.tempIdx--;
-                                mRunningData.curStep = 6;
+                                mRunningData.curStep = CALIB_PRESS_COMPLETE;
                                 break;
                             }
                         }
@@ -93,7 +93,7 @@ namespace QuanoDex
                         }
                         break;
                     }
-                case 1:
+                case CALIB_PRESS_WAIT_TEMPBOX:
                     {
                         if (false == mRunningData.tempBoxSteady && true == PubData.Option.bStartTempbox)
                         {
@@ -105,7 +105,7 @@ namespace QuanoDex
                         }
                         break;
                     }
-                case 2:
+                case CALIB_PRESS_WAIT_SENSOR_TEMP:
                     {
                         if (PubData.CalibProgress.calibPress[mRunningData.tempIdx] != PubData.CALIB_PROGRESS_DONE) {
                             CalibWaitSensorTemp();
@@ -115,7 +115,7 @@ namespace QuanoDex
                         }
                         break;
                     }
-                case 3:
+                case CALIB_PRESS_SET_PRESS:
                     {
                         if(PubData.CalibProgress.calibPress[mRunningData.tempIdx] != PubData.CALIB_PROGRESS_DONE){
                             // Channels whose pressure configuration differs from the one being run
@@ -174,7 +174,7 @@ namespace QuanoDex
                         }
                         break;
                     }
-                case 4:
+                case CALIB_ENTER_MEASURE_MODE:
                     {
                         if (PubData.CalibProgress.calibPress[mRunningData.tempIdx] == PubData.CALIB_PROGRESS_DONE) {
                             mRunningData.curStep++;
@@ -184,7 +184,7 @@ namespace QuanoDex
                         }
                         break;
                     }
-                case 5:
+                case CALIB_PRESS_COLLECT_PRESS:
                     {
                         if (PubData.CalibProgress.calibPress[mRunningData.tempIdx] != PubData.CALIB_PROGRESS_DONE)
                         {
@@ -208,10 +208,10 @@ namespace QuanoDex
                         }
                         break;
                     }
-                case 6:
+                case CALIB_PRESS_COMPLETE:
                     {
                         mRunningData.presIdx = 0;
-                        mRunningData.curStep = 0;
+                        mRunningData.curStep = CALIB_PRESS_SET_TEMPBOX;
                         // Advances to the next temperature. The log shows the 1-based number of
                         // the temperature just finished.
                         mRunningData.tempIdx++;
@@ -412,18 +412,18 @@ namespace QuanoDex
         {
             switch (mRunningData.curStep)
             {
-                case 3:
+                case CALIB_CURRENT_COLLECT_CURRENT:
                     {
                         if (bIsLastCh == false)
                         {
-                            mRunningData.curStep = 2;
+                            mRunningData.curStep = CALIB_CURRENT_SET_CURRENT;
                         }
                         else
                         {//进行下一个电流点的测试
                             if (mRunningData.currentIdx + 1 < PubData.Calib.currentNum)
                             {
                                 mRunningData.currentIdx++;
-                                mRunningData.curStep = 2;
+                                mRunningData.curStep = CALIB_CURRENT_SET_CURRENT;
                             }
                             else
                             {
@@ -455,13 +455,13 @@ namespace QuanoDex
 
             switch (mRunningData.curStep)
             {
-                case 0:
+                case CALIB_CURRENT_WAIT_TEMPBOX:
                     {
                         mRunningData.curStep++;
                         Log_AppendLog("[电流校准]->无需等待温箱温度", true);
                         break;
                     }
-                case 1:
+                case CALIB_CURRENT_START:
                     {
                         mRunningData.tempIdx = 0;
                         mRunningData.devIdx = 0;
@@ -473,7 +473,7 @@ namespace QuanoDex
                         Log_AppendLog("[电流校准]--------------------开始--------------------", true);
                         break;
                     }
-                case 2:
+                case CALIB_CURRENT_SET_CURRENT:
                     {
                         if (true == CalibSetCurrent(PubData.Calib.current[mRunningData.currentIdx]))
                         {
@@ -490,7 +490,7 @@ namespace QuanoDex
                         mRunningData.lastLogTimestamp = Common.GetTimeStampSeconds();
                         break;
                     }
-                case 3:
+                case CALIB_CURRENT_COLLECT_CURRENT:
                     {
                         if (true == mRunningData.bAmmeterManualCtrl)
                         {
@@ -527,7 +527,7 @@ namespace QuanoDex
                         }
                         break;
                     }
-                case 4:
+                case CALIB_CURRENT_COMPLETE:
                     {
                         mRunningData.curTask++;
                         mRunningData.devIdx = 0;

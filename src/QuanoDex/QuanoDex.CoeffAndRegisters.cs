@@ -422,7 +422,7 @@ namespace QuanoDex
             double pErr = 0d;
             double V, PADCcalc, PADC_OFF, PADC_GAIN;
             double sensorT, T;
-            double adowndac;
+            double padcScaled;
             double pmin = 1000d;
             int count = 0, best = 0;
 
@@ -436,8 +436,8 @@ namespace QuanoDex
 
             // The ADC calibration uses only the first temperature step: its top pressure point and
             // its first pressure point.
-            adowndac = pressureAdc[0, FenvoVel.PubData.Calib.presNum[pressID] - 1] / (double)0x800000;
-            mNSA2860P.CalibrateADC(PADCcalc, PADCerr, adowndac, pressureAdc[0, 0] / (double)0x800000,
+            padcScaled = pressureAdc[0, FenvoVel.PubData.Calib.presNum[pressID] - 1] / (double)0x800000;
+            mNSA2860P.CalibrateADC(PADCcalc, PADCerr, padcScaled, pressureAdc[0, 0] / (double)0x800000,
                 out PADC_OFF, out PADC_GAIN, out V);
             // Slots not filled below stay 0 when they are passed to the sensor fit.
             for (int i = 0; i < 12; i++)
@@ -451,8 +451,8 @@ namespace QuanoDex
             {
                 for (int j = 0; j < FenvoVel.PubData.Calib.presNum[pressID]; j++)
                 {
-                    adowndac = pressureAdc[i, j] / (double)0x800000;
-                    PADCerr = (adowndac - PADC_OFF) * (1 + PADC_GAIN) * V;
+                    padcScaled = pressureAdc[i, j] / (double)0x800000;
+                    PADCerr = (padcScaled - PADC_OFF) * (1 + PADC_GAIN) * V;
                     Log_AppendLog($"通道[{devIdx + 1}], PDATA_cal1=" + PADCerr.ToString("F6"), true);
                     PADCcalc = ((double)(FenvoVel.PubData.Calib.pressure[pressID,j] - FenvoVel.PubData.Param.pressLRV[pressID])
                         / delta * 16d + 4d) / 24d;

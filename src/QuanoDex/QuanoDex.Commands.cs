@@ -24,11 +24,11 @@ namespace QuanoDex
             {
                 // BeginInvoke does not block, so a worker thread logging during a run never waits
                 // on the UI thread; lines queued by one thread keep their order.
-                base.BeginInvoke(new AppendLogDelegate(Log_AppendLog1), new object[] { strLog, show });
+                base.BeginInvoke(new AppendLogDelegate(Log_AppendText), new object[] { strLog, show });
             }
             else//UI线程中直接访问
             {
-                Log_AppendLog1(strLog, show);
+                Log_AppendText(strLog, show);
             }
         }
         private void ChangeControlsStatus(bool bStatus)
@@ -81,7 +81,7 @@ namespace QuanoDex
             spliCtrl.SplitterPosition = this.spliCtrl.Height - mSubWindowHeight;
             mDisplaySubWindow = true;
         }
-        private void btnSubWindiwClose_Click(object sender, EventArgs e)
+        private void btnSubWindowClose_Click(object sender, EventArgs e)
         {
             hideSubWindows();
             spliCtrl.PanelVisibility = DevExpress.XtraEditors.SplitPanelVisibility.Panel1;
@@ -377,7 +377,7 @@ namespace QuanoDex
             hideSubWindows();
             spliCtrl.PanelVisibility = DevExpress.XtraEditors.SplitPanelVisibility.Panel1;
 
-            mRunningData.curState = 3;//正在扫设备
+            mRunningData.curState = WORK_STATUS_SCAN;//正在扫设备
             // DEVICE_MAX_NUM is one past the last valid index, so this value matches no device.
             mLastDevIdx = PubData.DEVICE_MAX_NUM;
             barBtnScan.Enabled = false;
@@ -411,7 +411,7 @@ namespace QuanoDex
 
             // Returning to idle and clearing bLoadFromFile means a later start works from the
             // scanned rows, not from a loaded file.
-            mRunningData.curState = 0;
+            mRunningData.curState = WORK_STATUS_STOP;
             mRunningData.bLoadFromFile = false;
         }
 
@@ -551,7 +551,7 @@ namespace QuanoDex
                     mObjFactory.SaveConfigData(mObjProject.mCurPrjPath);
                     mObjFactory.ChangeControlsStatus(false);
 
-                    TestDataTableUpdata();
+                    TestDataTableUpdate();
 
                     testDataList.Columns["deviceSN"].ReadOnly = true;                    
                 }
@@ -659,7 +659,7 @@ namespace QuanoDex
                 {
                     // State is set to idle before TaskStop, so worker loops that check curState
                     // see the stop even while TaskStop runs.
-                    mRunningData.curState = 0;
+                    mRunningData.curState = WORK_STATUS_STOP;
                     workTimer.Stop();
                     // Both data flags are cleared, so the next start needs a new scan, or the
                     // user's approval to reuse the data, or a new file load.
@@ -728,7 +728,7 @@ namespace QuanoDex
             }
             else
             {
-                ResotreSleep();
+                RestoreSleep();
             }
         }
 
@@ -773,7 +773,7 @@ namespace QuanoDex
         {
             if (0 == this.tabPane1.SelectedPageIndex)
             {
-                mWorkType = 0;
+                mWorkType = WORK_TYPE_CALIB;
 
                 hideSubWindows();
                 showSubWindow(mObjParam.paramTitle.Height + mObjParam.paramPanel.Height);
@@ -784,7 +784,7 @@ namespace QuanoDex
             }
             else if (1 == this.tabPane1.SelectedPageIndex)
             {
-                mWorkType = 1;
+                mWorkType = WORK_TYPE_TEST;
 
                 hideSubWindows();
 

@@ -220,7 +220,7 @@ namespace QuanoDex
             }
             catch (Exception ex)
             {
-                Log_AppendLog1("CalibDataLoadFromFile: " + ex.Message, false);
+                Log_AppendText("CalibDataLoadFromFile: " + ex.Message, false);
                 MessageBox.Show("加载数据失败: " + ex.Message);
                 return false;
             }

@@ -120,7 +120,7 @@ namespace QuanoDex
             bool ret = false;
 
             float ammeterAo;
-            float iDev, err;
+            float err;
             int iTimeDiff;
 
             int collectDelay = PubData.Check.presAdcCollectDelay;
@@ -263,7 +263,7 @@ namespace QuanoDex
 
             switch (mRunningData.curStep)
             {
-                case 3: //下一个电流
+                case STEP_COLLECT_CURRENT: //下一个电流
                     if (bIsLastCh == true)
                     {
                         // The current index advances only after the last channel has been handled,
@@ -292,16 +292,16 @@ namespace QuanoDex
                             mRunningData.currentIdx++;
                             // Going back to step 2 sets the next current, or the same current for
                             // the next channel.
-                            mRunningData.curStep = 2;
+                            mRunningData.curStep = STEP_SET_CURRENT;
                         }
                     }
-                    else mRunningData.curStep = 2;
+                    else mRunningData.curStep = STEP_SET_CURRENT;
                     break;
 
-                case 4://下一个温度
+                case STEP_WAIT_SENSOR_TEMP://下一个温度
                     break;
 
-                case 5: //下一个气压配置
+                case STEP_SET_PRESSURE: //下一个气压配置
                     if (bIsLastCh == true)
                     {
                         // This skips pressure configs that have no valid device. When none is
@@ -313,7 +313,7 @@ namespace QuanoDex
 
                         if (mRunningData.pressCfgIdx >= PubData.PRESS_CFG_NUM)
                         {
-                            mRunningData.curStep = 8;
+                            mRunningData.curStep = STEP_COMPLETE;
                             mRunningData.currentIdx = 0;
                             mRunningData.pressCfgIdx = 0;
                             mRunningData.presIdx = 0;
@@ -349,7 +349,7 @@ namespace QuanoDex
                     }
                     break;
 
-                case 7: //下一个压力点
+                case STEP_COLLECT_PRESSURE: //下一个压力点
                     if (bIsLastCh == true)
                     {
                         // After the last pressure point of this config, the next config that has
@@ -362,14 +362,14 @@ namespace QuanoDex
                                 if (TaskGetValidNum(PubData.deviceNum, mRunningData.pressCfgIdx) > 0)
                                 {
                                     mRunningData.presIdx = 0;
-                                    mRunningData.curStep = 5;
+                                    mRunningData.curStep = STEP_SET_PRESSURE;
                                     break;
                                 }
                             }
 
                             if (mRunningData.pressCfgIdx >= PubData.PRESS_CFG_NUM)
                             {
-                                mRunningData.curStep = 8;
+                                mRunningData.curStep = STEP_COMPLETE;
                                 mRunningData.currentIdx = 0;
                                 mRunningData.pressCfgIdx = 0;
                                 mRunningData.presIdx = 0;
@@ -379,7 +379,7 @@ namespace QuanoDex
                         else //not last pres, go next setting
                         {
                             mRunningData.presIdx++;
-                            mRunningData.curStep = 5;
+                            mRunningData.curStep = STEP_SET_PRESSURE;
                         }
                     }
                     else
@@ -393,7 +393,7 @@ namespace QuanoDex
                                 // A matching channel goes back to step 6, which enters measure
                                 // mode and then collects at the already-set pressure. Both
                                 // timestamps are reset so the interval and timeout start fresh.
-                                mRunningData.curStep = 6;
+                                mRunningData.curStep = STEP_ENTER_MEASURE_MODE;
                                 string text = "T" + (mRunningData.tempIdx + 1) + "P" + (mRunningData.presIdx + 1) + "正在执行...";
                                 UpdateDataTable(mRunningData.devIdx, "testPres", text, false);
                                 mRunningData.lastLogTimestamp = Common.GetTimeStampSeconds();
@@ -411,7 +411,7 @@ namespace QuanoDex
                     }
                     break;
 
-                case 8: //下一个温度
+                case STEP_COMPLETE: //下一个温度
                     break;
             }
         }
@@ -434,7 +434,7 @@ namespace QuanoDex
 
                 switch (mRunningData.curStep)
                 {
-                    case 0:
+                    case STEP_SET_BOX_TEMP:
                         // When resuming, the stored temperature index is taken from the saved
                         // progress. If the final temperature's pressure test is already done, the
                         // flow jumps straight to finishing (step 8).
@@ -444,7 +444,7 @@ namespace QuanoDex
                             if (mRunningData.tempIdx + 1 >= PubData.Test.tempNum &&
                                 PubData.CalibProgress.testPress[mRunningData.tempIdx] == PubData.CALIB_PROGRESS_DONE)
                             {
-                                mRunningData.curStep = 8;
+                                mRunningData.curStep = STEP_COMPLETE;
                                 break;
                             }
                         }
@@ -507,7 +507,7 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 1:
+                    case STEP_WAIT_BOX_TEMP:
                         if (!mRunningData.tempBoxSteady && PubData.Option.bStartTempbox)
                         {
                             if (!TestWaitTempBox(PubData.Test.temp[mRunningData.tempIdx]))
@@ -541,7 +541,7 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 2: //电流测试
+                    case STEP_SET_CURRENT: //电流测试
                         if (PubData.Option.testCurrent == true && PubData.CalibProgress.testCurrent[mRunningData.tempIdx] != PubData.CALIB_PROGRESS_DONE)
                         {
                             TestSetCurrent(PubData.Test.current[mRunningData.currentIdx]);
@@ -557,7 +557,7 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 3: //收集电流
+                    case STEP_COLLECT_CURRENT: //收集电流
                         // In manual ammeter mode the operator's entered value (ammeterAo) is
                         // written to the report in place of automatic collection.
                         if (PubData.Option.testCurrent == false || PubData.CalibProgress.testCurrent[mRunningData.tempIdx] == PubData.CALIB_PROGRESS_DONE)
@@ -601,7 +601,7 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 4:
+                    case STEP_WAIT_SENSOR_TEMP:
                         if (PubData.Option.testPres == true && PubData.CalibProgress.testPress[mRunningData.tempIdx] != PubData.CALIB_PROGRESS_DONE)
                         {
                             TestWaitSensorTemp();
@@ -613,7 +613,7 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 5:
+                    case STEP_SET_PRESSURE:
                         if (PubData.Option.testPres == true && PubData.CalibProgress.testPress[mRunningData.tempIdx] != PubData.CALIB_PROGRESS_DONE)
                         {
                             // Channels whose config is not the active pressure config are skipped;
@@ -673,7 +673,7 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 6:
+                    case STEP_ENTER_MEASURE_MODE:
                         if (PubData.Option.testPres == false || PubData.CalibProgress.testPress[mRunningData.tempIdx] == PubData.CALIB_PROGRESS_DONE)
                         {
                             mRunningData.curStep++;
@@ -686,7 +686,7 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 7:
+                    case STEP_COLLECT_PRESSURE:
                         if (PubData.Option.testPres == false || PubData.CalibProgress.testPress[mRunningData.tempIdx] == PubData.CALIB_PROGRESS_DONE)
                         {
                             mRunningData.curStep++;
@@ -698,10 +698,10 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 8:
+                    case STEP_COMPLETE:
                         mRunningData.currentIdx = 0;
                         mRunningData.presIdx = 0;
-                        mRunningData.curStep = 0;
+                        mRunningData.curStep = STEP_SET_BOX_TEMP;
                         /* 标记压力已完成 */
                         PubData.CalibProgress.testPress[mRunningData.tempIdx] = PubData.CALIB_PROGRESS_DONE;
                         PubData.CalibProgress.testPressEnd[mRunningData.tempIdx] = Common.GetTimeStampSeconds();

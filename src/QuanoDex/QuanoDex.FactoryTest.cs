@@ -68,7 +68,7 @@ namespace QuanoDex
 			}
 		}
 
-		private void TestDataTableUpdata()
+		private void TestDataTableUpdate()
 		{
 			for (int i = 0; i < (int)PubData.deviceNum; i++)
 			{
@@ -112,11 +112,11 @@ namespace QuanoDex
 					// Selection can be toggled freely only when idle (state 0). While paused
 					// (state 2) a channel can only be dropped, and only after confirmation, so it
 					// cannot rejoin this run.
-					if (this.mRunningData.curState == 0 && dataRow["t_status"].ToString() != "非法")
+					if (this.mRunningData.curState == WORK_STATUS_STOP && dataRow["t_status"].ToString() != "非法")
 					{
 						PubData.DeviceData.select[e.RowIndex] = !PubData.DeviceData.select[e.RowIndex];
 					}
-					else if (this.mRunningData.curState == 2 && PubData.DeviceData.select[e.RowIndex] && MessageBox.Show("确定取消通道【" + (e.RowIndex + 1).ToString() + "】吗？取消后本次不能重新添加。", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+					else if (this.mRunningData.curState == WORK_STATUS_PAUSE && PubData.DeviceData.select[e.RowIndex] && MessageBox.Show("确定取消通道【" + (e.RowIndex + 1).ToString() + "】吗？取消后本次不能重新添加。", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 					{
 						PubData.DeviceData.select[e.RowIndex] = false;
 						dataRow["t_status"] = "跳过";
@@ -125,7 +125,7 @@ namespace QuanoDex
 					return;
 				}
 			}
-			else if (name == "t_scan" && this.mRunningData.curState == 0)
+			else if (name == "t_scan" && this.mRunningData.curState == WORK_STATUS_STOP)
 			{
 				// The prompt shows the channel number, the row index plus 1, as other messages do.
 				WaitDlg waitDlg = new WaitDlg("扫描CH" + (e.RowIndex + 1).ToString() + "...");
@@ -250,7 +250,7 @@ namespace QuanoDex
 
 		private bool FactoryTestStart()
 		{
-			if (this.mRunningData.curState == 0)
+			if (this.mRunningData.curState == WORK_STATUS_STOP)
 			{
 				WaitDlg waitDlg = new WaitDlg("正在启动...");
 				waitDlg.Wait_Start(waitDlg);
@@ -273,7 +273,7 @@ namespace QuanoDex
 					return false;
 				}
 				waitDlg.Wait_End();
-				this.mRunningData.curTask = 0;
+				this.mRunningData.curTask = FTEST_RERANGE;
 				this.mRunningData.curStep = 0;
 				this.mRunningData.bSwNextChannel = false;
 				this.mRunningData.devIdx = 0;
@@ -323,7 +323,7 @@ namespace QuanoDex
 			this.mTaskError = false;
 			this.logTitle.Text = "运行日志";
 			this.logTitle.BackColor = SystemColors.ActiveCaption;
-			this.mRunningData.curState = 1;
+			this.mRunningData.curState = WORK_STATUS_START;
 			return true;
 		}
 
@@ -367,7 +367,7 @@ namespace QuanoDex
 			if (b == (int)PubData.deviceNum)
 			{
 				this.mRunningData.errCount = 0;
-				this.mRunningData.curState = 2;
+				this.mRunningData.curState = WORK_STATUS_PAUSE;
 				this.UpdateErrTip("！！！！没有可用通道，暂停！！！！");
 				this.workTimer.Stop();
 				return false;
@@ -379,11 +379,11 @@ namespace QuanoDex
 				this.mRunningData.devIdx = b;
 				switch (this.mRunningData.curTask)
 				{
-				case 0:
-				case 1:
+				case FTEST_RERANGE:
+				case FTEST_PV_ZERO:
 					this.FTestUpdateTaskStep(bIsLastCh);
 					break;
-				case 2:
+				case FTEST_PRESS_TEST:
 					this.FTestPressChangeCh(bIsLastCh);
 					break;
 				}
@@ -391,7 +391,7 @@ namespace QuanoDex
 				return result;
 			}
 			result = false;
-			this.TaskError(mTaskName[(int)this.mRunningData.curTask], "切换通道失败");
+			this.TaskError(mTaskName[this.mRunningData.curTask], "切换通道失败");
 			return result;
 		}
 
@@ -403,7 +403,7 @@ namespace QuanoDex
 			PressureGen.SetVentMode(PubData.DevUart.presGen, PubData.DevType.presGen);
 			Common.COM_Sleep(500);
 			this.mRunningData.bScanned = false;
-			this.mRunningData.curState = 0;
+			this.mRunningData.curState = WORK_STATUS_STOP;
 			this.ReportCalcMistake();
 			this.FTestUpdateDataTable(0, null, null, true);
 			this.ReportSaveReport(this.mObjProject.mCurPrjPath);
@@ -415,11 +415,11 @@ namespace QuanoDex
 			{
 				// The thread stays alive for the whole session but only drives the state machine
 				// while the work type is 1 and the state is running (1).
-				if (this.mWorkType != 1)
+				if (this.mWorkType != WORK_TYPE_TEST)
 				{
 					Thread.Sleep(2000);
 				}
-				else if (this.mRunningData.curState == 1)
+				else if (this.mRunningData.curState == WORK_STATUS_START)
 				{
 					if (!this.FTestSwitchChannel())
 					{
@@ -429,10 +429,10 @@ namespace QuanoDex
 					{
 						switch (this.mRunningData.curTask)
 						{
-						// Tasks run in order: re-range (0), PV zero (1), pressure test (2),
-						// then completion (3). The re-range moves to the next channel only after
+						// Tasks run in order: re-range, PV zero, pressure test, then
+						// completion. The re-range moves to the next channel only after
 						// that channel succeeds.
-						case 0:
+						case FTEST_RERANGE:
 							if (!PubData.FactoryParam.reRange)
 							{
 								this.mRunningData.curTask++;
@@ -447,7 +447,7 @@ namespace QuanoDex
 								this.mRunningData.bSwNextChannel = false;
 							}
 							break;
-						case 1:
+						case FTEST_PV_ZERO:
 							if (!PubData.FactoryParam.pvZero)
 							{
 								this.mRunningData.curTask++;
@@ -459,7 +459,7 @@ namespace QuanoDex
 								this.mRunningData.bSwNextChannel = true;
 							}
 							break;
-						case 2:
+						case FTEST_PRESS_TEST:
 							if (PubData.FactoryParam.pressTest)
 							{
 								this.FTestPressTest();
@@ -470,7 +470,7 @@ namespace QuanoDex
 								this.Log_AppendLog("[压力测试]-----------------未选择-----------------", true);
 							}
 							break;
-						case 3:
+						case FTEST_COMPLETE:
 							this.FTestComplete();
 							break;
 						}
@@ -480,7 +480,7 @@ namespace QuanoDex
 				else
 				{
 					// While paused on an error, the station beeps about every 3.5 s.
-					if (this.mTaskError && this.mRunningData.curState == 2)
+					if (this.mTaskError && this.mRunningData.curState == WORK_STATUS_PAUSE)
 					{
 						Thread.Sleep(500);
 						Beep(2047, 1000);

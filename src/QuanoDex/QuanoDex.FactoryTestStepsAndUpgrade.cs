@@ -25,7 +25,7 @@ namespace QuanoDex
         }
 
         //恢复休眠
-        public static void ResotreSleep()
+        public static void RestoreSleep()
         {
             SetThreadExecutionState(ExecutionFlag.Continus);
         }
@@ -286,7 +286,7 @@ namespace QuanoDex
         {
             if (bIsLastCh)
             {
-                mRunningData.curStep = 0;
+                mRunningData.curStep = FTEST_STEP_SET;
                 if (++mRunningData.presIdx >= FenvoVel.PubData.FACTORY_TEST_POINT_NUM)
                 {
                     if (mRunningData.direction == 0)
@@ -318,7 +318,7 @@ namespace QuanoDex
 
             switch (mRunningData.curStep)
             {
-                case 0:  //发送压力到PCG40
+                case FTEST_STEP_SET:  //发送压力到PCG40
                     if (mRunningData.presIdx < FenvoVel.PubData.FACTORY_TEST_POINT_NUM)
                     {
                         if (mRunningData.direction == 0)
@@ -376,13 +376,13 @@ namespace QuanoDex
                         }
                     }
                     break;
-                case 1:  //执行通道如果测试打开，所有电流表设置为计量模式，测试通道的电流表设置为测量模式
+                case FTEST_STEP_MEASURE:  //执行通道如果测试打开，所有电流表设置为计量模式，测试通道的电流表设置为测量模式
                     if (FTestEnterMeasureMode(mRunningData.devIdx))
                     {
                         mRunningData.curStep++;
                     }
                     break;
-                case 2:  //检查压力稳定
+                case FTEST_STEP_WAIT:  //检查压力稳定
                     if (mRunningData.direction == 0)
                     {
                         tmpDstPressure = FenvoVel.PubData.FactoryParam.testPoint[mRunningData.presIdx];
@@ -396,7 +396,7 @@ namespace QuanoDex
                         mRunningData.curStep++;
                     }
                     break;
-                case 3:  //记录电流值
+                case FTEST_STEP_DO:  //记录电流值
                     if (mRunningData.direction == 0)
                     {
                         tmpStr = "U_A" + (mRunningData.presIdx + 1);  //测点1:U_A1 测点2:U_A2
@@ -410,12 +410,12 @@ namespace QuanoDex
                     Log_AppendLog("记录测试数据，通道：" + (mRunningData.devIdx + 1) + ", A：" + mRunningData.currentAvg.ToString("F3"));
                     FTestUpdateDataTable(mRunningData.devIdx, tmpStr, mRunningData.currentAvg.ToString("F3"));
                     mRunningData.totalCnt = 0;
-                    mRunningData.curStep = 1;
+                    mRunningData.curStep = FTEST_STEP_MEASURE;
                     mRunningData.lastLogTimestamp = Common.GetTimeStampSeconds();
                     mRunningData.lastTimestamp = Common.GetTimeStampSeconds();
                     mRunningData.bSwNextChannel = true;
                     break;
-                case 4:
+                case FTEST_STEP_CHECK:
                     break;
             }
         }
@@ -558,7 +558,7 @@ namespace QuanoDex
             double Scale;
             double Off;
             int dat;
-            uint datu;
+            uint regVal;
 
             // 读取原来的Scale系数
             bRet = CtrlBoard.ReadChannelRegs(DevUart.ctrlBoard, devIdx, (int)RegName.reg_sysScaleOff0, 6);
@@ -568,8 +568,8 @@ namespace QuanoDex
                 dat = FenvoVel.OWI.mOwiFrame.data[0] << 24 | FenvoVel.OWI.mOwiFrame.data[1] << 16 | FenvoVel.OWI.mOwiFrame.data[2] << 8;
                 dat >>= 8;
                 DeviceData.Scale_Off[devIdx] = dat / 8388608.0;
-                datu = (uint)(FenvoVel.OWI.mOwiFrame.data[3] << 16 | FenvoVel.OWI.mOwiFrame.data[4] << 8 | FenvoVel.OWI.mOwiFrame.data[5]);
-                DeviceData.Scale_S[devIdx] = datu / 65536.0;
+                regVal = (uint)(FenvoVel.OWI.mOwiFrame.data[3] << 16 | FenvoVel.OWI.mOwiFrame.data[4] << 8 | FenvoVel.OWI.mOwiFrame.data[5]);
+                DeviceData.Scale_S[devIdx] = regVal / 65536.0;
 
                 if (DeviceData.Scale_S[devIdx] == 0.0)
                 {
@@ -598,14 +598,14 @@ namespace QuanoDex
 
             // 将新的Scale系数写入开发板里
             dat = (int)(Scale * 8388608);
-            datu = (UInt32)(Off * 65536);
+            regVal = (UInt32)(Off * 65536);
 
             mParamDataBuf[0] = (byte)((dat >> 16) & 0xff);
             mParamDataBuf[1] = (byte)((dat >> 8) & 0xff);
             mParamDataBuf[2] = (byte)((dat >> 0) & 0xff);
-            mParamDataBuf[3] = (byte)((datu >> 16) & 0xff);
-            mParamDataBuf[4] = (byte)((datu >> 8) & 0xff);
-            mParamDataBuf[5] = (byte)((datu >> 0) & 0xff);
+            mParamDataBuf[3] = (byte)((regVal >> 16) & 0xff);
+            mParamDataBuf[4] = (byte)((regVal >> 8) & 0xff);
+            mParamDataBuf[5] = (byte)((regVal >> 0) & 0xff);
 
             bRet = WriteDevRegisters(devIdx, (int)RegName.reg_sysScaleOff0, 6, mParamDataBuf);
             if (!bRet)

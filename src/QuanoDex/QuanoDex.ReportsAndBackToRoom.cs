@@ -215,7 +215,7 @@ namespace QuanoDex
             }
             catch (Exception ex)
             {
-                Log_AppendLog1("Report_WriteCalibRegisters: " + ex.Message, false);
+                Log_AppendText("Report_WriteCalibRegisters: " + ex.Message, false);
             }
         }
 
@@ -252,7 +252,7 @@ namespace QuanoDex
             }
             catch (Exception ex)
             {
-                Log_AppendLog1("Report_WriteCurrentTest: " + ex.Message, false);
+                Log_AppendText("Report_WriteCurrentTest: " + ex.Message, false);
             }
         }
 
@@ -292,7 +292,7 @@ namespace QuanoDex
             }
             catch (Exception ex)
             {
-                Log_AppendLog1("Report_WritePressTest: " + ex.Message, false);
+                Log_AppendText("Report_WritePressTest: " + ex.Message, false);
             }
         }
 
@@ -326,7 +326,7 @@ namespace QuanoDex
             }
             catch (Exception ex)
             {
-                Log_AppendLog1("Report_SaveFile: " + ex.Message, false);
+                Log_AppendText("Report_SaveFile: " + ex.Message, false);
             }
         }
 
@@ -453,7 +453,7 @@ namespace QuanoDex
             catch (Exception ex)
             {
                 ret = false;
-                Log_AppendLog1("Report_DeviceFileBuild: " + ex.Message, false);
+                Log_AppendText("Report_DeviceFileBuild: " + ex.Message, false);
             }
 
             return ret;
@@ -477,7 +477,7 @@ namespace QuanoDex
             }
             catch (Exception ex)
             {
-                Log_AppendLog1("Report_SaveDeviceFile: " + ex.Message, false);
+                Log_AppendText("Report_SaveDeviceFile: " + ex.Message, false);
             }
         }
 
@@ -774,7 +774,7 @@ namespace QuanoDex
             mObjProgress.UpdateProgress();
             while (mRunningData.devIdx < PubData.deviceNum)
             {
-                if (mRunningData.curState != 1)
+                if (mRunningData.curState != WORK_STATUS_START)
                 {
                     mRunningData.bSwNextChannel = false;
                     return;
@@ -812,7 +812,7 @@ namespace QuanoDex
             if (FenvoVel.TempBox.SetTemperature(PubData.DevUart.tempBox, PubData.DevType.tempBox, setTemp))
             {
                 Log_AppendLog("[回常温]->[设置温箱温度]->" + setTemp.ToString("F1"), true);
-                mRunningData.curStep = 1;
+                mRunningData.curStep = STEP_WAIT_BOX_TEMP;
                 mRunningData.steadyCnt = 0;
                 mRunningData.currentIdx = 0;
                 mRunningData.presIdx = 0;
@@ -876,7 +876,7 @@ namespace QuanoDex
             {
                 // Step 8 is the completion step in TaskBackToRoom. The timestamps are reset so the
                 // next task starts its timing from now.
-                mRunningData.curStep = 8;
+                mRunningData.curStep = STEP_COMPLETE;
                 mRunningData.steadyCnt = 0;
                 mRunningData.lastValue = 0f;
                 mRunningData.lastTimestamp = Common.GetTimeStampSeconds();
@@ -899,16 +899,16 @@ namespace QuanoDex
         {
             switch (mRunningData.curStep)
             {
-                case 0:
+                case STEP_SET_BOX_TEMP:
                     BackToRoomSetTempBox(20.0f);
                     break;
-                case 1:
+                case STEP_WAIT_BOX_TEMP:
                     if (!mRunningData.tempBoxSteady)
                         BackToRoomWaitTempBox(20.0f);
                     else
-                        mRunningData.curStep = 8;
+                        mRunningData.curStep = STEP_COMPLETE;
                     break;
-                case 8:
+                case STEP_COMPLETE:
                     mRunningData.curStep = 0;
                     mRunningData.curTask++;
                     mRunningData.tempIdx = 0;

@@ -131,7 +131,7 @@ namespace QuanoDex
             {
                 switch (mRunningData.curStep)
                 {
-                    case 0:
+                    case SENSOR_TRIM_SET_PRESS:
                         if (bIsLastCh)
                         {
                             // After the last channel, this advances to the next pressure
@@ -143,7 +143,7 @@ namespace QuanoDex
                                 mRunningData.pressCfgIdx++; // check next pressCfg
                                 if (mRunningData.pressCfgIdx >= PubData.PRESS_CFG_NUM)
                                 {
-                                    mRunningData.curStep = 3;
+                                    mRunningData.curStep = SENSOR_TRIM_CALC_COEFF;
                                     mRunningData.currentIdx = 0;
                                     mRunningData.pressCfgIdx = 0;
                                     mRunningData.presIdx = 0;
@@ -176,10 +176,10 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 1:
+                    case SENSOR_TRIM_ENTER_MEASURE:
                         break;
 
-                    case 2:
+                    case SENSOR_TRIM_WAIT_PRESS:
                         // On the first pass (presIdx 0), this repeats step 0 at the last pressure
                         // point of the configuration. Trim therefore measures two points, the
                         // first and the last; a configuration of one point measures it once.
@@ -188,7 +188,7 @@ namespace QuanoDex
                             if (mRunningData.presIdx == 0 && PubData.Calib.presNum[mRunningData.pressCfgIdx] > 1)
                             {
                                 mRunningData.presIdx = PubData.Calib.presNum[mRunningData.pressCfgIdx] - 1;
-                                mRunningData.curStep = 0;
+                                mRunningData.curStep = SENSOR_TRIM_SET_PRESS;
                             }
                             else
                             {
@@ -212,7 +212,7 @@ namespace QuanoDex
                                         if (TaskGetValidNum(PubData.deviceNum, mRunningData.pressCfgIdx) > 0)
                                         {
                                             mRunningData.presIdx = 0;
-                                            mRunningData.curStep = 0;
+                                            mRunningData.curStep = SENSOR_TRIM_SET_PRESS;
                                             break;
                                         }
                                     }
@@ -237,7 +237,7 @@ namespace QuanoDex
                                 {
                                     // Sending the device back to step 1 makes it enter measure
                                     // mode, with fresh timestamps and counters.
-                                    mRunningData.curStep = 1;
+                                    mRunningData.curStep = SENSOR_TRIM_ENTER_MEASURE;
                                     mRunningData.lastLogTimestamp = Common.GetTimeStampSeconds();
                                     mRunningData.lastTimestamp = Common.GetTimeStampSeconds();
                                     mRunningData.totalCnt = 0;
@@ -255,11 +255,11 @@ namespace QuanoDex
                         }
                         break;
 
-                    case 3:
+                    case SENSOR_TRIM_CALC_COEFF:
                         if (bIsLastCh) mRunningData.curStep++;
                         break;
 
-                    case 4:
+                    case SENSOR_TRIM_COMPLETE:
                         break;
                 }
                 break;
@@ -285,7 +285,7 @@ namespace QuanoDex
 
             switch (mRunningData.curStep)
             {
-                case 0:
+                case SENSOR_TRIM_SET_PRESS:
                     // Skips the channel if it is not in the configuration being run or has no
                     // calibration pressure points, the points the trim uses (as step 2 checks).
                     if (pressCfgID != mRunningData.pressCfgIdx || PubData.Calib.presNum[pressCfgID] == 0)
@@ -324,7 +324,7 @@ namespace QuanoDex
                         SensorTrimSetPressure(PubData.Calib.pressure[pressCfgID, mRunningData.presIdx]);
                     break;
 
-                case 1:
+                case SENSOR_TRIM_ENTER_MEASURE:
                     if (SensorTrimEnterMeasure(mRunningData.devIdx))
                     {
                         mRunningData.curStep++;
@@ -333,7 +333,7 @@ namespace QuanoDex
                     }
                     break;
 
-                case 2:
+                case SENSOR_TRIM_WAIT_PRESS:
                     // Step 2 finishes a channel once the pressure is reached and the reading has
                     // been taken.
                     if (pressCfgID != mRunningData.pressCfgIdx) mRunningData.bSwNextChannel = true;
@@ -344,14 +344,14 @@ namespace QuanoDex
                     }
                     break;
 
-                case 3:
+                case SENSOR_TRIM_CALC_COEFF:
                     if (SensorTrimCalcCoeff(mRunningData.devIdx)) mRunningData.bSwNextChannel = true;
                     break;
 
                 // Finishing the trim returns every ammeter group to mode 17 and channel 0. If a
                 // test follows and the chamber is automatic, the chamber is already set to the
                 // first test temperature.
-                case 4:
+                case SENSOR_TRIM_COMPLETE:
                     mRunningData.curTask++;
                     mRunningData.curStep = 0;
                     mRunningData.tempIdx = 0;

@@ -57,7 +57,7 @@ namespace QuanoDex
         /// Puts the pressure controller into vent mode before starting, only when pressure is
         /// calibrated or tested and the controller is under program control.
         /// </summary>
-        bool TastConfigPressCtrl()
+        bool TaskConfigPressCtrl()
         {
             if ((Option.calibPres || Option.testPres) && (!mRunningData.bPresManualCtrl))
             {
@@ -120,7 +120,7 @@ namespace QuanoDex
                 UpdateStatusBar(5, "");
 
                 //配置压力控制器
-                if (!TastConfigPressCtrl())
+                if (!TaskConfigPressCtrl())
                 {
                     dlg.Wait_End();
                     Log_AppendLog("切换压力控制器失败", true);
@@ -365,7 +365,7 @@ namespace QuanoDex
             }
             else
             {
-                TaskError(mTaskName[(int)mRunningData.curTask], "切换通道失败");
+                TaskError(mTaskName[mRunningData.curTask], "切换通道失败");
             }
             return ret;
         }
@@ -388,7 +388,7 @@ namespace QuanoDex
             }
             else
             {
-                TaskError(mTaskName[(int)mRunningData.curTask], "切换通道失败");
+                TaskError(mTaskName[mRunningData.curTask], "切换通道失败");
             }
             return ret;
         }
@@ -411,7 +411,7 @@ namespace QuanoDex
             }
             else
             {
-                TaskError(mTaskName[(int)mRunningData.curTask], "切换通道失败");
+                TaskError(mTaskName[mRunningData.curTask], "切换通道失败");
             }
             return ret;
         }
@@ -482,7 +482,7 @@ namespace QuanoDex
         {
             if (bIsLastCh)
             {
-                Log_AppendLog(mTaskName[(int)mRunningData.curTask] + "-----------------未选择或已完成-----------------", true);
+                Log_AppendLog(mTaskName[mRunningData.curTask] + "-----------------未选择或已完成-----------------", true);
                 mRunningData.curTask++;
                 mRunningData.curStep = CALIB_CURRENT_WAIT_TEMPBOX;
                 mRunningData.tempIdx = 0;
@@ -577,7 +577,7 @@ namespace QuanoDex
                 else
                 {
                     ret = false;
-                    TaskError(mTaskName[(int)mRunningData.curTask], "切换通道失败");
+                    TaskError(mTaskName[mRunningData.curTask], "切换通道失败");
                 }
                 return ret;
             }
@@ -600,7 +600,7 @@ namespace QuanoDex
             {
                 // A nonzero mWorkType means offline upgrade mode; the calibration loop idles,
                 // leaving the task state unchanged.
-                if (mWorkType != 0)//脱机升级
+                if (mWorkType != WORK_TYPE_CALIB)//脱机升级
                 {
                     Thread.Sleep(2000);
                     continue;
@@ -767,7 +767,7 @@ namespace QuanoDex
                     {
                         mRunningData.ammeterAo = (float)Math.Round(current, 4);
                         // Only channel 0's current is plotted, and only outside upgrade mode.
-                        if ((mRunningData.devIdx == 0) && (mWorkType == 0))
+                        if ((mRunningData.devIdx == 0) && (mWorkType == WORK_TYPE_CALIB))
                         {
                             mObjCurve.DrawCurveAO(mRunningData.ammeterAo);
                         }
@@ -862,7 +862,7 @@ namespace QuanoDex
             while (!mTaskEnd)
             {
                 if ((mRunningData.curState == WORK_STATUS_START) && 
-                    (!mRunningData.bTempManualCtrl) && Option.bStartTempbox && (mWorkType == 0))
+                    (!mRunningData.bTempManualCtrl) && Option.bStartTempbox && (mWorkType == WORK_TYPE_CALIB))
                 {
                     // Once the task is complete, the chamber is no longer polled and its status
                     // field is blanked.

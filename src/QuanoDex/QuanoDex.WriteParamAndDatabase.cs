@@ -182,7 +182,7 @@ namespace QuanoDex
             // longer 1.
             while(mRunningData.devIdx < FenvoVel.PubData.deviceNum)
             {
-                if(mRunningData.curState != 1)
+                if(mRunningData.curState != WORK_STATUS_START)
                 {
                     mRunningData.bSwNextChannel = false;
                     break;
@@ -238,7 +238,7 @@ namespace QuanoDex
             }
             catch(Exception e)
             {
-                Log_AppendLog1("Report_DataBaseLoad: " + e.Message, false);
+                Log_AppendText("Report_DataBaseLoad: " + e.Message, false);
             }
         }
         
@@ -260,7 +260,7 @@ namespace QuanoDex
             }
             catch (Exception e)
             {
-                Log_AppendLog1("Report_LoadOldFile: " + e.Message, false);
+                Log_AppendText("Report_LoadOldFile: " + e.Message, false);
             }
             // If loading fails, this returns the previously held workbook, which may be null.
             return mCalibDataBase;
@@ -355,7 +355,7 @@ namespace QuanoDex
             }
             catch(Exception e)
             {
-                Log_AppendLog1("Report_DataBaseInit: " + e.Message, false);
+                Log_AppendText("Report_DataBaseInit: " + e.Message, false);
             }
         }
 
@@ -397,7 +397,7 @@ namespace QuanoDex
             }
             catch(Exception e)
             {
-                Log_AppendLog1("Report_WriteDevParam: " + e.Message, false);
+                Log_AppendText("Report_WriteDevParam: " + e.Message, false);
             }
         }
 
@@ -467,7 +467,7 @@ namespace QuanoDex
             }
             catch(Exception e)
             {
-                Log_AppendLog1("Report_WriteCalibParam: " + e.Message, false);
+                Log_AppendText("Report_WriteCalibParam: " + e.Message, false);
             }
         }
         
@@ -538,7 +538,7 @@ namespace QuanoDex
         }
         catch(Exception e)
         {
-            Log_AppendLog1("Report_WriteTestParam: " + e.Message, false);
+            Log_AppendText("Report_WriteTestParam: " + e.Message, false);
         }
     }
 
@@ -575,7 +575,7 @@ namespace QuanoDex
             }
             catch(Exception e)
             {
-                Log_AppendLog1("Report_WriteTaskInfo: " + e.Message, false);
+                Log_AppendText("Report_WriteTaskInfo: " + e.Message, false);
             }
         }
 
@@ -620,7 +620,7 @@ namespace QuanoDex
             }
             catch(Exception e)
             {
-                Log_AppendLog1("Report_WriteProgress: " + e.Message, false);
+                Log_AppendText("Report_WriteProgress: " + e.Message, false);
             }
         }
 
@@ -723,7 +723,7 @@ namespace QuanoDex
             }
             catch(Exception e)
             {
-                Log_AppendLog1("Report_WriteProgress: " + e.Message, false);
+                Log_AppendText("Report_WriteProgress: " + e.Message, false);
             }
         }
     }

@@ -288,7 +288,7 @@ namespace QuanoDex
         private System.Windows.Forms.RichTextBox log;
         private System.Windows.Forms.CheckBox sleepMode;
         private DevExpress.XtraEditors.SimpleButton btnSkipWait;
-        private DevExpress.XtraEditors.SimpleButton btnSubWindiwClose;
+        private DevExpress.XtraEditors.SimpleButton btnSubWindowClose;
         private System.Windows.Forms.Label logTitle;
         private System.Windows.Forms.DataGridView testDataList;
         private System.Windows.Forms.DataGridView calibData;
@@ -443,7 +443,7 @@ namespace QuanoDex
 
             //---------------------------------------------------------
             //initialize
-            mWorkType = 0;
+            mWorkType = WORK_TYPE_CALIB;
             WaitDlg objWaitDlg = new WaitDlg("加载配置...");
             objWaitDlg.Wait_Start(objWaitDlg);
 
@@ -651,7 +651,7 @@ namespace QuanoDex
 
         private void Application_Exit()
         {
-            ResotreSleep();
+            RestoreSleep();
             this.Hide();
             Log.Dispose();
             this.Close();
@@ -840,7 +840,7 @@ namespace QuanoDex
             }
         }
 
-        public void Log_AppendLog1(string logStr, bool show = true)
+        public void Log_AppendText(string logStr, bool show = true)
         {
             // Every message is written to the log file, even when show is false.
             Log.Write(logStr, MsgType.Information);

@@ -16,7 +16,7 @@ namespace QuanoDex
     /// <summary>
     /// Form that loads calibration and test workbooks and plots one of three curve types per
     /// channel and temperature. The curve type is the selected index of curveType, and the CURVE_*
-    /// constants and the cases in RebuidCurves use the same numbers.
+    /// constants and the cases in RebuildCurves use the same numbers.
     /// </summary>
     public class Report : XtraForm
     {
@@ -778,17 +778,17 @@ namespace QuanoDex
 
         }
 
-        private void RebuidCurves(int type)
+        private void RebuildCurves(int type)
         {
             switch (type)
             {
-                case 0:
+                case CURVE_PAD:
                     RebuildPADCurve();
                     break;
-                case 1:
+                case CURVE_DEVIATION:
                     RebuildDeviationCurve();
                     break;
-                case 2:
+                case CURVE_AO_DEVIATION:
                     RebuildAoCurve();
                     break;
             }
@@ -847,7 +847,7 @@ namespace QuanoDex
                     mCbTemp[i].Checked = true;
                 }
             }
-            RebuidCurves(curveType.SelectedIndex);
+            RebuildCurves(curveType.SelectedIndex);
         }
 
 
@@ -1340,7 +1340,7 @@ namespace QuanoDex
             }
             else
             {
-                if(curveType.SelectedIndex == 0)
+                if(curveType.SelectedIndex == CURVE_PAD)
                 {
                     tempNum = mReportData.mCalibTempNum;
                 }
@@ -1363,7 +1363,7 @@ namespace QuanoDex
 
                 cb_TAll.Checked = bAll;
             }
-            RebuidCurves(curveType.SelectedIndex);
+            RebuildCurves(curveType.SelectedIndex);
         }
 
         /// <summary>
@@ -1373,7 +1373,7 @@ namespace QuanoDex
         private void cb_TAll_Click(object sender, EventArgs e)
         {
             int tempNum;
-            if (curveType.SelectedIndex == 0)
+            if (curveType.SelectedIndex == CURVE_PAD)
             {
                 tempNum = mReportData.mCalibTempNum;
             }
@@ -1388,7 +1388,7 @@ namespace QuanoDex
                 mCbTemp[i].Checked = cb_TAll.Checked;
             }
 
-            RebuidCurves(curveType.SelectedIndex);
+            RebuildCurves(curveType.SelectedIndex);
         }
 
         /// <summary>
@@ -1420,7 +1420,7 @@ namespace QuanoDex
 
                 cb_CHAll.Checked = bAll;                
             }
-            RebuidCurves(curveType.SelectedIndex);
+            RebuildCurves(curveType.SelectedIndex);
         }
 
         /// <summary>
@@ -1437,7 +1437,7 @@ namespace QuanoDex
                     mCbDevice[i].Checked = cb_CHAll.Checked;
                 }
             }
-            RebuidCurves(curveType.SelectedIndex);
+            RebuildCurves(curveType.SelectedIndex);
         }
 
         /// <summary>
@@ -1479,7 +1479,7 @@ namespace QuanoDex
                 mCurCalibPressNum = mReportData.mCalibPressNum[minCh];
                 mCurTestPressNum = mReportData.mTestPressNum[minCh];
             }
-            RebuidCurves(curveType.SelectedIndex);
+            RebuildCurves(curveType.SelectedIndex);
         }
 
         private void configType_SelectedIndexChanged(object sender, EventArgs e)
@@ -1489,7 +1489,7 @@ namespace QuanoDex
 
         private void showCurveValue_CheckedChanged(object sender, EventArgs e)
         {
-            RebuidCurves(curveType.SelectedIndex);
+            RebuildCurves(curveType.SelectedIndex);
         }
 
         /// <summary>

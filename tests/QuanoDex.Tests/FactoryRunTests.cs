@@ -30,7 +30,7 @@ namespace QuanoDex.Tests
                 FactoryTest factory = (FactoryTest)MainWindowTests.Field(bench.Window, "mObjFactory");
                 PubData.deviceNum = table.Rows.Count;
                 factory.SaveConfigData(bench.ProjectPath);
-                bench.Call("TestDataTableUpdata");
+                bench.Call("TestDataTableUpdate");
                 Assert.True((bool)bench.Call("FactoryTestStart"));
 
                 PubData.RunningData running() => (PubData.RunningData)MainWindowTests.Field(bench.Window, "mRunningData");
