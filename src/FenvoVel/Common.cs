@@ -318,11 +318,12 @@ namespace FenvoVel
         {
             // byteCnt is an end index: at most byteCnt - start bytes are copied, and never more
             // than the structure size.
-            int size = Math.Min(Marshal.SizeOf(type), byteCnt - start);
-            IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(type));
+            int structSize = Marshal.SizeOf(type);
+            int size = Math.Min(structSize, byteCnt - start);
+            IntPtr buffer = Marshal.AllocHGlobal(structSize);
 
             // Fields past the copied bytes read as zero.
-            Marshal.Copy(new byte[Marshal.SizeOf(type)], 0, buffer, Marshal.SizeOf(type));
+            Marshal.Copy(new byte[structSize], 0, buffer, structSize);
             Marshal.Copy(bytes, start, buffer, size);
 
             object obj = Marshal.PtrToStructure(buffer, type);
